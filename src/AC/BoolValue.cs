@@ -1,0 +1,8 @@
+namespace AC
+{
+	
+	/** A true or false value. */
+	[System.Serializable]
+	public enum BoolValue { True = 1, False = 0 };
+	
+}

@@ -1,0 +1,8 @@
+namespace AC
+{
+	
+	/** Specifies enabled/disabled states */
+	[System.Serializable]
+	public enum ChangeType { Enable, Disable };
+	
+}

@@ -1,0 +1,8 @@
+namespace AC
+{
+
+	/** Determines the motion restrictions of a dragged Moveable object. */
+	[System.Serializable]
+	public enum DragMode { LockToTrack, RotateOnly, MoveAlongPlane };
+
+}

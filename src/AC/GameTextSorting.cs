@@ -1,0 +1,9 @@
+namespace AC
+{
+	
+	/** How game text is sorted. */
+	[System.Serializable]
+	public enum GameTextSorting { None, ByID, ByDescription };
+
+
+}

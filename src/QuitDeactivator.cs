@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Has no members or behaviour.
+/// </summary>
+public class QuitDeactivator : MonoBehaviour
+{
+}

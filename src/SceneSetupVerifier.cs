@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members or behaviour.
+/// </summary>
+public class SceneSetupVerifier : MonoBehaviour
+{
+}
