@@ -303,7 +303,7 @@ public class BikeSelection : MonoBehaviour
 				lerp = 1 - lerp;
 			}
 
-			var easedLerp = lerp.EaseInOutQuad();
+			var easedLerp = Extensions.EaseInOutQuad(lerp);
 
 			var startPos = Vector3.zero;
 			// Bikes are spaced one bike width plus offset apart. Worked example: a width of 40

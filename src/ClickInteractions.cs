@@ -10,13 +10,13 @@ using System;
 public class ClickInteractions
 {
     string menuName;
-    Dictionary<string, Action> interactions = new Dictionary<string, Action>();
+    Dictionary<string, System.Action> interactions = new Dictionary<string, System.Action>();
     public ClickInteractions(string menuName)
     {
         this.menuName = menuName;
     }
 
-    public void Add(string buttonName, Action action)
+    public void Add(string buttonName, System.Action action)
     {
         // Dictionary.Add throws if the same button name is added twice.
         interactions.Add(buttonName, action);

@@ -413,7 +413,7 @@ public class ControllerAiming : MonoBehaviour
 
     public static Vector2 GetAim()
     {
-        Player player = ReInput.players.GetPlayer(0);
+        Rewired.Player player = ReInput.players.GetPlayer(0);
         Vector2 aim = new Vector2(player.GetAxis("CursorHorizontal"), player.GetAxis("CursorVertical"));
 
         // Deadzone

@@ -183,7 +183,7 @@ public class CreditsPresenter : WaitableScript, IMenuDynamicText, ITranslatable
 
     MenuLabel CreateMenuLabel(Text uiText, string label) {
         uiText.text = label;
-        MenuLabel menuLabel = CreateInstance<MenuLabel>();
+        MenuLabel menuLabel = ScriptableObject.CreateInstance<MenuLabel>();
         menuLabel.Declare();
         menuLabel.label = label;
         // Credits that share the same text share the ID of its first occurrence. IndexOf returns

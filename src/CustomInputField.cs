@@ -13,7 +13,7 @@ public class CustomInputField : InputField
 {
     public bool IsShowingVirtualKeyboard { get; private set; }
 
-    public Action VirtualKeyboardClosed;
+    public System.Action VirtualKeyboardClosed;
 
     protected override void OnEnable()
     {

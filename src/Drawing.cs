@@ -99,7 +99,7 @@ public class Drawing : MonoBehaviour
 
             // Narrower than 16:9 moves the page arrows further in from the screen edges; 16:9 and
             // wider use the smaller offsets.
-            if (!AspectHelper.IsAspect(AspectRatio.sixteenbyNine) && aspect < AspectHelper.sixteenbyNine)
+            if (!AspectHelper.IsAspect16by9() && aspect < AspectHelper.Aspect16by9)
             {
                 leftRT.offsetMax = new Vector2(83.8f, leftRT.offsetMax.y);
                 leftRT.offsetMin = new Vector2(54.8f, leftRT.offsetMin.y);

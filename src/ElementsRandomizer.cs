@@ -62,7 +62,7 @@ public class ElementsRandomizer : MonoBehaviour
     private int currentBackground;
 
 
-    public static event Action RandomizerRun;
+    public static event System.Action RandomizerRun;
 
     void Start()
     {

@@ -35,7 +35,7 @@ public class ExitArrowControllerInput : MonoBehaviour
             {
                 // Sprite-swap highlighting is used only for mouse and keyboard; controllers get no
                 // transition.
-                button.uiButton.transition = method == InputMethod.KeyboardOrMouse ? Selectable.Transition.SpriteSwap : Selectable.Transition.None;
+                button.uiButton.transition = method == InputMethod.MouseAndKeyboard ? Selectable.Transition.SpriteSwap : Selectable.Transition.None;
             }
         }
     }

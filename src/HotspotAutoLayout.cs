@@ -172,7 +172,7 @@ public class HotspotAutoLayout : MonoBehaviour
 
         // Only the sign of the vertical push counts: labels go above or below the point, never in
         // between.
-        hg.VerticalTextOffset = totalOffset.y > 0 ? TextOffset.Top : TextOffset.Bottom;
+        hg.VerticalTextOffset = totalOffset.y > 0 ? TextOffset.Above : TextOffset.Below;
 
         float hStrenght = 0.8f;
         hg.HorizontalTextOffset = totalOffset.x * hStrenght;

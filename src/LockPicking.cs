@@ -403,7 +403,7 @@ public class LockPicking : MonoBehaviour {
         }
 
         //Reset Lockpicking combo to false
-        GlobalVariables.SetBooleanValue(globalVariableID, bValue: false, bAllowHook: true);
+        GlobalVariables.SetBooleanValue(globalVariableID, false, true);
 
         nextInSequence = 0;
         resetTumblers = true;

@@ -461,7 +461,7 @@ public class Padlock : MonoBehaviour
 				if (curElem.clickSound != null && KickStarter.sceneSettings != null)
 				{
 					KickStarter.sceneSettings.defaultSound.ChangeRelativeVolume(1f, 0f);
-					KickStarter.sceneSettings.PlayDefaultSound(curElem.clickSound);
+					KickStarter.sceneSettings.PlayDefaultSound(curElem.clickSound, false);
 				}
 			}
 		}

@@ -116,7 +116,7 @@ public class RewiredInputListener : MonoBehaviour
             InputMethodChanged?.Invoke(AC.KickStarter.settingsManager.inputMethod);
             // Clears highlights left over from the previous hotspot detection mode. Hotspot menus
             // are hidden separately below, and only when switching to the controller.
-            AC.KickStarter.hotspotHighlights.HideAll(hideHotspotMenus: false);
+            AC.KickStarter.hotspotHighlights.HideAll(instant: false);
             AC.Menu hotspotMenu = AC.PlayerMenus.GetMenuWithName("Hotspot");
             if (hotspotMenu != null && AC.KickStarter.settingsManager.inputMethod == AC.InputMethod.KeyboardOrController)
             {

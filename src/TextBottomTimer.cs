@@ -18,7 +18,7 @@ public class TextBottomTimer : MonoBehaviour
 	public void OnAspectChanged()
 	{
 		// Width is the aspect ratio times 240, floored, e.g. 1.6 gives 384; 16:9 is fixed at 428.
-		int width = Mathf.FloorToInt(CustomCamera2D.GetAspectRatio(resolutionScale: true) * 240);
+		int width = Mathf.FloorToInt(CustomCamera2D.GetAspectRatio(_bClampWiderThan16by9: true) * 240);
 
 		if (AspectHelper.IsAspect16by9())
 		{

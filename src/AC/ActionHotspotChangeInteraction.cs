@@ -45,7 +45,7 @@ namespace AC
 		}
 
 		// modified function to support additional Interaction changes.
-		void SetupButton(Button UseBtn) {
+		void SetupButton(HotspotButton UseBtn) {
 			if (UseBtn != null) {
 				if(changeType == Enabled.Enable) { // Enabled = 0
 					UseBtn.isDisabled = false;

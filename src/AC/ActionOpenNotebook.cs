@@ -37,7 +37,7 @@ namespace AC
                     }
                     else if (m_bShowContacts)
                     {
-                        notebook.Show(Notebook.eNotebookPage.ePageContacts);
+                        notebook.Show(Notebook.eNotebookPage.ePageContacts, null);
                     }
                     else
                     {

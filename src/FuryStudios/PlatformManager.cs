@@ -11,6 +11,7 @@ namespace FuryStudios
 
     private void Start()
     {
+      AC.SaveSystem.SaveFileHandler = new SaveFileHandler_FurySdk();
       // Initialises only when no SDK exists, so a later instance keeps the first setup.
       if (Platform.SDK == null)
       {

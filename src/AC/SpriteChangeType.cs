@@ -1,0 +1,8 @@
+namespace AC
+{
+	
+	/** What ActionSetSprite changes on the renderer */
+	[System.Serializable]
+	public enum SpriteChangeType { SetSprite, FlipSprite };
+	
+}
