@@ -73,6 +73,17 @@ namespace UnityEngine
 			Input.EndFrame();
 		}
 
+		// The host's part between two runs of the game: unloads every object, kept ones too.
+		public static void Reset()
+		{
+			foreach (GameObject go in objects.Where(o => o.transform.parent == null).ToList()) DestroyNow(go);
+			objects.Clear();
+			behaviours.Clear();
+			coroutines.Clear();
+			pendingDestroy.Clear();
+			activeScene = new Scene("", 0, 1);
+		}
+
 		static int Order(MonoBehaviour b)
 		{
 			DefaultExecutionOrder o = (DefaultExecutionOrder)Attribute.GetCustomAttribute(b.GetType(), typeof(DefaultExecutionOrder));

@@ -18,7 +18,7 @@ namespace UnityEngine
 	{
 		public static readonly HashSet<KeyCode> heldKeys = new HashSet<KeyCode>();
 		public static readonly HashSet<KeyCode> pressedKeys = new HashSet<KeyCode>();
-		public static readonly bool[] mouseHeld = new bool[3], mousePressed = new bool[3];
+		public static readonly bool[] mouseHeld = new bool[3], mousePressed = new bool[3], mouseReleased = new bool[3];
 		public static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		public static Vector3 mousePosition;
 		public static Vector2 mouseScrollDelta;
@@ -28,6 +28,7 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) { return pressedKeys.Contains(key); }
 		public static bool GetMouseButton(int button) { return mouseHeld[button] || mousePressed[button]; }
 		public static bool GetMouseButtonDown(int button) { return mousePressed[button]; }
+		public static bool GetMouseButtonUp(int button) { return mouseReleased[button]; }
 		public static bool anyKeyDown { get { return pressedKeys.Count > 0 || mousePressed[0] || mousePressed[1] || mousePressed[2]; } }
 		public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
 
@@ -35,7 +36,7 @@ namespace UnityEngine
 		{
 			inputString = "";
 			pressedKeys.Clear();
-			for (int i = 0; i < 3; i++) mousePressed[i] = false;
+			for (int i = 0; i < 3; i++) mousePressed[i] = mouseReleased[i] = false;
 		}
 	}
 }

@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using AC;
+using UnityEngine;
+using Xunit;
+
+public class PuzzleFlagsTests
+{
+	[Fact]
+	public void SetFlagIsSeenByTheCheckAction()
+	{
+		TestGame.Start();
+		ActionList list = new GameObject("List").AddComponent<ActionList>();
+		ActionSetPuzzleFlag set = ScriptableObject.CreateInstance<ActionSetPuzzleFlag>();
+		set.PuzzleFlag = (ePuzzleFlag)40;
+		ActionIsPuzzleFlagSet check = ScriptableObject.CreateInstance<ActionIsPuzzleFlagSet>();
+		check.PuzzleFlag = (ePuzzleFlag)40;
+		check.endings.Add(new ActionEnd { resultAction = ResultAction.Skip, skipAction = 3 });
+		check.endings.Add(new ActionEnd(true));
+		ActionSetPuzzleFlag wrong = ScriptableObject.CreateInstance<ActionSetPuzzleFlag>();
+		wrong.PuzzleFlag = (ePuzzleFlag)1;
+		ActionSetPuzzleFlag right = ScriptableObject.CreateInstance<ActionSetPuzzleFlag>();
+		right.PuzzleFlag = (ePuzzleFlag)62;
+		list.actions = new List<AC.Action> { set, check, wrong, right };
+
+		list.Interact();
+		TestGame.Frames(5);
+
+		Assert.True(PuzzleFlags.IsSolved(40));
+		Assert.Equal(1 << 9, GlobalVariables.GetIntegerValue(3));
+		Assert.False(PuzzleFlags.IsSolved(1));
+		Assert.True(PuzzleFlags.IsSolved(62));
+	}
+}
