@@ -10,7 +10,7 @@ public static class GameStart
 {
 	public static GameObject Setup()
 	{
-		//GameData.Load();
+		GameData.Load();
 		GameObject engine = KickStarter.GameEngine;
 		Object.DontDestroyOnLoad(engine);
 		engine.AddComponent<RewiredInputListener>();

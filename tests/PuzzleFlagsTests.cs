@@ -30,4 +30,21 @@ public class PuzzleFlagsTests
 		Assert.False(PuzzleFlags.IsSolved(1));
 		Assert.True(PuzzleFlags.IsSolved(62));
 	}
+
+	[Fact]
+	public void FlagsAreSetAndTestedByTheirDescription()
+	{
+		TestGame.Start();
+
+		PuzzleFlags.SetSolved("Fixed Nathan's Drawing");
+		PuzzleFlags.SetSolved("eAwareNotTruman");
+		PuzzleFlags.SetSolved("No Such Puzzle");
+
+		Assert.True(PuzzleFlags.IsSolved((int)ePuzzleFlag.eFixedDrawing));
+		Assert.True(PuzzleFlags.IsSolved("Fixed Nathan's Drawing"));
+		Assert.False(PuzzleFlags.IsSolved("Kathy Knows About Truman"));
+		Assert.Equal(0, GlobalVariables.GetIntegerValue(2) + GlobalVariables.GetIntegerValue(71));
+		Assert.Equal(1 << ((int)ePuzzleFlag.eFixedDrawing - 31), GlobalVariables.GetIntegerValue(3));
+		Assert.Throws<System.Exception>(() => PuzzleFlags.IsSolved("No Such Puzzle"));
+	}
 }

@@ -12,6 +12,7 @@ namespace AC
 		public bool inventoryDisableUnhandled, inventoryDisableDefined, inventoryDragDrop;
 		public PlayerSwitching playerSwitching = PlayerSwitching.DoNotAllow;
 		public List<PlayerPrefab> players = new List<PlayerPrefab>();
+		public List<InvVar> sceneAttributes = new List<InvVar>();
 		public float defaultMasterVolume = 1f, defaultMusicVolume = 0.6f, defaultSfxVolume = 0.9f, defaultSpeechVolume = 1f;
 
 		public bool IsInFirstPerson() { return false; }

@@ -16,6 +16,18 @@ namespace AC
 		public static bool ActInScreenSpace() { return CameraPerspective == CameraPerspective.TwoD; }
 		public static bool IsTopDown() { return false; }
 
+		// A scene holds its own values of the attributes the settings define.
+		void Awake()
+		{
+			if (attributes.Count == 0)
+			{
+				foreach (InvVar attribute in KickStarter.settingsManager.sceneAttributes)
+				{
+					attributes.Add(new InvVar { id = attribute.id, label = attribute.label, type = attribute.type, val = attribute.val });
+				}
+			}
+		}
+
 		public bool IsMenuScene() { return isMenuScene; }
 
 		public InvVar GetAttribute(int ID)

@@ -7,7 +7,14 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "game-data");
+		static string dataPath = Path.Combine(Path.GetTempPath(), "game-data");
+
+		// A folder that always exists, as on a device; the start or a test may point it elsewhere.
+		public static string persistentDataPath
+		{
+			get { Directory.CreateDirectory(dataPath); return dataPath; }
+			set { dataPath = value; }
+		}
 		public static string streamingAssetsPath = Path.Combine(Path.GetTempPath(), "game-data", "StreamingAssets");
 		public static string version = "1.0";
 		public static bool isPlaying = true;
