@@ -47,8 +47,6 @@ public class CreditsParser
             Names = { row[2] }
         };
 
-        // After the loop only flushed credits and sections are kept; the credit and section being
-        // built when rows run out never reach the list.
         NextRow();
 
         while (currentRow < totalRows)
@@ -80,6 +78,8 @@ public class CreditsParser
             NextRow();
         }
 
+        currentSection.Add(currentCredits);
+        sections.Add(currentSection);
         return new ParsedCredits(sections);
     }
 

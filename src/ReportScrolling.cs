@@ -277,7 +277,7 @@ public class ReportScrolling : MonoBehaviour
 		var arrowsEnabled = leftArrow.enabled && middleArrow.enabled && rightArrow.enabled;
 
 		// Fades out once the reader has scrolled past the first tenth and arrows are fully shown.
-		if(docPosFactorY > 0.1f && readerHasBeenToolTipped && !isFadingOutArrows && arrowsEnabled)
+		if(docPosFactorY < 0.9f && readerHasBeenToolTipped && !isFadingOutArrows && arrowsEnabled)
 		{
 			isFadingOutArrows = true;
 

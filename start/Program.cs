@@ -13,6 +13,7 @@ public static class GameStart
 		GameData.Load();
 		GameObject engine = KickStarter.GameEngine;
 		Object.DontDestroyOnLoad(engine);
+		engine.AddComponent<PlayerMenus>();
 		engine.AddComponent<RewiredInputListener>();
 		Rewired.ReInput.Init();
 		engine.AddComponent<PlatformManager>();

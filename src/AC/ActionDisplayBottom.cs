@@ -44,6 +44,7 @@ namespace AC
 				{
 					return defaultPauseTime;
 				}
+				started = false;
 			}
 			else if (label && !isRunning)
 			{

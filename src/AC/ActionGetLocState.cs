@@ -21,18 +21,17 @@ namespace AC
 			category = ActionCategory.Scene;
 			title = "Fast Travel/Check Status";
 			description = "Queries the status of a fast travel location.";
+			numSockets = 3;
 		}
 
 		public override ActionEnd End (List<Action> actions)
 		{
-			// A greyed-out location goes to the Disabled output and a locked one to the GreyedOut
-			// output, so the output names do not match the states.
 			if (LocationHandler.lLocations[iLocation].bGreyedOut)
-				return (ProcessResult ((int)eLocState.Disabled, actions));
+				return (ProcessResult ((int)eLocState.GreyedOut, actions));
 			else if (LocationHandler.lLocations[iLocation].bUnlocked)
 				return (ProcessResult ((int)eLocState.Enabled, actions));	
 			else
-				return (ProcessResult ((int)eLocState.GreyedOut, actions));	
+				return (ProcessResult ((int)eLocState.Disabled, actions));	
 		}
 
 	}

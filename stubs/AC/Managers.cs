@@ -73,7 +73,7 @@ namespace AC
 		// parameterID -1: no parameter is set before the run
 		public static void RunActionListAsset(ActionListAsset actionListAsset, int parameterID = -1)
 		{
-			actionListAsset.Interact();
+			if (actionListAsset != null) actionListAsset.Interact();
 		}
 
 		public static string ConvertTokens(string text, int languageNumber, LocalVariables localVariables, List<ActionParameter> parameters)

@@ -93,6 +93,15 @@ namespace AC
 		}
 
 		public bool IsShowingHotspots => InputGetButton("FlashHotspots");
+		bool wasShowingHotspots;
+
+		// The game's patch: holding "FlashHotspots" shows all hotspots' highlights, letting go hides them.
+		void Update()
+		{
+			if (IsShowingHotspots) KickStarter.hotspotHighlights.ShowAll();
+			else if (wasShowingHotspots) KickStarter.hotspotHighlights.HideAll();
+			wasShowingHotspots = IsShowingHotspots;
+		}
 
 		public MouseState GetMouseState()
 		{

@@ -11,6 +11,9 @@ namespace FuryStudios
 		public static FurySDK.Platform.SDK SDK { get; private set; }
 		public static event Action OnSDKInit;
 
+		// Test hook: the next run starts with no SDK, as a fresh process does.
+		public static void Reset() { SDK = null; }
+
 		// A second call starts afresh: no user, no unlocks.
 		public static void Init(PlatformSettings settings)
 		{

@@ -163,7 +163,12 @@ namespace UnityEngine
 	public sealed class Animator : Behaviour
 	{
 		public float speed = 1f;
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { normalizedTime = 1f }; }
+		// A SpriteAnim on the object plays its clips through this Animator.
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+		{
+			PowerTools.SpriteAnim anim = GetComponent<PowerTools.SpriteAnim>();
+			return new AnimatorStateInfo { normalizedTime = anim != null && anim.IsPlaying() ? anim.NormalizedTime : 1f };
+		}
 		public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { }
 	}
 

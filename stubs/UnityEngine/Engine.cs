@@ -73,10 +73,12 @@ namespace UnityEngine
 			Input.EndFrame();
 		}
 
-		// The host's part between two runs of the game: unloads every object, kept ones too.
+		// The host's part between two runs of the game: unloads every object, kept ones too (and those
+		// that an OnDisable makes while unloading).
 		public static void Reset()
 		{
-			foreach (GameObject go in objects.Where(o => o.transform.parent == null).ToList()) DestroyNow(go);
+			while (objects.Exists(o => o.transform.parent == null))
+				foreach (GameObject go in objects.Where(o => o.transform.parent == null).ToList()) DestroyNow(go);
 			objects.Clear();
 			behaviours.Clear();
 			coroutines.Clear();
@@ -345,6 +347,20 @@ namespace UnityEngine
 					object v = f.GetValue(from);
 					if (v is Events.UnityEventBase || v is Delegate || !stand && !Serialized(f.FieldType)) continue;
 					f.SetValue(to, Copy(v, map, depth));
+				}
+		}
+
+		// As the engine's serializer does, a new component's serialized arrays, lists and plain serializable classes start empty, not null.
+		internal static void InitSerialized(Component c)
+		{
+			for (Type t = c.GetType(); t != null && !baseTypes.Contains(t); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					Type ft = f.FieldType;
+					if (f.GetValue(c) != null || f.IsNotSerialized || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField))) || !Serialized(ft)) continue;
+					if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsGenericType || ft.IsClass && !ft.IsAbstract && ft != typeof(string) && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
+						f.SetValue(c, Activator.CreateInstance(ft));
 				}
 		}
 

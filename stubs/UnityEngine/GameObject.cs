@@ -62,6 +62,7 @@ namespace UnityEngine
 			}
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject = this;
+			Engine.InitSerialized(c);
 			components.Add(c);
 			Engine.RefreshComponent(c);
 			return c;

@@ -60,7 +60,16 @@ namespace UnityEngine
 			sizeDelta = s;
 		}
 
-		public void ForceUpdateRectTransforms() { }
+		// A ContentSizeFitter on preferred width sizes the rect to its text.
+		public void ForceUpdateRectTransforms()
+		{
+			UI.ContentSizeFitter fitter = GetComponent<UI.ContentSizeFitter>();
+			UI.Text text = GetComponentInChildren<UI.Text>();
+			if (fitter != null && text != null && fitter.horizontalFit == UI.ContentSizeFitter.FitMode.PreferredSize)
+			{
+				sizeDelta = new Vector2(text.preferredWidth, sizeDelta.y);
+			}
+		}
 
 		public void GetLocalCorners(Vector3[] corners)
 		{

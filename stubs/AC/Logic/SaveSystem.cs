@@ -262,6 +262,7 @@ namespace AC
 				var.SetValue (saved.val);
 				var.SetFloatValue (saved.floatVal);
 				var.SetStringValue (saved.textVal ?? "");
+				var.Upload (VariableLocation.Global, null);
 			}
 			RuntimeInventory inventory = KickStarter.runtimeInventory;
 			inventory.SetNull ();
@@ -306,13 +307,16 @@ namespace AC
 	public class Options : MonoBehaviour
 	{
 		static OptionsData data;
+		static string dataFolder;
 
+		// Read again from the file when the data folder changes, as a new run of the game would.
 		public static OptionsData optionsData
 		{
 			get
 			{
-				if (data == null)
+				if (data == null || dataFolder != Application.persistentDataPath)
 				{
+					dataFolder = Application.persistentDataPath;
 					string path = Path.Combine (Application.persistentDataPath, "Options.json");
 					try
 					{

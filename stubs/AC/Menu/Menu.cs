@@ -5,7 +5,10 @@ using UnityEngine.UI;
 
 namespace AC
 {
-	// A menu holds its elements; its optional Canvas is activated while the menu is on.
+	public enum UIHideStyle { DisableObject, ClearContent }
+
+	// A menu holds its elements; its optional Canvas is on while the menu is on: the Canvas's object is
+	// activated, or with ClearContent the Canvas component is enabled and the visible elements' objects shown.
 	public class Menu : ScriptableObject
 	{
 		public string title;
@@ -14,6 +17,7 @@ namespace AC
 		public bool hidesRoomHotspotHighlights;
 		public bool isReturning;
 		public bool isRunningLongOperation;
+		public UIHideStyle uiHideStyle;
 
 		bool isEnabled;
 		bool fadingOut;
@@ -29,10 +33,7 @@ namespace AC
 			{
 				element.LoadUnityUI(this, canvas);
 			}
-			if (canvas != null)
-			{
-				canvas.gameObject.SetActive(isEnabled);
-			}
+			SetCanvasActive(isEnabled);
 		}
 
 		public MenuElement GetElementWithName(string elementName)
@@ -119,7 +120,12 @@ namespace AC
 
 		void SetCanvasActive(bool state)
 		{
-			if (RuntimeCanvas != null)
+			if (RuntimeCanvas != null && uiHideStyle == UIHideStyle.ClearContent)
+			{
+				RuntimeCanvas.enabled = state;
+				elements.ForEach(element => element.ShowContent(state));
+			}
+			else if (RuntimeCanvas != null)
 			{
 				RuntimeCanvas.gameObject.SetActive(state);
 			}

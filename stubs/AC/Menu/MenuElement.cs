@@ -5,7 +5,10 @@ using UnityEngine.UI;
 
 namespace AC
 {
-	// An element of a Menu; its UI counterpart (if any) is shown and hidden with it.
+	public enum UISelectableHideStyle { DisableObject, DisableInteractability }
+
+	// An element of a Menu; its UI counterpart (if any) is shown and hidden with it (or, with
+	// DisableInteractability, only made interactable or not).
 	public class MenuElement : ScriptableObject
 	{
 		public string title = "";
@@ -15,6 +18,7 @@ namespace AC
 		public AudioClip clickSound;
 		public bool dontSaveLastClickedOnNextClick;
 		public Menu parentMenu;
+		public UISelectableHideStyle uiSelectableHideStyle;
 
 		protected bool isFading;
 		bool fadeToVisible;
@@ -38,9 +42,21 @@ namespace AC
 		{
 			isVisible = state;
 			SetAlpha(1f);
-			if (UIComponent != null)
+			if (UIComponent is Selectable selectable && uiSelectableHideStyle == UISelectableHideStyle.DisableInteractability)
+			{
+				selectable.interactable = state;
+			}
+			else if (UIComponent != null)
 			{
 				UIComponent.gameObject.SetActive(state);
+			}
+		}
+
+		internal void ShowContent(bool state)
+		{
+			if (UIComponent != null && uiSelectableHideStyle == UISelectableHideStyle.DisableObject)
+			{
+				UIComponent.gameObject.SetActive(state && isVisible);
 			}
 		}
 

@@ -196,9 +196,10 @@ namespace AC
 			}
 		}
 
+		// The label with its state appended, as "Label : On".
 		public override string GetLabel(int slot, int languageNumber)
 		{
-			return KickStarter.runtimeLanguages.GetTranslation(label, lineID, languageNumber);
+			return KickStarter.runtimeLanguages.GetTranslation(label, lineID, languageNumber) + (isOn ? " : On" : " : Off");
 		}
 
 		protected override void RunClick(Menu _menu, int _slot)

@@ -1,0 +1,180 @@
+using System.Collections.Generic;
+using AC;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class DialogueTests
+{
+	// The player, an NPC, the scene's DefaultConversation and the Portraits UI objects.
+	static NPC Setup()
+	{
+		TestGame.Start();
+		KickStarter.player = new GameObject("Player").AddComponent<Player>();
+		KickStarter.player.portraitIcon.texture = new Texture2D(1, 1) { name = "Kathy" };
+		NPC npc = new GameObject("Wade").AddComponent<NPC>();
+		npc.portraitIcon.texture = new Texture2D(1, 1) { name = "Wade" };
+		Conversation conversation = new GameObject("DefaultConversation").AddComponent<Conversation>();
+		for (int i = 1; i <= 6; i++) conversation.options.Add(new ButtonDialog { ID = i });
+		Canvas portraits = new GameObject("PortraitsUI", typeof(Portraits)).AddComponent<Canvas>();
+		new GameObject("PortraitLeft", typeof(Image)).transform.SetParent(portraits.transform);
+		new GameObject("PortraitRight", typeof(Image)).transform.SetParent(portraits.transform);
+		PlayerMenus.GetMenuWithName("Portraits").LoadUnityUI(portraits);
+		return npc;
+	}
+
+	static ActionList Run(params AC.Action[] actions)
+	{
+		ActionList list = new GameObject("List").AddComponent<ActionList>();
+		list.actions = new List<AC.Action>(actions);
+		list.Interact();
+		TestGame.Frames(5);
+		return list;
+	}
+
+	static Portraits Portraits => PlayerMenus.GetMenuWithName("Portraits").RuntimeCanvas.GetComponent<Portraits>();
+
+	[Fact]
+	public void ChosenOptionIsSpokenWithPortraitsAndBranches()
+	{
+		NPC wade = Setup();
+		ActionSimpleDialogue dialogue = ScriptableObject.CreateInstance<ActionSimpleDialogue>();
+		dialogue.speaker = KickStarter.player;
+		dialogue.speakee = wade;
+		dialogue.lMessageTexts[0] = "Who are you?";
+		dialogue.lMessageTexts[1] = "Goodbye.";
+		dialogue.endings[1] = new ActionEnd { resultAction = ResultAction.Skip, skipAction = 2 };
+		ActionSetPuzzleFlag wrong = ScriptableObject.CreateInstance<ActionSetPuzzleFlag>();
+		wrong.PuzzleFlag = (ePuzzleFlag)1;
+		Run(dialogue, wrong, TestGame.FlagList((ePuzzleFlag)40).actions[0]);
+		TestGame.Frames(20);
+
+		Assert.Equal(GameState.DialogOptions, KickStarter.stateHandler.gameState);
+		Assert.True(PlayerMenus.GetMenuWithName("Conversation").IsOn());
+		Assert.Equal("Wade", Portraits.currentRightPortraitName);
+		GameObject.Find("DefaultConversation").GetComponent<Conversation>().RunOption(1);
+		TestGame.Frames(10);
+
+		Assert.Equal("Goodbye.", KickStarter.dialog.speechList[0].text);
+		Assert.True(Portraits.m_bLeftPortraitEnabled);
+		Assert.False(Portraits.m_bRightPortraitEnabled);
+		Assert.True(PlayerMenus.GetMenuWithName("Subtitles").IsOn());
+		TestGame.Frames(200);
+		Assert.True(PuzzleFlags.IsSolved(40));
+		Assert.False(PuzzleFlags.IsSolved(1));
+	}
+
+	// The DisplayBottom canvas: its Variables on the canvas, the TextBottomTimer on the label it times.
+	static RectTransform BottomText()
+	{
+		Canvas canvas = new GameObject("DisplayBottom").AddComponent<Canvas>();
+		TestGame.Vars(canvas.gameObject, "DisplayTime FadeTime");
+		GameObject text = TestGame.Child(canvas.gameObject, "TextBottom", typeof(RectTransform), typeof(Text));
+		TextBottomTimer timer = text.AddComponent<TextBottomTimer>();
+		timer.Variables = canvas.GetComponent<Variables>();
+		timer.textTransform = (RectTransform)text.transform;
+		PlayerMenus.GetMenuWithName("DisplayBottom").LoadUnityUI(canvas);
+		return timer.textTransform;
+	}
+
+	[Fact]
+	public void BottomTextStaysForItsTimeEachRunThenTheListGoesOn()
+	{
+		TestGame.Start();
+		RectTransform text = BottomText();
+		ActionDisplayBottom display = ScriptableObject.CreateInstance<ActionDisplayBottom>();
+		display.stringToDisplay = "A cold wind.";
+		display.displayTime = 1f;
+		display.fadeTime = 0.5f;
+		display.bWaitUntilFinish = true;
+		ActionList list = Run(display, TestGame.FlagList((ePuzzleFlag)40).actions[0]);
+		Menu menu = PlayerMenus.GetMenuWithName("DisplayBottom");
+
+		Assert.True(menu.IsEnabled());
+		Assert.Equal("A cold wind.", text.GetComponent<Text>().text);
+		Assert.Equal(-180f, text.offsetMin.x);
+		Assert.Equal(-100f, text.localPosition.y);
+		TestGame.Frames(95);
+		Assert.False(text.gameObject.activeSelf);
+		Assert.False(PuzzleFlags.IsSolved(40));
+		TestGame.Frames(30);
+		Assert.True(PuzzleFlags.IsSolved(40));
+
+		list.Interact();
+		TestGame.Frames(5);
+		Assert.True(text.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void OptionsShareTheWidestWidthUpTo200AndSwitchingInputLaysThemOutAgain()
+	{
+		NPC wade = Setup();
+		AlignDialogueOptions align = new GameObject("ConversationUI").AddComponent<AlignDialogueOptions>();
+		for (int i = 0; i < align.lButtons.Length; i++)
+		{
+			align.lButtons[i] = TestGame.Child(align.gameObject, "Option" + i, typeof(RectTransform), typeof(VOText), typeof(ContentSizeFitter)).AddComponent<Button>();
+			align.lButtons[i].GetComponent<VOText>().text = i == 1 ? "Who are you?" : "Yes";
+		}
+		ActionSimpleDialogue dialogue = ScriptableObject.CreateInstance<ActionSimpleDialogue>();
+		dialogue.speaker = KickStarter.player;
+		dialogue.speakee = wade;
+		Run(dialogue);
+		TestGame.Frames(20);
+		Assert.Equal("◆ Yes", align.lButtons[5].GetComponent<VOText>().text);
+		Assert.All(align.lButtons, button => Assert.Equal(14 * 7f, ((RectTransform)button.transform).sizeDelta.x));
+
+		align.lButtons[2].GetComponent<VOText>().text = "I would rather not say anything about that night.";
+		Rewired.ReInput.players.GetPlayer(0).SetButton("Action", true, Rewired.ControllerType.Joystick);
+		TestGame.Frames(2);
+		Assert.All(align.lButtons, button => Assert.Equal(200f, ((RectTransform)button.transform).sizeDelta.x));
+	}
+
+	[Fact]
+	public void TimerWaitsOutCutscenesThenClosesTheOptionsAndRunsItsList()
+	{
+		NPC wade = Setup();
+		Cutscene timeout = new GameObject("Timeout").AddComponent<Cutscene>();
+		timeout.actions.Add(TestGame.FlagList((ePuzzleFlag)40).actions[0]);
+		CallALOnTimer timer = new GameObject("Timer").AddComponent<CallALOnTimer>();
+		timer.ALToRun = timeout;
+		timer.TimeUntilCall = 0.05f;
+		timer.StopDuringCutscenes = true;
+		ActionSimpleDialogue dialogue = ScriptableObject.CreateInstance<ActionSimpleDialogue>();
+		dialogue.speaker = KickStarter.player;
+		dialogue.speakee = wade;
+		dialogue.lMessageTexts[0] = "Who are you?";
+		Run(dialogue);
+		Assert.False(PuzzleFlags.IsSolved(40));
+
+		TestGame.Frames(20);
+		Assert.True(PuzzleFlags.IsSolved(40));
+		Assert.False(timer.gameObject.activeSelf);
+		Assert.False(PlayerMenus.GetMenuWithName("Conversation").IsEnabled());
+		Assert.Equal(5, GameObject.Find("DefaultConversation").GetComponent<Conversation>().lastOption);
+	}
+
+	[Fact]
+	public void LinesAreSpokenInTurnWithTheirWaitsBeforeTheListGoesOn()
+	{
+		NPC wade = Setup();
+		ActionSpeechMultiple lines = ScriptableObject.CreateInstance<ActionSpeechMultiple>();
+		lines.nLines = 2;
+		lines.speaker[0] = KickStarter.player;
+		lines.speaker[1] = wade;
+		lines.messageText[0] = "Hello?";
+		lines.messageText[1] = "Go away.";
+		lines.lWaitTimes[0] = 1f;
+		lines.lWaitTimes[1] = 0.5f;
+		Run(lines, TestGame.FlagList((ePuzzleFlag)40).actions[0]);
+		Assert.Equal("Hello?", KickStarter.dialog.speechList[0].text);
+
+		TestGame.Frames(100);
+		Assert.Empty(KickStarter.dialog.speechList);
+		TestGame.Frames(60);
+		Assert.Equal(wade, KickStarter.dialog.speechList[0].speaker);
+		TestGame.Frames(110);
+		Assert.False(PuzzleFlags.IsSolved(40));
+		TestGame.Frames(30);
+		Assert.True(PuzzleFlags.IsSolved(40));
+	}
+}

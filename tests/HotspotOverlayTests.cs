@@ -1,0 +1,88 @@
+using System.Linq;
+using AC;
+using Rewired;
+using UnityEngine;
+using Xunit;
+
+public class HotspotOverlayTests
+{
+	static HotspotHighlight[] Shown(HotspotHighlightsPool pool) => pool.GetComponentsInChildren<HotspotHighlight>();
+
+	[Fact]
+	public void HoldingFlashHotspotsLabelsEveryHotspotThatIsOn()
+	{
+		TestGame.Start();
+		HotspotHighlightsPool pool = TestGame.HighlightPool();
+		TestGame.Hotspot("Door", -2f, 0f);
+		TestGame.Hotspot("Lamp", 2f, 1f);
+		TestGame.Hotspot("Hidden", 0f, 0f).TurnOff();
+		TestGame.Frames(1);
+
+		ReInput.players.GetPlayer(0).SetButton("FlashHotspots", true);
+		TestGame.Frames(2);
+
+		Assert.Equal(new[] { "Door", "Lamp" }, Shown(pool).Select(h => h.Text.text).OrderBy(t => t));
+
+		ReInput.players.GetPlayer(0).SetButton("FlashHotspots", false);
+		TestGame.Frames(30);
+
+		Assert.Empty(Shown(pool));
+	}
+
+	[Fact]
+	public void MenusThatHideRoomHighlightsAndPausingClearTheLabels()
+	{
+		TestGame.Start();
+		HotspotHighlightsPool pool = TestGame.HighlightPool();
+		TestGame.Hotspot("Door", -2f, 0f);
+		TestGame.Hotspot("Lamp", 2f, 1f);
+		Menu map = PlayerMenus.GetMenuWithName("Locations");
+		map.hidesRoomHotspotHighlights = true;
+		ReInput.players.GetPlayer(0).SetButton("FlashHotspots", true);
+		TestGame.Frames(2);
+		Assert.Equal(2, Shown(pool).Length);
+
+		map.TurnOn(false);
+		TestGame.Frames(30);
+		Assert.Empty(Shown(pool));
+		map.TurnOff(false);
+		TestGame.Frames(2);
+		Assert.Equal(2, Shown(pool).Length);
+
+		KickStarter.stateHandler.gameState = GameState.Paused;
+		TestGame.Frames(2);
+		Assert.Empty(Shown(pool));
+	}
+
+	[Fact]
+	public void AutoLayoutGroupsNearbyEqualLabelsAndSpacesOverlappingOnes()
+	{
+		TestGame.Start();
+		GameObject layout = new GameObject("Layout");
+		layout.transform.localScale = Vector3.one / HotspotAutoLayout.CanvasScaling;
+		GameObject texts = TestGame.Child(layout, "Texts"), points = TestGame.Child(layout, "Points"), lines = TestGame.Child(layout, "Lines");
+		for (int i = 0; i < 4; i++)
+		{
+			TestGame.Child(texts, "Text", typeof(UnityEngine.UI.Text), typeof(BoxCollider2D)).layer = LayerMask.NameToLayer("HotspotHighlight");
+			TestGame.Child(points, "Point", typeof(UnityEngine.UI.Image));
+			TestGame.Child(lines, "Line", typeof(UnityEngine.UI.Image));
+		}
+		TestGame.Hotspot("Rock", 0f, 0f);
+		TestGame.Hotspot("Tree", 0.5f, 0f);
+		TestGame.Hotspot("Rock", 1f, 0f);
+		TestGame.Hotspot("Rock", 9f, 0f);
+		HotspotAutoLayout auto = layout.AddComponent<HotspotAutoLayout>();
+		auto.Texts = texts.transform;
+		auto.Points = points.transform;
+		auto.Lines = lines.transform;
+		auto.TextOffsetDistanceAffect = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 0f));
+		TestGame.Frames(200);
+
+		BoxCollider2D[] labels = texts.GetComponentsInChildren<BoxCollider2D>();
+		Assert.Equal(new[] { "Rock", "Rock", "Tree" }, labels.Select(c => c.GetComponent<UnityEngine.UI.Text>().text).OrderBy(t => t));
+		Assert.Equal(4, points.GetComponentsInChildren<UnityEngine.UI.Image>().Length);
+		ContactFilter2D filter = new ContactFilter2D();
+		filter.SetLayerMask(LayerMask.GetMask("HotspotHighlight"));
+		Assert.All(labels, c => Assert.Equal(0, c.OverlapCollider(filter, new Collider2D[4])));
+	}
+}

@@ -1,0 +1,53 @@
+using System.Collections.Generic;
+using AC;
+using UnityEngine;
+using Xunit;
+
+public class InventoryActionsTests
+{
+	static void Run(params AC.Action[] actions)
+	{
+		ActionList list = new GameObject("List").AddComponent<ActionList>();
+		list.actions = new List<AC.Action>(actions);
+		list.Interact();
+		TestGame.Frames(5);
+	}
+
+	[Fact]
+	public void DisableGreysTheBagAndEnableBringsItBack()
+	{
+		TestGame.Start();
+		ToggleInv bag = TestGame.Bag();
+		KickStarter.runtimeInventory.Add(0, 1, false);
+		TestGame.Frames(2);
+
+		Run(ScriptableObject.CreateInstance<ActionInvDisable>());
+		Assert.True(GlobalVariables.GetBooleanValue("IsInvDisabled"));
+		Assert.Same(bag.sprBagDisabled, bag.thisButton.image.sprite);
+		Assert.False(PlayerMenus.GetElementWithName("InGame", "InvButton").IsVisible);
+
+		Run(ScriptableObject.CreateInstance<ActionInvEnable>());
+		Assert.False(GlobalVariables.GetBooleanValue("IsInvDisabled"));
+		Assert.Same(bag.sprBagClosed, bag.thisButton.image.sprite);
+		Assert.True(PlayerMenus.GetElementWithName("InGame", "InvButton").IsVisible);
+	}
+
+	[Fact]
+	public void RelabelAndStashChangeTheHeldItems()
+	{
+		TestGame.Start();
+		KickStarter.runtimeInventory.Add(0, 1, false);
+		KickStarter.runtimeInventory.Add(12, 3, false);
+		ActionInventoryRelabel relabel = ActionInventoryRelabel.CreateNew_Relabel(12, "Old report");
+		Run(relabel);
+		Assert.Equal("Old report", KickStarter.runtimeInventory.GetItem(12).altLabel);
+
+		InventoryStash stash = new GameObject("Stash").AddComponent<InventoryStash>();
+		stash.StashInventory();
+		Assert.Empty(KickStarter.runtimeInventory.localItems);
+		KickStarter.runtimeInventory.Add(18, 1, false);
+		stash.StashInventory();
+		stash.RetrieveInventory();
+		Assert.Equal(new[] { 0, 12 }, KickStarter.runtimeInventory.localItems.ConvertAll(i => i.id));
+	}
+}

@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using AC;
+using UnityEngine;
+using Xunit;
+
+public class LocationTests
+{
+	// Sets location 4's state, then branches on it: a sprite per output.
+	static string SetAndCheck(ActionLocation.eLocState state)
+	{
+		SpriteRenderer marker = new GameObject("Marker").AddComponent<SpriteRenderer>();
+		ActionLocation set = ScriptableObject.CreateInstance<ActionLocation>();
+		set.iLocation = 4;
+		set.NewState = state;
+		ActionGetLocState get = ScriptableObject.CreateInstance<ActionGetLocState>();
+		get.iLocation = 4;
+		ActionList list = new GameObject("List").AddComponent<ActionList>();
+		list.actions = new List<AC.Action> { set, get };
+		foreach (string name in new[] { "Enabled", "Disabled", "GreyedOut" })
+		{
+			get.endings.Add(new ActionEnd { resultAction = ResultAction.Skip, skipAction = list.actions.Count });
+			ActionSetSprite mark = ScriptableObject.CreateInstance<ActionSetSprite>();
+			mark.spriteRendererOb = marker.gameObject;
+			mark.sprite = new Sprite { name = name };
+			mark.endings.Add(new ActionEnd(true));
+			list.actions.Add(mark);
+		}
+		list.Interact();
+		TestGame.Frames(3);
+		return marker.sprite.name;
+	}
+
+	[Fact]
+	public void LocationStateIsSetAndBranchedOn()
+	{
+		TestGame.Start();
+		LocationHandler.Reset();
+		Assert.False(LocationHandler.lLocations[4].bUnlocked);
+
+		Assert.Equal("Enabled", SetAndCheck(ActionLocation.eLocState.Enabled));
+		Assert.True(LocationHandler.lLocations[4].bUnlocked);
+		Assert.Equal("GreyedOut", SetAndCheck(ActionLocation.eLocState.GreyedOut));
+		Assert.True(LocationHandler.lLocations[4].bUnlocked);
+		Assert.Equal("Disabled", SetAndCheck(ActionLocation.eLocState.Disabled));
+		Assert.False(LocationHandler.lLocations[4].bUnlocked);
+		Assert.False(LocationHandler.lLocations[4].bGreyedOut);
+	}
+}

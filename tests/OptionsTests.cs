@@ -1,0 +1,111 @@
+using AC;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.U2D;
+using UnityEngine.UI;
+using Xunit;
+
+public class OptionsTests
+{
+	static Menu options;
+
+	// The Options menu's canvas with its buttons and toggles, and the window root of its settings.
+	static GameObject OptionsWindow()
+	{
+		TestGame.Start();
+		GameObject canvas = new GameObject("OptionsUI", typeof(Canvas));
+		foreach (string name in new[] { "LanguageLeft", "LanguageRight", "ResolutionApply" })
+			TestGame.Child(canvas, name, typeof(Button));
+		TestGame.Child(canvas, "Fullscreen", typeof(Toggle));
+		options = PlayerMenus.GetMenuWithName("Options");
+		options.LoadUnityUI(canvas.GetComponent<Canvas>());
+		options.TurnOn(false);
+		GameObject root = TestGame.Child(canvas, "Window");
+		root.SetActive(false);
+		GameObject language = TestGame.Child(root, "Language");
+		TestGame.Vars(language, "LanguageText");
+		language.AddComponent<LanguageSelection>().SetLanguageText = language.AddComponent<CallAL>();
+		return root;
+	}
+
+	static void Click(string element) => options.GetElementWithName(element).ProcessClick(options, 0, MouseState.SingleClick);
+
+	[Fact]
+	public void LanguageStepsAndWrapsAndTheFontFollows()
+	{
+		GameObject root = OptionsWindow();
+		Text text = TestGame.Child(root, "Label", typeof(Text)).GetComponent<Text>();
+		Font regular = new Font(), chinese = new Font();
+		text.font = regular;
+		text.fontSize = 8;
+		text.gameObject.AddComponent<LanguageFontSwitcher>();
+		KickStarter.speechManager.languageFonts[8] = chinese;
+		root.SetActive(true);
+		TestGame.Frames(1);
+		Variables vars = root.GetComponentInChildren<Variables>();
+
+		Click("LanguageLeft");
+		Assert.Equal(8, Options.GetLanguage());
+		Assert.Equal("Chinese", vars.GetVariable("LanguageText").TextValue);
+		Assert.Same(chinese, text.font);
+		Assert.Equal(13, text.fontSize);
+
+		root.GetComponentInChildren<LanguageSelection>().OnMove(new AxisEventData(EventSystem.current) { moveDir = MoveDirection.Right });
+		Assert.Equal(0, Options.GetLanguage());
+		Assert.Same(regular, text.font);
+		Assert.Equal(8, text.fontSize);
+	}
+
+	[Fact]
+	public void ResolutionAppliesAndDefaultsResetEverySetting()
+	{
+		GameObject root = OptionsWindow();
+		TestGame.Child(root, "Resolution", typeof(Text)).AddComponent<ResolutionSelection>().Text = root.transform.Find("Resolution").GetComponent<Text>();
+		TestGame.Child(root, "Volumes").AddComponent<ResetVolumes>();
+		TestGame.Child(root, "Speech").AddComponent<SetNoSpeechTimeout>();
+		TestGame.Child(root.transform.parent.gameObject, "Defaults").AddComponent<SetDefaults>().WindowRoot = root;
+		root.SetActive(true);
+		TestGame.Frames(1);
+		Click("LanguageRight");
+		Click("NoSpeechTimeout");
+		((MenuSlider)options.GetElementWithName("MusicSlider")).ChangeValue(.1f);
+		Assert.True(GlobalVariables.GetBooleanValue(11));
+		Assert.True(KickStarter.speechManager.displayForever);
+
+		Click("ResolutionLeft");
+		Assert.Equal("1280 x 720", root.transform.Find("Resolution").GetComponent<Text>().text);
+		Assert.True(options.GetElementWithName("ResolutionApply").IsVisible);
+		Click("ResolutionApply");
+		Assert.Equal(1280, Screen.width);
+		Assert.False(options.GetElementWithName("ResolutionApply").IsVisible);
+
+		Click("Defaults");
+		Assert.Equal(0, Options.GetLanguage());
+		Assert.False(GlobalVariables.GetBooleanValue(11));
+		Assert.False(KickStarter.speechManager.displayForever);
+		Assert.Equal(.6f, ((MenuSlider)options.GetElementWithName("MusicSlider")).amount);
+		Assert.Equal(1920, Screen.width);
+		Assert.True(Screen.fullScreen);
+	}
+
+	[Fact]
+	public void FramedToggleFlipsStretchAndTogglesFollowTheirVariables()
+	{
+		TestGame.Start();
+		GlobalVariables.SetBooleanValue(11, true);
+		GameObject cam = new GameObject("Camera", typeof(Camera), typeof(PixelPerfectCamera), typeof(OnToggleFramed), typeof(RuntimeManagerAdjustments));
+		cam.tag = "MainCamera";
+		Toggle toggle = new GameObject("Hints", typeof(Toggle)).GetComponent<Toggle>();
+		toggle.gameObject.AddComponent<SyncToggleWithVariable>().VariableId = 12;
+		TestGame.Frames(1);
+		Assert.True(KickStarter.speechManager.displayForever);
+
+		Menu menu = PlayerMenus.GetMenuWithName("Options");
+		menu.GetElementWithName("FramedToggle").ProcessClick(menu, 0, MouseState.SingleClick);
+		Assert.True(cam.GetComponent<PixelPerfectCamera>().stretchFill);
+
+		GlobalVariables.SetBooleanValue(12, true);
+		TestGame.Frames(1);
+		Assert.True(toggle.isOn);
+	}
+}
