@@ -223,7 +223,7 @@ public class ElementsRandomizer : MonoBehaviour
     {
         // Seeding first makes every draw below repeatable; adding or reordering random calls here
         // changes every layout for a given seed.
-
+        UnityEngine.Random.InitState(randomSeed.IntegerValue);
 
         RandomizeForeground();
         RandomizeBackground();

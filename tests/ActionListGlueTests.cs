@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using AC;
 using UnityEngine;
@@ -36,5 +37,137 @@ public class ActionListGlueTests
 		list.Interact();
 		TestGame.Frames(5);
 		Assert.True(PuzzleFlags.IsSolved(62));
+	}
+
+	// A scene's scripted sequence: Wade speaks, a wait, then the scene's flag.
+	class Visit : ExtendedScript
+	{
+		public int Flag = 62;
+		public void Play(AC.Action caller) { Execute(Scene(), caller); }
+
+		IEnumerator Scene()
+		{
+			yield return GetChar("Wade").GSay("You came back.");
+			yield return Wait(1f);
+			PuzzleFlags.SetSolved(Flag);
+			yield return Finish();
+		}
+	}
+
+	static T Act<T>(System.Action<T> set) where T : AC.Action
+	{
+		T action = ScriptableObject.CreateInstance<T>();
+		set(action);
+		return action;
+	}
+
+	static ActionList List(params AC.Action[] actions)
+	{
+		ActionList list = new GameObject("List").AddComponent<ActionList>();
+		list.actions = new List<AC.Action>(actions);
+		list.Interact();
+		TestGame.Frames(5);
+		return list;
+	}
+
+	[Fact]
+	public void AScriptedSequenceHoldsItsListUntilFinishedOrSkipped()
+	{
+		TestGame.Start();
+		new GameObject("Wade").AddComponent<NPC>();
+		Visit visit = new GameObject("Visit").AddComponent<Visit>();
+		AC.Action play = Act<ActionExecuteScript>(a => { a.linkedObject = visit.gameObject; a.FuncName = "Play"; });
+		ActionList list = List(play, TestGame.FlagList((ePuzzleFlag)40).actions[0]);
+		Assert.Equal("You came back.", KickStarter.dialog.speechList[0].text);
+		TestGame.Frames(120);
+		Assert.False(PuzzleFlags.IsSolved(62) || PuzzleFlags.IsSolved(40));
+		TestGame.Frames(40);
+		Assert.True(PuzzleFlags.IsSolved(62));
+		Assert.True(PuzzleFlags.IsSolved(40));
+
+		visit.Flag = 63;
+		list.actions[1] = TestGame.FlagList((ePuzzleFlag)41).actions[0];
+		list.Interact();
+		TestGame.Frames(2);
+		list.Skip();
+		TestGame.Frames(3);
+		Assert.Empty(KickStarter.dialog.speechList);
+		Assert.True(PuzzleFlags.IsSolved(63));
+		Assert.True(PuzzleFlags.IsSolved(41));
+		Assert.False(ExtendedScript.bSkipping);
+	}
+
+	[Fact]
+	public void ACanvasFadesInWhileTheListWaitsAndOutWithoutWaiting()
+	{
+		TestGame.Start();
+		GameObject panel = new GameObject("Panel", typeof(CanvasGroup));
+		panel.AddComponent<CanvasFader>().FadeTime = 0.5f;
+		CanvasFadeIn fadeIn = panel.AddComponent<CanvasFadeIn>();
+		CanvasFadeOut fadeOut = panel.AddComponent<CanvasFadeOut>();
+		CanvasGroup group = panel.GetComponent<CanvasGroup>();
+		group.alpha = 0f;
+		TestGame.Frames(1);
+		List(Act<ActionExecuteWaitableScript>(a => { a.WaitableScript = fadeIn; a.willWait = true; }), TestGame.FlagList((ePuzzleFlag)40).actions[0],
+			Act<ActionExecuteWaitableScript>(a => a.WaitableScript = fadeOut), TestGame.FlagList((ePuzzleFlag)62).actions[0]);
+		Assert.InRange(group.alpha, 0.05f, 0.95f);
+		Assert.False(PuzzleFlags.IsSolved(40));
+
+		TestGame.Frames(30);
+		Assert.True(PuzzleFlags.IsSolved(62));
+		Assert.True(group.alpha > 0.5f);
+		TestGame.Frames(35);
+		Assert.Equal(0f, group.alpha);
+	}
+
+	[Fact]
+	public void HotspotInteractionsAreChangedPerButtonAndBranchedOn()
+	{
+		TestGame.Start();
+		Hotspot hotspot = TestGame.Hotspot("Door", 0f, 0f);
+		hotspot.useButtons.Add(new HotspotButton());
+		hotspot.invButtons.Add(new HotspotButton());
+		hotspot.invButtons.Add(new HotspotButton());
+		hotspot.unhandledInvButton = new HotspotButton();
+		ActionHotspotCheckPlayerAction check = Act<ActionHotspotCheckPlayerAction>(a => a.hotspot = hotspot);
+		check.endings.AddRange(new[] { new ActionEnd(true), new ActionEnd(true), new ActionEnd { resultAction = ResultAction.Skip, skipAction = 7 } });
+		List(Act<ActionHotspotChangeInteraction>(a => { a.hotspot = hotspot; a.changeType = Enabled.ChangePlayerAction; a.playerAction = PlayerAction.WalkTo; }),
+			Act<ActionHotspotChangeInteraction>(a => { a.hotspot = hotspot; a.interactionType = InteractionType.Inventory; a.invID = 1; a.changeType = Enabled.Disable; }),
+			Act<ActionHotspotChangeInteraction>(a => { a.hotspot = hotspot; a.interactionType = InteractionType.Inventory; a.invID = 2; a.changeType = Enabled.ChangePlayerAction; a.playerAction = PlayerAction.WalkToMarker; }),
+			Act<ActionHotspotChangeInteraction>(a => { a.hotspot = hotspot; a.interactionType = InteractionType.Inventory; a.invID = 3; a.changeType = Enabled.ChangePlayerAction; a.playerAction = PlayerAction.TurnToFace; }),
+			Act<ActionSetHotspotIcon>(a => { a.hotspot = hotspot; a.icon = TestGame.Sprite("Door"); }),
+			check, TestGame.FlagList((ePuzzleFlag)40).actions[0], TestGame.FlagList((ePuzzleFlag)62).actions[0]);
+
+		Assert.True(PuzzleFlags.IsSolved(62));
+		Assert.False(PuzzleFlags.IsSolved(40));
+		Assert.False(hotspot.invButtons[0].isDisabled);
+		Assert.True(hotspot.invButtons[1].isDisabled);
+		Assert.Equal(PlayerAction.TurnToFace, hotspot.invButtons[0].playerAction);
+		Assert.Equal(PlayerAction.TurnToFace, hotspot.unhandledInvButton.playerAction);
+		Assert.True(hotspot.unhandledInvButton.faceAfter);
+		Assert.Equal("Door", hotspot.customControllerIcon.texture.name);
+	}
+
+	[Fact]
+	public void AnObjectEnabledWhenCloseEnoughRunsItsOwnList()
+	{
+		TestGame.Start();
+		GameObject door = new GameObject("Door");
+		door.SetActive(false);
+		GameObject light = TestGame.Child(door, "Light");
+		light.SetActive(false);
+		door.AddComponent<CallALOnEnable>().ALToRun = TestGame.FlagList((ePuzzleFlag)40);
+		GameObject player = new GameObject("Player");
+		player.transform.position = new Vector3(3f, 0f, 0f);
+		ActionDistCheck near = Act<ActionDistCheck>(a => { a.obFirst = player; a.obSecond = door; a.dist = 2f; });
+		near.endings.AddRange(new[] { new ActionEnd(), new ActionEnd(true) });
+		AC.Action enable = Act<ActionEnable>(a => { a.obToAffect = door; a.bEnabled = true; a.affectChildren = true; });
+		List(near, enable);
+		Assert.False(door.activeSelf);
+
+		player.transform.position = new Vector3(1f, 1f, 0f);
+		List(near, enable);
+		Assert.True(light.activeSelf);
+		Assert.True(PuzzleFlags.IsSolved(40));
 	}
 }

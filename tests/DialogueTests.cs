@@ -70,6 +70,7 @@ public class DialogueTests
 		Canvas canvas = new GameObject("DisplayBottom").AddComponent<Canvas>();
 		TestGame.Vars(canvas.gameObject, "DisplayTime FadeTime");
 		GameObject text = TestGame.Child(canvas.gameObject, "TextBottom", typeof(RectTransform), typeof(Text));
+		text.SetActive(false);
 		TextBottomTimer timer = text.AddComponent<TextBottomTimer>();
 		timer.Variables = canvas.GetComponent<Variables>();
 		timer.textTransform = (RectTransform)text.transform;
@@ -109,6 +110,7 @@ public class DialogueTests
 	public void OptionsShareTheWidestWidthUpTo200AndSwitchingInputLaysThemOutAgain()
 	{
 		NPC wade = Setup();
+		TestGame.HighlightPool();
 		AlignDialogueOptions align = new GameObject("ConversationUI").AddComponent<AlignDialogueOptions>();
 		for (int i = 0; i < align.lButtons.Length; i++)
 		{
@@ -176,5 +178,17 @@ public class DialogueTests
 		Assert.False(PuzzleFlags.IsSolved(40));
 		TestGame.Frames(30);
 		Assert.True(PuzzleFlags.IsSolved(40));
+	}
+
+	[Fact]
+	public void VoiceClipsAreNamedAfterTheSpeakerAndTheLinesTag()
+	{
+		TestGame.Start();
+		KickStarter.speechManager.lines.Add(new SpeechLine { lineID = 900, owner = "CharMarcus", text = "&012 MARCUS: Hello there." });
+		KickStarter.speechManager.lines.Add(new SpeechLine { lineID = 901, owner = "CharMarcus", text = "MARCUS: No tag." });
+		KickStarter.speechManager.lines.Add(new SpeechLine { lineID = 902, text = "&013 Nobody." });
+		Record record = new Record { DialogueLines = new List<string> { "&012 MARCUS: Hello there.", "MARCUS: No tag.", "&013 Nobody." } };
+		record.LoadResources();
+		Assert.Equal(new[] { "Speech/Marcus/MARC012", null, null }, record.Clips.ConvertAll(clip => clip?.name));
 	}
 }

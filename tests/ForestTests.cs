@@ -227,4 +227,22 @@ public class ForestTests
 		Assert.True(detector.audioSource.pitch > pitch);
 		Assert.True(PuzzleFlags.IsSolved(40));
 	}
+
+	[Fact]
+	public void MedleyKeepsClearOfTheWaysInAndOut()
+	{
+		TestGame.Start();
+		LocalVariables vars = Vars(false, "NORTH");
+		vars.localVars[0].TextValue = "EAST";
+		MedleyAlignment medley = new GameObject("Medley").AddComponent<MedleyAlignment>();
+		AutoAlignAspectWithPivot align = medley.gameObject.AddComponent<AutoAlignAspectWithPivot>();
+		align.align = AutoAlignAspectWithPivot.Align.AlignUpRight;
+		TestGame.Frames(1);
+		Send(medley.gameObject, "Align");
+		Assert.Equal(AutoAlignAspectWithPivot.Align.AlignDownLeft, align.align);
+		Assert.Equal(Vector2.zero, medley.GetComponent<RectTransform>().pivot);
+		vars.localVars[2].BooleanValue = true;
+		Send(medley.gameObject, "Align");
+		Assert.Equal(AutoAlignAspectWithPivot.Align.AlignDownRight, align.align);
+	}
 }

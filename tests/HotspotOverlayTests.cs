@@ -61,16 +61,17 @@ public class HotspotOverlayTests
 		GameObject layout = new GameObject("Layout");
 		layout.transform.localScale = Vector3.one / HotspotAutoLayout.CanvasScaling;
 		GameObject texts = TestGame.Child(layout, "Texts"), points = TestGame.Child(layout, "Points"), lines = TestGame.Child(layout, "Lines");
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < 5; i++)
 		{
 			TestGame.Child(texts, "Text", typeof(UnityEngine.UI.Text), typeof(BoxCollider2D)).layer = LayerMask.NameToLayer("HotspotHighlight");
 			TestGame.Child(points, "Point", typeof(UnityEngine.UI.Image));
 			TestGame.Child(lines, "Line", typeof(UnityEngine.UI.Image));
 		}
 		TestGame.Hotspot("Rock", 0f, 0f);
-		TestGame.Hotspot("Tree", 0.5f, 0f);
 		TestGame.Hotspot("Rock", 1f, 0f);
-		TestGame.Hotspot("Rock", 9f, 0f);
+		TestGame.Hotspot("Tree", 5f, 0f);
+		TestGame.Hotspot("Bush", 5.1f, 0f);
+		TestGame.Hotspot("Fern", 5.2f, 0f);
 		HotspotAutoLayout auto = layout.AddComponent<HotspotAutoLayout>();
 		auto.Texts = texts.transform;
 		auto.Points = points.transform;
@@ -79,10 +80,10 @@ public class HotspotOverlayTests
 		TestGame.Frames(200);
 
 		BoxCollider2D[] labels = texts.GetComponentsInChildren<BoxCollider2D>();
-		Assert.Equal(new[] { "Rock", "Rock", "Tree" }, labels.Select(c => c.GetComponent<UnityEngine.UI.Text>().text).OrderBy(t => t));
-		Assert.Equal(4, points.GetComponentsInChildren<UnityEngine.UI.Image>().Length);
+		Assert.Equal(new[] { "Bush", "Fern", "Rock", "Tree" }, labels.Select(c => c.GetComponent<UnityEngine.UI.Text>().text).OrderBy(t => t));
+		Assert.Equal(5, points.GetComponentsInChildren<UnityEngine.UI.Image>().Length);
 		ContactFilter2D filter = new ContactFilter2D();
 		filter.SetLayerMask(LayerMask.GetMask("HotspotHighlight"));
-		Assert.All(labels, c => Assert.Equal(0, c.OverlapCollider(filter, new Collider2D[4])));
+		Assert.All(labels, c => Assert.Equal(0, c.OverlapCollider(filter, new Collider2D[5])));
 	}
 }

@@ -11,6 +11,7 @@ public class InputMethodTests
 	public void JoystickButtonSwitchesToControllerGlyphsAndAKeySwitchesBack()
 	{
 		TestGame.Start();
+		TestGame.HighlightPool();
 		ControllerButtonImages images = ScriptableObject.CreateInstance<ControllerButtonImages>();
 		images.ControllerImages = new List<ButtonImages> { new ButtonImages { ControllerType = "Xbox", AButton = TestGame.Sprite("XboxA") } };
 		GameObject button = new GameObject("Button", typeof(Button));
@@ -52,6 +53,7 @@ public class InputMethodRulesTests
 	public void SticksNeedHalfASecondF12IsIgnoredAndChecksBranchByTypeAndMethod()
 	{
 		TestGame.Start();
+		TestGame.HighlightPool();
 		Rewired.Player player = ReInput.players.GetPlayer(0);
 		player.SetAxis("Horizontal", 0.5f, ControllerType.Joystick);
 		TestGame.Frames(20);

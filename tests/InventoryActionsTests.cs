@@ -50,4 +50,56 @@ public class InventoryActionsTests
 		stash.RetrieveInventory();
 		Assert.Equal(new[] { 0, 12 }, KickStarter.runtimeInventory.localItems.ConvertAll(i => i.id));
 	}
+
+	[Fact]
+	public void ALockKeepsTheBagUpThroughTheNextCutsceneButNotAPauseUntilReleased()
+	{
+		TestGame.Start();
+		ToggleInv bag = TestGame.Bag();
+		KickStarter.runtimeInventory.Add(0, 1, false);
+		ActionList background = new GameObject("Background").AddComponent<ActionList>();
+		background.actionListType = ActionListType.RunInBackground;
+		background.actions.Add(ScriptableObject.CreateInstance<ActionInvLock>());
+		background.Interact();
+		TestGame.Frames(2);
+		KickStarter.stateHandler.StartCutscene();
+		TestGame.Frames(2);
+		Assert.Same(bag.sprBagClosed, bag.thisButton.image.sprite);
+
+		Run(ScriptableObject.CreateInstance<ActionInvUnlock>());
+		Assert.Same(bag.sprBagDisabled, bag.thisButton.image.sprite);
+		KickStarter.stateHandler.EndCutscene();
+		TestGame.Frames(2);
+		Assert.Same(bag.sprBagClosed, bag.thisButton.image.sprite);
+
+		background.Interact();
+		TestGame.Frames(2);
+		KickStarter.stateHandler.gameState = GameState.Paused;
+		TestGame.Frames(2);
+		Assert.Same(bag.sprBagDisabled, bag.thisButton.image.sprite);
+	}
+
+	[Fact]
+	public void UsingAnItemInPlaceTakesItFromItsHotspotUntilThatItemIsDropped()
+	{
+		TestGame.Start();
+		KickStarter.inventoryManager.items.Add(new InvItem { id = 50, label = "iKey", binID = 1 });
+		KickStarter.inventoryManager.items.Add(new InvItem { id = 51, label = "iLighter", binID = 1 });
+		Hotspot drawer = TestGame.Hotspot("Drawer", 0f, 0f);
+		drawer.gameObject.AddComponent<ItemInHotspot>().itemID = 1;
+		ActionUseInvInPlace use = ScriptableObject.CreateInstance<ActionUseInvInPlace>();
+		use.hotspot = drawer;
+		Run(use);
+		TestGame.Frames(15);
+		Assert.Equal(51, KickStarter.runtimeInventory.SelectedItem.id);
+		Assert.Null(KickStarter.runtimeInventory.GetItem(51));
+		Assert.False(drawer.IsOn());
+
+		KickStarter.runtimeInventory.SelectItem(KickStarter.inventoryManager.GetItem(50));
+		KickStarter.runtimeInventory.SetNull();
+		Assert.False(drawer.IsOn());
+		KickStarter.runtimeInventory.SelectItem(KickStarter.inventoryManager.GetItem(51));
+		KickStarter.runtimeInventory.SetNull();
+		Assert.True(drawer.IsOn());
+	}
 }

@@ -129,4 +129,53 @@ public class InventoryTests
 		TestGame.Frames(2);
 		Assert.Null(desktop.GetComponentInChildren<Text>());
 	}
+
+	[Fact]
+	public void AnItemDroppedOnAHighlightedSceneButtonRunsItsInteractionElseAnUnhandledOne()
+	{
+		TestGame.Start();
+		KickStarter.runtimeInventory.Add(0, 1, false);
+		KickStarter.runtimeInventory.Add(12, 1, false);
+		KickStarter.runtimeInventory.Add(18, 1, false);
+		GameObject drawer = new GameObject("Drawer", typeof(RectTransform), typeof(Image), typeof(CustomButton), typeof(Hotspot), typeof(ButtonInvHandler));
+		drawer.GetComponent<Hotspot>().invButtons.Add(new HotspotButton { invID = 0, assetFile = TestGame.FlagList((ePuzzleFlag)40) });
+		KickStarter.inventoryManager.GetItem(12).unhandledActionList = TestGame.FlagList((ePuzzleFlag)1);
+		GameObject box = new GameObject("Box", typeof(RectTransform), typeof(Image), typeof(CustomToggle), typeof(Hotspot), typeof(ToggleInvHandler));
+		KickStarter.runtimeInventory.unhandledHotspot = TestGame.FlagList((ePuzzleFlag)62);
+		void Drop(int id, Selectable on)
+		{
+			if (on) on.OnPointerEnter(new PointerEventData(null));
+			KickStarter.runtimeInventory.SelectItem(KickStarter.runtimeInventory.GetItem(id));
+			KickStarter.runtimeInventory.SetNull();
+			TestGame.Frames(3);
+		}
+
+		Drop(0, null);
+		Assert.False(PuzzleFlags.IsSolved(40));
+		Drop(0, drawer.GetComponent<CustomButton>());
+		Assert.True(PuzzleFlags.IsSolved(40));
+		Assert.False(drawer.GetComponent<CustomButton>().isHighlighted);
+		Drop(12, drawer.GetComponent<CustomButton>());
+		Assert.True(PuzzleFlags.IsSolved(1));
+		Drop(18, box.GetComponent<CustomToggle>());
+		Assert.True(PuzzleFlags.IsSolved(62));
+	}
+
+	[Fact]
+	public void RenamingAFileErasesItsLabelThenTypesTheNewName()
+	{
+		TestGame.Start();
+		KickStarter.runtimeInventory.Add(41, 1, false);
+		GameObject desk = new GameObject("Desk");
+		RewriteFilename rewrite = desk.AddComponent<RewriteFilename>();
+		rewrite.WritingNameUpdate = TestGame.Vars(desk, "IsWritingFileName");
+		rewrite.WritingNameUpdate.GetVariable("IsWritingFileName").SetValue(1);
+		InvItem picture = KickStarter.runtimeInventory.GetItem(41);
+		rewrite.ChangeName(41);
+		TestGame.Frames(60);
+		Assert.Equal("", picture.altLabel);
+		TestGame.Frames(300);
+		Assert.Equal("bright_picture.bmp", picture.GetLabel(0));
+		Assert.Equal(0, rewrite.WritingNameUpdate.GetVariable("IsWritingFileName").IntegerValue);
+	}
 }

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using AC;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 public class LocationTests
@@ -44,5 +46,28 @@ public class LocationTests
 		Assert.Equal("Disabled", SetAndCheck(ActionLocation.eLocState.Disabled));
 		Assert.False(LocationHandler.lLocations[4].bUnlocked);
 		Assert.False(LocationHandler.lLocations[4].bGreyedOut);
+	}
+
+	[Fact]
+	public void SelectedLocationShowsItsLabelOnController()
+	{
+		TestGame.Start();
+		KickStarter.settingsManager.inputMethod = InputMethod.KeyboardOrController;
+		MenuButton church = ScriptableObject.CreateInstance<MenuButton>();
+		church.title = "Church";
+		church.hotspotLabel = "Church of the Saints";
+		PlayerMenus.GetMenuWithName("Locations").elements.Add(church);
+		EventSystem events = new GameObject("EventSystem").AddComponent<EventSystem>();
+		LocationTextHighlight button = new GameObject("Church").AddComponent<LocationTextHighlight>();
+		button.Highlight = new GameObject("Highlight").transform;
+		button.Highlight.gameObject.AddComponent<Text>();
+		TestGame.Frames(1);
+		button.Highlight.gameObject.SetActive(false);
+
+		events.SetSelectedGameObject(button.gameObject);
+		Assert.True(button.Highlight.gameObject.activeSelf);
+		Assert.Equal("Church of the Saints", button.Highlight.GetComponent<Text>().text);
+		events.SetSelectedGameObject(null);
+		Assert.False(button.Highlight.gameObject.activeSelf);
 	}
 }

@@ -108,4 +108,33 @@ public class OptionsTests
 		TestGame.Frames(1);
 		Assert.True(toggle.isOn);
 	}
+
+	[Fact]
+	public void NetworkSettingMovesPressTheDesktopButtons()
+	{
+		TestGame.Start();
+		Menu desktop = PlayerMenus.GetMenuWithName("ComputerDesktop");
+		GameObject canvas = new GameObject("DesktopUI", typeof(Canvas));
+		foreach (string name in new[] { "NetLeft", "NetRight", "NetRoot" })
+		{
+			MenuButton button = ScriptableObject.CreateInstance<MenuButton>();
+			button.title = name;
+			button.buttonClickType = AC_ButtonClickType.RunActionList;
+			button.actionList = TestGame.FlagList((ePuzzleFlag)(name == "NetLeft" ? 6 : 7));
+			desktop.elements.Add(button);
+			TestGame.Child(canvas, name, typeof(Button));
+		}
+		desktop.LoadUnityUI(canvas.GetComponent<Canvas>());
+		desktop.TurnOn(false);
+		NetworkSettingSelection network = TestGame.Child(canvas, "Network").AddComponent<NetworkSettingSelection>();
+		network.LeftButtonName = "NetLeft";
+		network.RightButtonName = "NetRight";
+		network.RootName = "NetRoot";
+		TestGame.Frames(1);
+
+		network.OnMove(new AxisEventData(EventSystem.current) { moveDir = MoveDirection.Left });
+		TestGame.Frames(3);
+		Assert.True(PuzzleFlags.IsSolved(6));
+		Assert.False(PuzzleFlags.IsSolved(7));
+	}
 }

@@ -61,6 +61,7 @@ public class SaveLoadTests
 		Assert.True(PuzzleFlags.IsSolved(1));
 		Assert.Equal("Unnamed", SaveSystem.GetSaveSlotLabel(0));
 		Assert.NotNull(ui.GetComponent<SaveGameScreenshot>().Image.texture);
+		Assert.Equal(new Vector2(400, 225), ui.GetComponent<SaveGameScreenshot>().Border.GetComponent<RectTransform>().sizeDelta);
 
 		GlobalVariables.SetIntegerValue(0, 5);
 		ui.GetComponent<LoadGame>().Load(0);
@@ -149,6 +150,9 @@ public class SaveLoadTests
 		poster.AddComponent<TranslatedImage>().Translations = new TranslationImages { english = AssetLoader.RetrieveSprites("PosterEn") };
 		poster.AddComponent<RememberTranslatedImage>().constantID = 5;
 		poster.SetActive(true);
+		Char kathy = new GameObject("Kathy").AddComponent<Char>();
+		kathy.portraitIcon.texture = new Texture2D(1, 1) { name = "Happy" };
+		kathy.gameObject.AddComponent<RememberPortrait>().constantID = 6;
 		SaveSystem.SaveNewGame(true, "R", null);
 
 		door.SetActive(false);
@@ -156,6 +160,7 @@ public class SaveLoadTests
 		tint.color = Color.white;
 		label.label = "Changed";
 		poster.GetComponent<TranslatedImage>().Translations = new TranslationImages();
+		kathy.portraitIcon.texture = null;
 		SaveSystem.LoadGame(0);
 
 		Assert.True(door.activeSelf);
@@ -163,5 +168,34 @@ public class SaveLoadTests
 		Assert.Equal(Color.red, tint.color);
 		Assert.Equal("Saved", label.label);
 		Assert.Equal("PosterEn", poster.GetComponent<TranslatedImage>().sprite.name);
+		Assert.Equal("Happy", kathy.portraitIcon.texture.name);
+	}
+
+	[Fact]
+	public void SavesListScrollsToTheSaveHighlightedByController()
+	{
+		TestGame.Start();
+		KickStarter.settingsManager.inputMethod = InputMethod.KeyboardOrController;
+		new GameObject("EventSystem", typeof(UnityEngine.EventSystems.EventSystem));
+		GameObject list = new GameObject("Saves", typeof(ScrollRect));
+		MenuSavesList saves = (MenuSavesList)PlayerMenus.GetElementWithName("SaveLoad", "SavesList");
+		SaveGameButton[] buttons = new SaveGameButton[3];
+		for (int i = 0; i < 3; i++)
+		{
+			buttons[i] = TestGame.Child(list, "Save" + i, typeof(Image)).AddComponent<SaveGameButton>();
+			buttons[i].SetSaveIndex(saves, i);
+		}
+		list.AddComponent<FocusSelectedSave>();
+		TestGame.Frames(1);
+		Assert.Equal(1f, list.GetComponent<ScrollRect>().verticalNormalizedPosition);
+
+		UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(buttons[2].gameObject);
+		TestGame.Frames(1);
+		Assert.True(buttons[2].IsSaveHighlighted);
+		Assert.Equal(0f, list.GetComponent<ScrollRect>().verticalNormalizedPosition);
+
+		UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(buttons[1].gameObject);
+		TestGame.Frames(1);
+		Assert.Equal(.5f, list.GetComponent<ScrollRect>().verticalNormalizedPosition);
 	}
 }

@@ -86,7 +86,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void AnyKeyCallsItsListOnceAndWishlistOpensTheStorePage()
+	public void AnyKeyButTheIgnoredOneCallsItsListAndWishlistOpensTheStorePage()
 	{
 		TestGame.Start();
 		GameObject title = new GameObject("Title");

@@ -19,9 +19,12 @@ public static class TestGame
 		Engine.Reset();
 		Screen.width = 1920;
 		Screen.height = 1080;
+		typeof(AC.CustomCamera2D).GetField("AspectRatio", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, AC.AspectHelper.Aspect16by9);
 		FuryStudios.Platform.Reset();
 		PersistentDataHandler.AchievementData = PersistentDataHandler.AchievementData2 = 0;
 		Footsteps.assetBundle = null;
+		AC.KickStarter.settingsManager.inputMethod = AC.InputMethod.MouseAndKeyboard;
+		AC.KickStarter.speechManager.displayForever = false;
 		ZoomOnClick.RequestedZoomLevel = 0;
 		Input.mousePosition = Vector3.zero;
 		AC.CustomCamera2D.NativeResX = 428;

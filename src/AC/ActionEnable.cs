@@ -40,9 +40,8 @@ namespace AC
 
 				if (affectChildren)
 				{
-					// This includes the root itself. Without includeInactive, only components on
-					// active objects are returned.
-					Transform[] children = runtimeObToAffect.GetComponentsInChildren<Transform>();
+					// This includes the root itself and inactive children.
+					Transform[] children = runtimeObToAffect.GetComponentsInChildren<Transform>(true);
 					foreach (Transform child in children)
 					{
 						child.gameObject.SetActive (bEnabled);

@@ -40,7 +40,7 @@ namespace AC
 				}
 			}
 			
-			return 0.1f;
+			return 0f;
 		}
 		
 		

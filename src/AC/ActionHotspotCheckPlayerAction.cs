@@ -24,6 +24,7 @@ namespace AC
 			category = ActionCategory.Hotspot;
 			title = "Check player action";
 			description = "Branches execution based on current player action.";
+			numSockets = 4;
 
 		}
 

@@ -154,6 +154,7 @@ namespace UnityEngine
 	{
 		public static T Load<T>(string path) where T : Object
 		{
+			if (typeof(T) == typeof(AudioClip)) return new AudioClip { name = path } as T;
 			if (typeof(T) != typeof(GameObject)) return null;
 			GameObject prefab = new GameObject(path) { building = true };
 			Engine.objects.Remove(prefab);

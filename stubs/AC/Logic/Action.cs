@@ -107,6 +107,7 @@ namespace AC
 		protected T AssignFile<T> (List<ActionParameter> parameters, int _parameterID, int _constantID, T field) where T : Component
 		{
 			GameObject ob = AssignFile (parameters, _parameterID, _constantID, (field != null) ? field.gameObject : null);
+			if (field != null && ob == field.gameObject) return field;
 			return (ob != null) ? ob.GetComponent<T> () : null;
 		}
 
