@@ -70,7 +70,7 @@ public class InventoryTests
 		TestGame.Frames(1);
 		Assert.Equal(box.maxSlots, box.GetOffset());
 		Assert.True(left.isClickable);
-		Assert.Equal(box.GetLabel(0, 0), first.GetComponent<InventoryTextHighlight>().Highlight.GetComponentInChildren<Text>().text);
+		Assert.Equal("iDrowningReport", first.GetComponent<InventoryTextHighlight>().Highlight.GetComponentInChildren<Text>().text);
 		first.OnMove(new AxisEventData(EventSystem.current) { moveDir = MoveDirection.Left });
 		Assert.Equal(0, box.GetOffset());
 

@@ -40,7 +40,7 @@ namespace AC
 				}
 			}
 			
-			return 0f;
+			return 0.1f;
 		}
 		
 		

@@ -248,14 +248,16 @@ namespace AC
 		}
 	}
 
-	// Shows the player's inventory items from an offset, maxSlots at a time.
+	// Shows the player's inventory items (of the listed categories if limitToCategory) from an offset, maxSlots at a time.
 	public class MenuInventoryBox : MenuElement
 	{
 		public int maxSlots = 10;
 		public float slotSpacing;
+		public bool limitToCategory;
+		public List<int> categoryIDs = new List<int>();
 		int offset;
 
-		List<InvItem> Items => KickStarter.runtimeInventory.localItems;
+		List<InvItem> Items => limitToCategory ? KickStarter.runtimeInventory.localItems.FindAll(item => categoryIDs.Contains(item.binID)) : KickStarter.runtimeInventory.localItems;
 
 		public int GetOffset() { return offset; }
 		public void ResetOffset() { offset = 0; }
