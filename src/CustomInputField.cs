@@ -58,7 +58,7 @@ public class CustomInputField : InputField
             yield return null;
             caretPosition = text.Length;
             // Give virtual keyboard this input field as a target to write to
-            virtualKeyboardMenu.RuntimeCanvas.GetComponentInChildren<VirtualKeyboardSwitcher>().SetInputTarget(this);
+            virtualKeyboardMenu.RuntimeCanvas.GetComponentInChildren<VirtualKeyboardSwitcher>(true).SetInputTarget(this);
             virtualKeyboardMenu.TurnOn(true);
             IsShowingVirtualKeyboard = true;
             PlayerMenus.overrideExitArrow = true;

@@ -25,7 +25,7 @@ public static class Extender
 			// A temporary speech action is used only to run its Skip logic for this speaker.
 			ActionSpeech action = ScriptableObject.CreateInstance(typeof(ActionSpeech)) as ActionSpeech;
 			action.speaker = _char;
-			//XX
+			action.Skip();
 		}
 	}
 

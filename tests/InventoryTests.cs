@@ -51,7 +51,7 @@ public class InventoryTests
 	public void MoreItemsThanSlotsShowTheShiftersThatMoveAPageAndFilesAreNotCounted()
 	{
 		TestGame.Start();
-		new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
+		new GameObject("EventSystem").AddComponent<EventSystem>();
 		KickStarter.settingsManager.inputMethod = InputMethod.KeyboardOrController;
 		Inventory bar = Bar(3);
 		AC.Menu menu = PlayerMenus.GetMenuWithName("Inventory");

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using AC;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -138,5 +139,93 @@ public class NotebookTests
 		Assert.Equal(0.4f, Button("btnNote1").TextColor.a, 3);
 		Run(Act<ActionGreyOutNote>(a => { a.Note = eNote.Jimmy; a.Refresh = true; }));
 		Assert.Equal(1f, Button("btnNote1").TextColor.a, 3);
+	}
+	static Menu Menu(string name) => PlayerMenus.GetMenuWithName(name);
+
+	static void Click(string name) => Button(name).uiButton.OnPointerClick(new PointerEventData(EventSystem.current));
+
+	static ActionEnd RunFlag(int flag) => new ActionEnd { resultAction = ResultAction.RunCutscene, linkedAsset = TestGame.FlagList((ePuzzleFlag)flag) };
+
+	static T Branch<T>(T check, params int[] flags) where T : AC.Action
+	{
+		foreach (int flag in flags)
+			check.endings.Add(RunFlag(flag));
+		return check;
+	}
+
+	[Fact]
+	public void ArrowsTurnThePagesOfNotesAndStopAtTheEnds()
+	{
+		Setup();
+		for (int i = 0; i < 10; i++)
+			Notebook.m_lNotes.Add((eNote)i);
+		Run(Act<ActionOpenNotebook>(a => { a.m_bOpenLast = true; a.willWait = true; }));
+		Assert.Equal(Notebook.eNotebookPage.ePageNotes, Notebook.CurrentPage);
+		Assert.False(Button("btnNoteLeft").IsVisible);
+
+		Click("btnNoteRight");
+		Assert.Equal(Utility.GetEnumDesc((eNote)8), Button("btnNote1").label);
+		Assert.False(Button("btnNote3").IsVisible);
+		Assert.True(Button("btnNoteLeft").IsVisible);
+		Assert.False(Button("btnNoteRight").IsVisible);
+		Button("btnNoteRight").ProcessClick(Menu("Notebook"), 0, MouseState.SingleClick);
+		Assert.True(Button("btnNote1").IsVisible);
+
+		Click("btnNoteLeft");
+		Assert.Equal(Utility.GetEnumDesc((eNote)0), Button("btnNote1").label);
+		Assert.True(Button("btnNote8").IsVisible);
+		Button("btnNoteLeft").ProcessClick(Menu("Notebook"), 0, MouseState.SingleClick);
+		Assert.Equal(Utility.GetEnumDesc((eNote)0), Button("btnNote1").label);
+	}
+
+	[Fact]
+	public void AnEditShownInTheOpenNotebookLeavesItToReopenOnItsPage()
+	{
+		Notebook notebook = Setup();
+		notebook.EditNoteActionList = ScriptableObject.CreateInstance<ActionListAsset>();
+		notebook.EditNoteActionList.actions.Add(Act<EndEdit>());
+		Run(Act<ActionOpenNotebook>(a => { a.m_bShowContacts = true; a.willWait = true; }),
+			Act<ActionAddNote>(a => { a.Note = eNote.Wade; a.bShow = true; }),
+			Act<ActionNotebookHide>(a => a.willWait = true),
+			Act<ActionOpenNotebook>(a => { a.m_bOpenLast = true; a.willWait = true; }));
+
+		Assert.Equal(new[] { eNote.Wade }, Notebook.m_lNotes);
+		Assert.True(Menu("Notebook").IsOn());
+		Assert.Equal(Notebook.eNotebookPage.ePageContacts, Notebook.CurrentPage);
+	}
+
+	[Fact]
+	public void ChecksBranchOnTheNotesHeldAndOnTheNoteAskedAbout()
+	{
+		Setup();
+		Run(Act<ActionAddNote>(a => a.Note = eNote.Wade), Branch(Act<ActionIsNoteAvailable>(a => a.Note = eNote.Wade), 40, 41));
+		Run(Branch(Act<ActionIsNoteAvailable>(a => { a.bIsNumber = true; a.Number = (ePhoneNumber)1; }), 42, 43));
+		ActionListAsset inquiry = ScriptableObject.CreateInstance<ActionListAsset>();
+		inquiry.parameters.Add(new ActionParameter { ID = 0, parameterType = ParameterType.Integer });
+		inquiry.actions.Add(Branch(Act<ActionNotebookSwitch>(a => { a.lNotes = new List<int> { (int)eNote.Wade, (int)eNote.Jimmy }; a.numSockets = 3; }), 44, 45, 46));
+		inquiry.Interact(0, (int)eNote.Jimmy);
+		TestGame.Frames(3);
+		inquiry.Interact(0, (int)eNote.Church);
+		TestGame.Frames(3);
+
+		Assert.Equal(new[] { true, false, false, true, false, true, true }, new[] { 40, 41, 42, 43, 44, 45, 46 }.Select(f => PuzzleFlags.IsSolved(f)));
+	}
+
+	[Fact]
+	public void ALoadReopensTheNotebookOnItsPageOnceItHasBeenShown()
+	{
+		Setup();
+		Menu("Portraits").TurnOn(false);
+		SaveSystem.SaveNewGame(false, "Save", null);
+		SaveSystem.ContinueGame();
+		Assert.True(Menu("Portraits").IsOff());
+		Assert.True(Menu("Notebook").IsOff());
+
+		Run(Act<ActionOpenNotebook>(a => { a.m_bShowContacts = true; a.willWait = true; }));
+		SaveSystem.SaveNewGame(false, "Open", null);
+		Run(Act<ActionNotebookHide>(a => a.willWait = true));
+		SaveSystem.ContinueGame();
+		Assert.True(Menu("Notebook").IsOn());
+		Assert.Equal(Notebook.eNotebookPage.ePageContacts, Notebook.CurrentPage);
 	}
 }
