@@ -58,8 +58,7 @@ public class GamepadPageFlip : MonoBehaviour
         else if (input > deadzone)
         {
             RightFlip();
-            waitForReturn = true;
-        }
+            }
         else if (input < -deadzone)
         {
             LeftFlip();

@@ -939,7 +939,8 @@ public class Notebook : MonoBehaviour, ITranslatable
 
 	private void NavigateLeft()
 	{
-		
+		if (m_SubPage <= 0) 
+			return;
 				
 		m_SubPage--;
 		RefreshNoteLabels();

@@ -170,4 +170,44 @@ public class ActionListGlueTests
 		Assert.True(light.activeSelf);
 		Assert.True(PuzzleFlags.IsSolved(40));
 	}
+
+	[Fact]
+	public void ListsAreCalledOnAClickUnlessIgnoredOnceOnADoubleClickAndOnAVariableChange()
+	{
+		TestGame.Start();
+		CallALOnClick onClick = new GameObject("Defaults").AddComponent<CallALOnClick>();
+		onClick.MenuName = "Options";
+		onClick.ElementName = "Defaults";
+		onClick.ALToRun = TestGame.FlagList((ePuzzleFlag)40);
+		GameObject panel = new GameObject("Panel");
+		panel.SetActive(false);
+		CallALOnVariableChanged onChange = panel.AddComponent<CallALOnVariableChanged>();
+		onChange.Variables = TestGame.Vars(panel, "Count Other");
+		onChange.VariableName = "Count";
+		onChange.ALToRun = TestGame.FlagList((ePuzzleFlag)62);
+		panel.SetActive(true);
+		TestGame.Frames(1);
+		Menu options = PlayerMenus.GetMenuWithName("Options");
+		MenuElement defaults = options.GetElementWithName("Defaults");
+
+		CallALOnClick.IgnoreOnceFor = "Defaults";
+		defaults.ProcessClick(options, 0, MouseState.SingleClick);
+		onChange.Variables.GetVariable("Other").SetValue(2);
+		TestGame.Frames(3);
+		Assert.False(PuzzleFlags.IsSolved(40) || PuzzleFlags.IsSolved(62));
+
+		CallALOnUnityDoubleClick onDouble = new GameObject("Photo").AddComponent<CallALOnUnityDoubleClick>();
+		onDouble.ALToRun = TestGame.FlagList((ePuzzleFlag)63);
+		onDouble.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null) { clickCount = 1 });
+		TestGame.Frames(3);
+		Assert.False(PuzzleFlags.IsSolved(63));
+
+		defaults.ProcessClick(options, 0, MouseState.SingleClick);
+		onChange.Variables.GetVariable("Count").SetValue(2);
+		onDouble.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null) { clickCount = 2 });
+		TestGame.Frames(3);
+		Assert.True(PuzzleFlags.IsSolved(40));
+		Assert.True(PuzzleFlags.IsSolved(62));
+		Assert.True(PuzzleFlags.IsSolved(63));
+	}
 }

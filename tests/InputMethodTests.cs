@@ -75,3 +75,106 @@ public class InputMethodRulesTests
 		Assert.Equal(0, Output(ScriptableObject.CreateInstance<ActionInputMethodCheck>()));
 	}
 }
+
+public class InputMethodElementsTests
+{
+	[Fact]
+	public void ControllerInputShowsControllerElementsAndRunsGamepadButtons()
+	{
+		TestGame.Start();
+		TestGame.HighlightPool();
+		GameObject ui = new GameObject("UI", typeof(RectTransform));
+		ui.SetActive(false);
+		InputSpecificElement mouseOnly = ui.AddComponent<InputSpecificElement>();
+		mouseOnly.MenuName = "Pause";
+		mouseOnly.ButtonName = "ResumeButton";
+		Image cursor = ui.AddComponent<Image>();
+		ui.AddComponent<CursorInputImageOnly>();
+		((RectTransform)ui.transform).anchoredPosition = new Vector2(5f, 0f);
+		ui.AddComponent<IndentTextOnController>().ControllerIndentation = 20;
+		ControllerUIActivation activation = ui.AddComponent<ControllerUIActivation>();
+		activation.MenuName = "ControllerAim";
+		activation.HotspotsParent = new GameObject("Hotspots").transform;
+		Hotspot hotspot = TestGame.Hotspot("Door", 0f, 0f);
+		hotspot.transform.SetParent(activation.HotspotsParent);
+		Button map = ui.AddComponent<Button>();
+		ui.AddComponent<GamepadButtonActivation>().ButtonName = "Map";
+		int mapClicks = 0;
+		map.onClick.AddListener(() => mapClicks++);
+		ui.SetActive(true);
+		GameObject layouts = new GameObject("Layouts");
+		layouts.SetActive(false);
+		ControlsLayout layout = layouts.AddComponent<ControlsLayout>();
+		layout.X360Layout = TestGame.Child(layouts, "Xbox");
+		layout.PS4Layout = TestGame.Child(layouts, "PS");
+		layout.SwitchLayout = TestGame.Child(layouts, "Switch");
+		TestGame.Frames(1);
+		Assert.True(PlayerMenus.GetElementWithName("Pause", "ResumeButton").IsVisible);
+		Assert.True(cursor.enabled);
+		Assert.Equal(5f, ((RectTransform)ui.transform).anchoredPosition.x);
+		Assert.False(PlayerMenus.GetMenuWithName("ControllerAim").IsEnabled());
+
+		Rewired.Player player = ReInput.players.GetPlayer(0);
+		player.SetButton("Action", true, ControllerType.Joystick);
+		TestGame.Frames(2);
+		player.SetButton("Action", false, ControllerType.Joystick);
+		Assert.False(PlayerMenus.GetElementWithName("Pause", "ResumeButton").IsVisible);
+		Assert.False(cursor.enabled);
+		Assert.Equal(20f, ((RectTransform)ui.transform).anchoredPosition.x);
+		Assert.True(PlayerMenus.GetMenuWithName("ControllerAim").IsEnabled());
+		Assert.Equal(2, hotspot.gameObject.layer);
+		((Joystick)player.controllers.GetLastActiveController()).hardwareTypeGuid = new System.Guid("c3ad3cad-c7cf-4ca8-8c2e-e3df8d9960bb");
+		layouts.SetActive(true);
+		Assert.True(layout.PS4Layout.activeSelf);
+		Assert.False(layout.X360Layout.activeSelf);
+
+		player.SetButton("Map", true, ControllerType.Joystick);
+		TestGame.Frames(2);
+		player.SetButton("Map", false, ControllerType.Joystick);
+		KickStarter.stateHandler.gameState = GameState.Paused;
+		player.SetButton("Map", true, ControllerType.Joystick);
+		TestGame.Frames(2);
+		Assert.Equal(1, mapClicks);
+		KickStarter.stateHandler.gameState = GameState.Normal;
+
+		player.SetButton("Inventory", true, ControllerType.Keyboard);
+		TestGame.Frames(2);
+		Assert.True(cursor.enabled);
+		Assert.Equal(5f, ((RectTransform)ui.transform).anchoredPosition.x);
+		Assert.False(PlayerMenus.GetMenuWithName("ControllerAim").IsEnabled());
+		Assert.Equal(0, hotspot.gameObject.layer);
+	}
+
+	[Fact]
+	public void BumperFlipsOnceWhileHeldSkipsAHiddenArrowAndCancelClosesTheMenu()
+	{
+		TestGame.Start();
+		TestGame.HighlightPool();
+		GameObject canvas = new GameObject("BiblePages", typeof(Canvas));
+		GamepadPageFlip flip = TestGame.Child(canvas, "Flip").AddComponent<GamepadPageFlip>();
+		flip.leftButtonName = "LeftArrow";
+		flip.rightButtonName = "RightArrow";
+		flip.useOnlyBumpers = true;
+		canvas.AddComponent<MenuCloseControllerInput>();
+		Menu menu = PlayerMenus.GetMenuWithName("BiblePages");
+		menu.LoadUnityUI(canvas.GetComponent<Canvas>());
+		menu.TurnOn(false);
+		string clicked = null;
+		EventManager.Delegate_OnMenuElementClick onClick = (m, element, slot, button) => clicked += element.title + " ";
+		EventManager.OnMenuElementClick += onClick;
+		Rewired.Player player = ReInput.players.GetPlayer(0);
+		player.SetAxis("UIPageFlip", -1f, ControllerType.Joystick);
+		TestGame.Frames(2);
+		player.SetAxis("UIPageFlip", 0f, ControllerType.Joystick);
+		TestGame.Frames(2);
+		player.SetAxis("UIPageFlip", 1f, ControllerType.Joystick);
+		TestGame.Frames(10);
+		player.SetAxis("UIPageFlip", 0f, ControllerType.Joystick);
+		EventManager.OnMenuElementClick -= onClick;
+		Assert.Equal("RightArrow ", clicked);
+
+		player.SetButton("UICancel", true, ControllerType.Joystick);
+		TestGame.Frames(2);
+		Assert.True(menu.IsOff());
+	}
+}

@@ -199,7 +199,7 @@ public class NotebookTests
 	{
 		Setup();
 		Run(Act<ActionAddNote>(a => a.Note = eNote.Wade), Branch(Act<ActionIsNoteAvailable>(a => a.Note = eNote.Wade), 40, 41));
-		Run(Branch(Act<ActionIsNoteAvailable>(a => { a.bIsNumber = true; a.Number = (ePhoneNumber)1; }), 42, 43));
+		Run(Branch(Act<ActionIsNoteAvailable>(a => { a.bIsNumber = true; a.Number = (ePhoneNumber)1; a.Note = eNote.Wade; }), 42, 43));
 		ActionListAsset inquiry = ScriptableObject.CreateInstance<ActionListAsset>();
 		inquiry.parameters.Add(new ActionParameter { ID = 0, parameterType = ParameterType.Integer });
 		inquiry.actions.Add(Branch(Act<ActionNotebookSwitch>(a => { a.lNotes = new List<int> { (int)eNote.Wade, (int)eNote.Jimmy }; a.numSockets = 3; }), 44, 45, 46));

@@ -28,6 +28,8 @@ public class OptionsTests
 		return root;
 	}
 
+	static readonly string[] Sliders = { "MasterSlider", "SpeechSlider", "MusicSlider", "SFXSlider" };
+
 	static void Click(string element) => options.GetElementWithName(element).ProcessClick(options, 0, MouseState.SingleClick);
 
 	[Fact]
@@ -68,7 +70,8 @@ public class OptionsTests
 		TestGame.Frames(1);
 		Click("LanguageRight");
 		Click("NoSpeechTimeout");
-		((MenuSlider)options.GetElementWithName("MusicSlider")).ChangeValue(.1f);
+		foreach (string slider in Sliders)
+			((MenuSlider)options.GetElementWithName(slider)).ChangeValue(.1f);
 		Assert.True(GlobalVariables.GetBooleanValue(11));
 		Assert.True(KickStarter.speechManager.displayForever);
 
@@ -83,7 +86,7 @@ public class OptionsTests
 		Assert.Equal(0, Options.GetLanguage());
 		Assert.False(GlobalVariables.GetBooleanValue(11));
 		Assert.False(KickStarter.speechManager.displayForever);
-		Assert.Equal(.6f, ((MenuSlider)options.GetElementWithName("MusicSlider")).amount);
+		Assert.Equal(new[] { 1f, 1f, .6f, .9f }, System.Array.ConvertAll(Sliders, slider => ((MenuSlider)options.GetElementWithName(slider)).amount));
 		Assert.Equal(1920, Screen.width);
 		Assert.True(Screen.fullScreen);
 	}
@@ -136,5 +139,23 @@ public class OptionsTests
 		TestGame.Frames(3);
 		Assert.True(PuzzleFlags.IsSolved(6));
 		Assert.False(PuzzleFlags.IsSolved(7));
+	}
+
+	[Fact]
+	public void AnimationSoundsPlayAtTheirListedVolumeScaledByTheCharacter()
+	{
+		TestGame.Start();
+		GameObject kathy = new GameObject("Kathy");
+		Sound music = TestGame.Child(kathy, "Music").AddComponent<Sound>();
+		music.soundType = SoundType.Music;
+		Sound sfx = TestGame.Child(kathy, "Sfx").AddComponent<Sound>();
+		GameObject model = TestGame.Child(kathy, "Model", typeof(AnimEvents));
+
+		model.SendMessage("PlaySound", AudioClip.Create("aSplash", 1, 1, 44100, false));
+		Assert.Equal(.45f, sfx.audioSource.volume, 3);
+		Assert.Equal(1f, music.relativeVolume);
+		kathy.transform.localScale = new Vector3(.5f, 1f, 1f);
+		model.SendMessage("PlaySoundScaled", AudioClip.Create("aUnlisted", 1, 1, 44100, false));
+		Assert.Equal(.5f, sfx.audioSource.volume, 3);
 	}
 }
