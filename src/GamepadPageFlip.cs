@@ -58,7 +58,8 @@ public class GamepadPageFlip : MonoBehaviour
         else if (input > deadzone)
         {
             RightFlip();
-            }
+            waitForReturn = true;
+        }
         else if (input < -deadzone)
         {
             LeftFlip();

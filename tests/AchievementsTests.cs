@@ -16,14 +16,6 @@ public class AchievementsTests
 		return a;
 	}
 
-	static void Run(params AC.Action[] actions)
-	{
-		ActionList list = new GameObject("List").AddComponent<ActionList>();
-		list.actions = new List<AC.Action>(actions);
-		list.Interact();
-		TestGame.Frames(5);
-	}
-
 	[Fact]
 	public void UnlocksAreSavedToTheProfileAndReadBack()
 	{
@@ -36,7 +28,7 @@ public class AchievementsTests
 		} };
 		handler.enabled = true;
 
-		Run(Unlock("FinishDayOne"), Unlock("FinishDayTwo"));
+		TestGame.Run(Unlock("FinishDayOne"), Unlock("FinishDayTwo"));
 
 		Assert.Equal(1f, Platform.SDK.achievements[(AchievementID)"FinishGame"]);
 		Assert.Equal("19|0", File.ReadAllText(Path.Combine(Application.persistentDataPath, "profile.dat")));
@@ -56,16 +48,16 @@ public class AchievementsTests
 		check.endings.Add(new ActionEnd(true));
 		ActionAchievementDisplay display = ScriptableObject.CreateInstance<ActionAchievementDisplay>();
 
-		Run(Unlock("NoSuchAchievement"), check, display);
+		TestGame.Run(Unlock("NoSuchAchievement"), check, display);
 		Assert.Empty(Platform.SDK.achievements);
 		Assert.False(Platform.SDK.IsUserSigningIn);
 
-		Run(Unlock("FinishDayThree"), check, display);
+		TestGame.Run(Unlock("FinishDayThree"), check, display);
 		Assert.Equal(0, Platform.SDK.achievementsUIShown);
 		Platform.SDK.CompleteSignIn("Kathy");
 		Assert.Equal(1, Platform.SDK.achievementsUIShown);
 
-		Run(Unlock("FinishDayThree", true));
+		TestGame.Run(Unlock("FinishDayThree", true));
 		Assert.Empty(Platform.SDK.achievements);
 		Assert.Equal("0|0", File.ReadAllText(Path.Combine(Application.persistentDataPath, "profile.dat")));
 	}

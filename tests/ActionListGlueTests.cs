@@ -61,15 +61,6 @@ public class ActionListGlueTests
 		return action;
 	}
 
-	static ActionList List(params AC.Action[] actions)
-	{
-		ActionList list = new GameObject("List").AddComponent<ActionList>();
-		list.actions = new List<AC.Action>(actions);
-		list.Interact();
-		TestGame.Frames(5);
-		return list;
-	}
-
 	[Fact]
 	public void AScriptedSequenceHoldsItsListUntilFinishedOrSkipped()
 	{
@@ -77,7 +68,7 @@ public class ActionListGlueTests
 		new GameObject("Wade").AddComponent<NPC>();
 		Visit visit = new GameObject("Visit").AddComponent<Visit>();
 		AC.Action play = Act<ActionExecuteScript>(a => { a.linkedObject = visit.gameObject; a.FuncName = "Play"; });
-		ActionList list = List(play, TestGame.FlagList((ePuzzleFlag)40).actions[0]);
+		ActionList list = TestGame.Run(play, TestGame.FlagList((ePuzzleFlag)40).actions[0]);
 		Assert.Equal("You came back.", KickStarter.dialog.speechList[0].text);
 		TestGame.Frames(120);
 		Assert.False(PuzzleFlags.IsSolved(62) || PuzzleFlags.IsSolved(40));
@@ -108,7 +99,7 @@ public class ActionListGlueTests
 		CanvasGroup group = panel.GetComponent<CanvasGroup>();
 		group.alpha = 0f;
 		TestGame.Frames(1);
-		List(Act<ActionExecuteWaitableScript>(a => { a.WaitableScript = fadeIn; a.willWait = true; }), TestGame.FlagList((ePuzzleFlag)40).actions[0],
+		TestGame.Run(Act<ActionExecuteWaitableScript>(a => { a.WaitableScript = fadeIn; a.willWait = true; }), TestGame.FlagList((ePuzzleFlag)40).actions[0],
 			Act<ActionExecuteWaitableScript>(a => a.WaitableScript = fadeOut), TestGame.FlagList((ePuzzleFlag)62).actions[0]);
 		Assert.InRange(group.alpha, 0.05f, 0.95f);
 		Assert.False(PuzzleFlags.IsSolved(40));
@@ -131,7 +122,7 @@ public class ActionListGlueTests
 		hotspot.unhandledInvButton = new HotspotButton();
 		ActionHotspotCheckPlayerAction check = Act<ActionHotspotCheckPlayerAction>(a => a.hotspot = hotspot);
 		check.endings.AddRange(new[] { new ActionEnd(true), new ActionEnd(true), new ActionEnd { resultAction = ResultAction.Skip, skipAction = 7 } });
-		List(Act<ActionHotspotChangeInteraction>(a => { a.hotspot = hotspot; a.changeType = Enabled.ChangePlayerAction; a.playerAction = PlayerAction.WalkTo; }),
+		TestGame.Run(Act<ActionHotspotChangeInteraction>(a => { a.hotspot = hotspot; a.changeType = Enabled.ChangePlayerAction; a.playerAction = PlayerAction.WalkTo; }),
 			Act<ActionHotspotChangeInteraction>(a => { a.hotspot = hotspot; a.interactionType = InteractionType.Inventory; a.invID = 1; a.changeType = Enabled.Disable; }),
 			Act<ActionHotspotChangeInteraction>(a => { a.hotspot = hotspot; a.interactionType = InteractionType.Inventory; a.invID = 2; a.changeType = Enabled.ChangePlayerAction; a.playerAction = PlayerAction.WalkToMarker; }),
 			Act<ActionHotspotChangeInteraction>(a => { a.hotspot = hotspot; a.interactionType = InteractionType.Inventory; a.invID = 3; a.changeType = Enabled.ChangePlayerAction; a.playerAction = PlayerAction.TurnToFace; }),
@@ -162,11 +153,11 @@ public class ActionListGlueTests
 		ActionDistCheck near = Act<ActionDistCheck>(a => { a.obFirst = player; a.obSecond = door; a.dist = 2f; });
 		near.endings.AddRange(new[] { new ActionEnd(), new ActionEnd(true) });
 		AC.Action enable = Act<ActionEnable>(a => { a.obToAffect = door; a.bEnabled = true; a.affectChildren = true; });
-		List(near, enable);
+		TestGame.Run(near, enable);
 		Assert.False(door.activeSelf);
 
 		player.transform.position = new Vector3(1f, 1f, 0f);
-		List(near, enable);
+		TestGame.Run(near, enable);
 		Assert.True(light.activeSelf);
 		Assert.True(PuzzleFlags.IsSolved(40));
 	}

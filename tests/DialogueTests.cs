@@ -23,15 +23,6 @@ public class DialogueTests
 		return npc;
 	}
 
-	static ActionList Run(params AC.Action[] actions)
-	{
-		ActionList list = new GameObject("List").AddComponent<ActionList>();
-		list.actions = new List<AC.Action>(actions);
-		list.Interact();
-		TestGame.Frames(5);
-		return list;
-	}
-
 	static Portraits Portraits => PlayerMenus.GetMenuWithName("Portraits").RuntimeCanvas.GetComponent<Portraits>();
 
 	[Fact]
@@ -46,7 +37,7 @@ public class DialogueTests
 		dialogue.endings[1] = new ActionEnd { resultAction = ResultAction.Skip, skipAction = 2 };
 		ActionSetPuzzleFlag wrong = ScriptableObject.CreateInstance<ActionSetPuzzleFlag>();
 		wrong.PuzzleFlag = (ePuzzleFlag)1;
-		Run(dialogue, wrong, TestGame.FlagList((ePuzzleFlag)40).actions[0]);
+		TestGame.Run(dialogue, wrong, TestGame.FlagList((ePuzzleFlag)40).actions[0]);
 		TestGame.Frames(20);
 
 		Assert.Equal(GameState.DialogOptions, KickStarter.stateHandler.gameState);
@@ -88,7 +79,7 @@ public class DialogueTests
 		display.displayTime = 1f;
 		display.fadeTime = 0.5f;
 		display.bWaitUntilFinish = true;
-		ActionList list = Run(display, TestGame.FlagList((ePuzzleFlag)40).actions[0]);
+		ActionList list = TestGame.Run(display, TestGame.FlagList((ePuzzleFlag)40).actions[0]);
 		Menu menu = PlayerMenus.GetMenuWithName("DisplayBottom");
 
 		Assert.True(menu.IsEnabled());
@@ -120,7 +111,7 @@ public class DialogueTests
 		ActionSimpleDialogue dialogue = ScriptableObject.CreateInstance<ActionSimpleDialogue>();
 		dialogue.speaker = KickStarter.player;
 		dialogue.speakee = wade;
-		Run(dialogue);
+		TestGame.Run(dialogue);
 		TestGame.Frames(20);
 		Assert.Equal("◆ Yes", align.lButtons[5].GetComponent<VOText>().text);
 		Assert.All(align.lButtons, button => Assert.Equal(14 * 7f, ((RectTransform)button.transform).sizeDelta.x));
@@ -145,7 +136,7 @@ public class DialogueTests
 		dialogue.speaker = KickStarter.player;
 		dialogue.speakee = wade;
 		dialogue.lMessageTexts[0] = "Who are you?";
-		Run(dialogue);
+		TestGame.Run(dialogue);
 		Assert.False(PuzzleFlags.IsSolved(40));
 
 		TestGame.Frames(20);
@@ -167,7 +158,7 @@ public class DialogueTests
 		lines.messageText[1] = "Go away.";
 		lines.lWaitTimes[0] = 1f;
 		lines.lWaitTimes[1] = 0.5f;
-		Run(lines, TestGame.FlagList((ePuzzleFlag)40).actions[0]);
+		TestGame.Run(lines, TestGame.FlagList((ePuzzleFlag)40).actions[0]);
 		Assert.Equal("Hello?", KickStarter.dialog.speechList[0].text);
 
 		TestGame.Frames(100);

@@ -5,14 +5,6 @@ using Xunit;
 
 public class InventoryActionsTests
 {
-	static void Run(params AC.Action[] actions)
-	{
-		ActionList list = new GameObject("List").AddComponent<ActionList>();
-		list.actions = new List<AC.Action>(actions);
-		list.Interact();
-		TestGame.Frames(5);
-	}
-
 	[Fact]
 	public void DisableGreysTheBagAndEnableBringsItBack()
 	{
@@ -21,12 +13,12 @@ public class InventoryActionsTests
 		KickStarter.runtimeInventory.Add(0, 1, false);
 		TestGame.Frames(2);
 
-		Run(ScriptableObject.CreateInstance<ActionInvDisable>());
+		TestGame.Run(ScriptableObject.CreateInstance<ActionInvDisable>());
 		Assert.True(GlobalVariables.GetBooleanValue("IsInvDisabled"));
 		Assert.Same(bag.sprBagDisabled, bag.thisButton.image.sprite);
 		Assert.False(PlayerMenus.GetElementWithName("InGame", "InvButton").IsVisible);
 
-		Run(ScriptableObject.CreateInstance<ActionInvEnable>());
+		TestGame.Run(ScriptableObject.CreateInstance<ActionInvEnable>());
 		Assert.False(GlobalVariables.GetBooleanValue("IsInvDisabled"));
 		Assert.Same(bag.sprBagClosed, bag.thisButton.image.sprite);
 		Assert.True(PlayerMenus.GetElementWithName("InGame", "InvButton").IsVisible);
@@ -39,7 +31,7 @@ public class InventoryActionsTests
 		KickStarter.runtimeInventory.Add(0, 1, false);
 		KickStarter.runtimeInventory.Add(12, 3, false);
 		ActionInventoryRelabel relabel = ActionInventoryRelabel.CreateNew_Relabel(12, "Old report");
-		Run(relabel);
+		TestGame.Run(relabel);
 		Assert.Equal("Old report", KickStarter.runtimeInventory.GetItem(12).altLabel);
 
 		InventoryStash stash = new GameObject("Stash").AddComponent<InventoryStash>();
@@ -66,7 +58,7 @@ public class InventoryActionsTests
 		TestGame.Frames(2);
 		Assert.Same(bag.sprBagClosed, bag.thisButton.image.sprite);
 
-		Run(ScriptableObject.CreateInstance<ActionInvUnlock>());
+		TestGame.Run(ScriptableObject.CreateInstance<ActionInvUnlock>());
 		Assert.Same(bag.sprBagDisabled, bag.thisButton.image.sprite);
 		KickStarter.stateHandler.EndCutscene();
 		TestGame.Frames(2);
@@ -89,7 +81,7 @@ public class InventoryActionsTests
 		drawer.gameObject.AddComponent<ItemInHotspot>().itemID = 1;
 		ActionUseInvInPlace use = ScriptableObject.CreateInstance<ActionUseInvInPlace>();
 		use.hotspot = drawer;
-		Run(use);
+		TestGame.Run(use);
 		TestGame.Frames(15);
 		Assert.Equal(51, KickStarter.runtimeInventory.SelectedItem.id);
 		Assert.Null(KickStarter.runtimeInventory.GetItem(51));

@@ -53,6 +53,16 @@ public static class TestGame
 		return vars;
 	}
 
+	// Runs the Actions in an ActionList, as a cutscene of the game does, for a few frames.
+	public static AC.ActionList Run(params AC.Action[] actions)
+	{
+		AC.ActionList list = new GameObject("List").AddComponent<AC.ActionList>();
+		list.actions = new System.Collections.Generic.List<AC.Action>(actions);
+		list.Interact();
+		Frames(5);
+		return list;
+	}
+
 	// Sends a message to a scene object through an ActionList, as a hotspot or cutscene of the game does.
 	public static void Send(GameObject target, string message)
 	{
