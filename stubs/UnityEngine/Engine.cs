@@ -84,6 +84,9 @@ namespace UnityEngine
 			coroutines.Clear();
 			pendingDestroy.Clear();
 			activeScene = new Scene("", 0, 1);
+			Time.time = Time.fixedTime = Time.unscaledTime = Time.realtimeSinceStartup = 0f;
+			Time.frameCount = 0;
+			Time.timeScale = 1f;
 		}
 
 		static int Order(MonoBehaviour b)
