@@ -131,6 +131,7 @@ public class InputMethodElementsTests
 		player.SetButton("Map", true, ControllerType.Joystick);
 		TestGame.Frames(2);
 		player.SetButton("Map", false, ControllerType.Joystick);
+		TestGame.Frames(1);
 		KickStarter.stateHandler.gameState = GameState.Paused;
 		player.SetButton("Map", true, ControllerType.Joystick);
 		TestGame.Frames(2);

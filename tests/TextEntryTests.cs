@@ -186,6 +186,7 @@ public class TextEntryTests
 		navigation.SubmitButton = submit;
 		first.navigation = new Navigation { mode = Navigation.Mode.Explicit, selectOnDown = second };
 		second.gameObject.AddComponent<InputFieldNavigation>().PreviousTabSelection = first;
+		second.navigation = new Navigation { mode = Navigation.Mode.Explicit, selectOnUp = first };
 		GameObject focus = new GameObject("Focus");
 		focus.SetActive(false);
 		focus.AddComponent<FocusInput>().Input = first;
@@ -204,6 +205,13 @@ public class TextEntryTests
 		player.SetAxis("UIVertical", 0f);
 		TestGame.Frames(2);
 		Assert.Same(second.gameObject, EventSystem.current.currentSelectedGameObject);
+		player.SetAxis("UIVertical", 1f);
+		TestGame.Frames(2);
+		player.SetAxis("UIVertical", 0f);
+		TestGame.Frames(2);
+		Assert.Same(first.gameObject, EventSystem.current.currentSelectedGameObject);
+		EventSystem.current.SetSelectedGameObject(second.gameObject);
+		TestGame.Frames(1);
 		Input.pressedKeys.Add(KeyCode.Tab);
 		Input.heldKeys.Add(KeyCode.LeftShift);
 		TestGame.Frames(1);
