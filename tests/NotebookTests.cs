@@ -56,14 +56,6 @@ public class NotebookTests
 		return character;
 	}
 
-	static void Run(params AC.Action[] actions)
-	{
-		ActionList list = new GameObject("List").AddComponent<ActionList>();
-		list.actions = new List<AC.Action>(actions);
-		list.Interact();
-		TestGame.Frames(5);
-	}
-
 	static T Act<T>(System.Action<T> set = null) where T : AC.Action
 	{
 		T action = ScriptableObject.CreateInstance<T>();
@@ -80,7 +72,7 @@ public class NotebookTests
 	public void NumberAddedIsShownOnTheContactsPageUntilHidden()
 	{
 		Setup();
-		Run(Act<ActionAddNote>(a => { a.bIsNumber = true; a.Number = (ePhoneNumber)1; }),
+		TestGame.Run(Act<ActionAddNote>(a => { a.bIsNumber = true; a.Number = (ePhoneNumber)1; }),
 			Act<ActionAddNote>(a => a.Note = eNote.Wade),
 			Act<ActionOpenNotebook>(a => { a.m_bShowContacts = true; a.willWait = true; }));
 
@@ -90,7 +82,7 @@ public class NotebookTests
 		Assert.False(Button("btnNote2").IsVisible);
 		Assert.True(Notebook.IsNotebookOpen());
 
-		Run(Act<ActionNotebookHide>(a => a.willWait = true));
+		TestGame.Run(Act<ActionNotebookHide>(a => a.willWait = true));
 		Assert.True(PlayerMenus.GetMenuWithName("Notebook").IsOff());
 		Assert.False(Notebook.IsNotebookOpen());
 	}
@@ -99,7 +91,7 @@ public class NotebookTests
 	public void NotesAreAddedOnceReplacedInPlaceAndNotAddedBackAfterRemoval()
 	{
 		Notebook notebook = Setup();
-		Run(Act<ActionAddNote>(a => a.Note = eNote.Wade), Act<ActionAddNote>(a => a.Note = eNote.Cocky),
+		TestGame.Run(Act<ActionAddNote>(a => a.Note = eNote.Wade), Act<ActionAddNote>(a => a.Note = eNote.Cocky),
 			Act<ActionAddNote>(a => a.Note = eNote.Wade), Act<ActionAddNote>(a => a.Note = eNote.Jimmy),
 			Act<ActionReplaceNote>(a => { a.NoteOld = eNote.Wade; a.NoteNew = eNote.Attic; }),
 			Act<ActionReplaceNote>(a => { a.NoteOld = eNote.Wade; a.NoteNew = eNote.Church; }),
@@ -123,7 +115,7 @@ public class NotebookTests
 		notebook.EditNoteActionList = ScriptableObject.CreateInstance<ActionListAsset>();
 		notebook.EditNoteActionList.actions.Add(Act<ActionExecuteWaitableScript>(a => { a.WaitableScript = write; a.willWait = true; }));
 		notebook.EditNoteActionList.actions.Add(Act<EndEdit>());
-		Run(Act<ActionAddNote>(a => a.Note = eNote.Jimmy), Act<ActionOpenNotebook>(a => a.m_DialogChar = wade), check,
+		TestGame.Run(Act<ActionAddNote>(a => a.Note = eNote.Jimmy), Act<ActionOpenNotebook>(a => a.m_DialogChar = wade), check,
 			Act<ActionAddNote>(a => a.Note = eNote.Church));
 		Assert.False(Notebook.m_lNotes.Contains(eNote.Church));
 		TestGame.Frames(300);
@@ -137,7 +129,7 @@ public class NotebookTests
 		Assert.True(PuzzleFlags.IsSolved(40));
 		Assert.True(PlayerMenus.GetMenuWithName("Notebook").IsOn());
 		Assert.Equal(0.4f, Button("btnNote1").TextColor.a, 3);
-		Run(Act<ActionGreyOutNote>(a => { a.Note = eNote.Jimmy; a.Refresh = true; }));
+		TestGame.Run(Act<ActionGreyOutNote>(a => { a.Note = eNote.Jimmy; a.Refresh = true; }));
 		Assert.Equal(1f, Button("btnNote1").TextColor.a, 3);
 	}
 	static Menu Menu(string name) => PlayerMenus.GetMenuWithName(name);
@@ -159,7 +151,7 @@ public class NotebookTests
 		Setup();
 		for (int i = 0; i < 10; i++)
 			Notebook.m_lNotes.Add((eNote)i);
-		Run(Act<ActionOpenNotebook>(a => { a.m_bOpenLast = true; a.willWait = true; }));
+		TestGame.Run(Act<ActionOpenNotebook>(a => { a.m_bOpenLast = true; a.willWait = true; }));
 		Assert.Equal(Notebook.eNotebookPage.ePageNotes, Notebook.CurrentPage);
 		Assert.False(Button("btnNoteLeft").IsVisible);
 
@@ -184,7 +176,7 @@ public class NotebookTests
 		Notebook notebook = Setup();
 		notebook.EditNoteActionList = ScriptableObject.CreateInstance<ActionListAsset>();
 		notebook.EditNoteActionList.actions.Add(Act<EndEdit>());
-		Run(Act<ActionOpenNotebook>(a => { a.m_bShowContacts = true; a.willWait = true; }),
+		TestGame.Run(Act<ActionOpenNotebook>(a => { a.m_bShowContacts = true; a.willWait = true; }),
 			Act<ActionAddNote>(a => { a.Note = eNote.Wade; a.bShow = true; }),
 			Act<ActionNotebookHide>(a => a.willWait = true),
 			Act<ActionOpenNotebook>(a => { a.m_bOpenLast = true; a.willWait = true; }));
@@ -198,8 +190,8 @@ public class NotebookTests
 	public void ChecksBranchOnTheNotesHeldAndOnTheNoteAskedAbout()
 	{
 		Setup();
-		Run(Act<ActionAddNote>(a => a.Note = eNote.Wade), Branch(Act<ActionIsNoteAvailable>(a => a.Note = eNote.Wade), 40, 41));
-		Run(Branch(Act<ActionIsNoteAvailable>(a => { a.bIsNumber = true; a.Number = (ePhoneNumber)1; a.Note = eNote.Wade; }), 42, 43));
+		TestGame.Run(Act<ActionAddNote>(a => a.Note = eNote.Wade), Branch(Act<ActionIsNoteAvailable>(a => a.Note = eNote.Wade), 40, 41));
+		TestGame.Run(Branch(Act<ActionIsNoteAvailable>(a => { a.bIsNumber = true; a.Number = (ePhoneNumber)1; a.Note = eNote.Wade; }), 42, 43));
 		ActionListAsset inquiry = ScriptableObject.CreateInstance<ActionListAsset>();
 		inquiry.parameters.Add(new ActionParameter { ID = 0, parameterType = ParameterType.Integer });
 		inquiry.actions.Add(Branch(Act<ActionNotebookSwitch>(a => { a.lNotes = new List<int> { (int)eNote.Wade, (int)eNote.Jimmy }; a.numSockets = 3; }), 44, 45, 46));
@@ -221,9 +213,9 @@ public class NotebookTests
 		Assert.True(Menu("Portraits").IsOff());
 		Assert.True(Menu("Notebook").IsOff());
 
-		Run(Act<ActionOpenNotebook>(a => { a.m_bShowContacts = true; a.willWait = true; }));
+		TestGame.Run(Act<ActionOpenNotebook>(a => { a.m_bShowContacts = true; a.willWait = true; }));
 		SaveSystem.SaveNewGame(false, "Open", null);
-		Run(Act<ActionNotebookHide>(a => a.willWait = true));
+		TestGame.Run(Act<ActionNotebookHide>(a => a.willWait = true));
 		SaveSystem.ContinueGame();
 		Assert.True(Menu("Notebook").IsOn());
 		Assert.Equal(Notebook.eNotebookPage.ePageContacts, Notebook.CurrentPage);
