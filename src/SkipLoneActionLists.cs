@@ -40,7 +40,7 @@ public class SkipLoneActionLists : MonoBehaviour
 		foreach( ActiveList activeList in actionLists ) {
 			foreach( Action action in activeList.actionList.actions ) {
 				if ( action as ActionRunActionList != null ) {
-					if ( ( action as ActionRunActionList ).actionList == actionList || ( action as ActionRunActionList ).actionList == actionListAsset || ( action as ActionRunActionList ).invActionList == actionList || ( action as ActionRunActionList ).invActionList == actionListAsset ) {
+					if ( ( action as ActionRunActionList ).actionList == actionList || actionListAsset != null && ( ( action as ActionRunActionList ).actionList == actionListAsset || ( action as ActionRunActionList ).invActionList == actionList || ( action as ActionRunActionList ).invActionList == actionListAsset ) ) {
 						return;
 					}
 				}

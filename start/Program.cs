@@ -20,6 +20,7 @@ public static class GameStart
 		engine.AddComponent<PersistentDataHandler>();
 		engine.AddComponent<Notebook>();
 		engine.AddComponent<HotspotHighlightsSwitcher>();
+		engine.AddComponent<SkipLoneActionLists>();
 		new GameObject("LoadSplashScreen").AddComponent<LoadSplashScreen>();
 		return engine;
 	}

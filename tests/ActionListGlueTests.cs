@@ -201,4 +201,108 @@ public class ActionListGlueTests
 		Assert.True(PuzzleFlags.IsSolved(62));
 		Assert.True(PuzzleFlags.IsSolved(63));
 	}
+
+	static Sound Music(string name)
+	{
+		Sound sound = new GameObject(name).AddComponent<Sound>();
+		sound.soundType = SoundType.Music;
+		return sound;
+	}
+
+	static ActionSoundExt SoundAct(Sound sound, SoundAction what, float seconds, bool wait)
+	{
+		return Act<ActionSoundExt>(a => { a.runtimeSound = sound; a.soundAction = what; a.audioClip = AudioClip.Create("Clip", (int)(44100 * seconds), 1, 44100, false); a.fadeTime = seconds; a.willWait = wait; });
+	}
+
+	[Fact]
+	public void MusicPlayedWithoutWaitingSetsItsVolumeEndsOtherMusicAndTheListGoesOn()
+	{
+		TestGame.Start();
+		Sound old = Music("Old");
+		old.Play(AudioClip.Create("Old", 441000, 1, 44100, false), true);
+		Sound theme = Music("Theme");
+		ActionSoundExt play = SoundAct(theme, SoundAction.Play, 10f, false);
+		play.loop = true;
+		play.volume = .5f;
+		TestGame.Run(play, TestGame.FlagList((ePuzzleFlag)40).actions[0]);
+		Assert.True(theme.IsPlaying(play.audioClip));
+		Assert.Equal(.5f, theme.audioSource.volume);
+		Assert.False(old.IsPlaying());
+		Assert.True(PuzzleFlags.IsSolved(40));
+
+		play.volume = .2f;
+		play.ignoreIfPlaying = true;
+		TestGame.Run(play, TestGame.FlagList((ePuzzleFlag)41).actions[0]);
+		Assert.Equal(.5f, theme.audioSource.volume);
+		Assert.True(PuzzleFlags.IsSolved(41));
+	}
+
+	[Fact]
+	public void AWaitedPlayOrFadeOutHoldsTheListUntilTheSoundEnds()
+	{
+		TestGame.Start();
+		Sound theme = Music("Theme");
+		TestGame.Run(SoundAct(theme, SoundAction.Play, 1f, true), TestGame.FlagList((ePuzzleFlag)40).actions[0]);
+		Assert.False(PuzzleFlags.IsSolved(40));
+		TestGame.Frames(60);
+		Assert.True(PuzzleFlags.IsSolved(40));
+
+		theme.Play(true);
+		TestGame.Run(SoundAct(theme, SoundAction.FadeOut, .5f, true), TestGame.FlagList((ePuzzleFlag)41).actions[0]);
+		Assert.True(theme.IsPlaying());
+		Assert.False(PuzzleFlags.IsSolved(41));
+		TestGame.Frames(30);
+		Assert.False(theme.IsPlaying());
+		Assert.True(PuzzleFlags.IsSolved(41));
+	}
+
+	[Fact]
+	public void AModalShowsCentredOrBesideTheCursorUpToTheRightBorder()
+	{
+		TestGame.Start();
+		Canvas canvas = new GameObject("ComputerDesktop").AddComponent<Canvas>();
+		RectTransform modal = (RectTransform)TestGame.Child(canvas.gameObject, "InfoModal", typeof(UnityEngine.UI.Image)).transform;
+		modal.sizeDelta = new Vector2(200, 100);
+		PlayerMenus.GetMenuWithName("ComputerDesktop").LoadUnityUI(canvas);
+		TestGame.Child(new GameObject("CursorUI"), "Icon", typeof(UnityEngine.UI.RawImage)).transform.localPosition = new Vector3(50.4f, 30f);
+		ActionShowModal show = Act<ActionShowModal>(a => { a.menuName = "ComputerDesktop"; a.modalLocation = ActionShowModal.ModalLocation.Center; });
+		TestGame.Run(show);
+		Assert.Equal(new Vector3(-100, 68), modal.localPosition);
+
+		show.modalLocation = ActionShowModal.ModalLocation.MouseCursor;
+		TestGame.Run(show);
+		Assert.Equal(new Vector3(58, 22), modal.localPosition);
+		show.rightBorder = new GameObject("Border");
+		show.rightBorder.transform.localPosition = new Vector3(40, 0);
+		TestGame.Run(show);
+		Assert.Equal(new Vector3(40, 22), modal.localPosition);
+		KickStarter.settingsManager.inputMethod = InputMethod.KeyboardOrController;
+		TestGame.Run(show);
+		Assert.Equal(new Vector3(-100, 68), modal.localPosition);
+	}
+
+	[Fact]
+	public void OnlyALoneSkippableListForgetsTheListsBegunBeforeIt()
+	{
+		TestGame.Start();
+		List<ActionList> queue = KickStarter.actionListManager.skipQueue;
+		ActionList called = new GameObject("Called").AddComponent<ActionList>();
+		ActionList caller = TestGame.Run(SoundAct(Music("Theme"), SoundAction.Play, 1f, true), Act<ActionRunActionList>(a => a.actionList = called));
+		called.Interact();
+		Assert.Equal(new[] { caller, called }, queue);
+
+		ActionList unskippable = new GameObject("Unskippable").AddComponent<ActionList>();
+		unskippable.isSkippable = false;
+		unskippable.Interact();
+		KickStarter.stateHandler.gameState = GameState.Paused;
+		ActionList paused = new GameObject("Paused").AddComponent<ActionList>();
+		paused.actionListType = ActionListType.RunInBackground;
+		paused.Interact();
+		Assert.Equal(3, queue.Count);
+
+		KickStarter.stateHandler.gameState = GameState.Normal;
+		ActionList lone = new GameObject("Lone").AddComponent<ActionList>();
+		lone.Interact();
+		Assert.Equal(new[] { lone }, queue);
+	}
 }

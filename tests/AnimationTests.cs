@@ -82,6 +82,29 @@ public class AnimationTests
 	}
 
 	[Fact]
+	public void StopCharAnimEndsTheLoopAndLeavesKathyIdle()
+	{
+		TestGame.Start();
+		new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+		SpriteRenderer kathy = Kathy();
+		ActionPlayCharAnim loop = ScriptableObject.CreateInstance<ActionPlayCharAnim>();
+		loop.m_RunTimeChar = kathy.GetComponent<Player>();
+		loop.clip = new AnimationClip { length = 1f, isLooping = true };
+		loop.m_bFlipped = true;
+		ActionStopCharAnim stop = ScriptableObject.CreateInstance<ActionStopCharAnim>();
+		kathy.gameObject.AddComponent<ConstantID>().constantID = 7;
+		stop.constantID = 7;
+		TestGame.Run(loop);
+		Assert.True(kathy.GetComponent<SpriteAnim>().IsPlaying(loop.clip));
+		Assert.True(kathy.flipX);
+
+		TestGame.Run(stop);
+		Assert.False(kathy.GetComponent<SpriteAnim>().IsPlaying());
+		Assert.Equal(CharState.Idle, kathy.GetComponent<Player>().charState);
+		Assert.False(kathy.flipX);
+	}
+
+	[Fact]
 	public void WaitsForSpriteOrAnimationEnd()
 	{
 		TestGame.Start();

@@ -99,4 +99,41 @@ public class ControllerAimingTests
 		TestGame.Frames(3);
 		Assert.False(PuzzleFlags.IsSolved(3));
 	}
+	static PolygonCollider2D Hole(NavigationMesh navMesh, params Vector2[] points)
+	{
+		PolygonCollider2D hole = new GameObject("Hole").AddComponent<PolygonCollider2D>();
+		hole.points = points;
+		navMesh.AddHole(hole);
+		return hole;
+	}
+
+	[Fact]
+	public void AMoveIntoAHoleStopsAtTheEdgeItCrossesSlidingUpToTheCorner()
+	{
+		TestGame.Start();
+		NavigationMesh navMesh = new GameObject("SceneSettings").AddComponent<SceneSettings>().navMesh = new GameObject("NavMesh").AddComponent<NavigationMesh>();
+		navMesh.gameObject.AddComponent<PolygonCollider2D>().points = new[] { new Vector2(-10, -10), new Vector2(10, -10), new Vector2(10, 10), new Vector2(-10, 10) };
+		Hole(navMesh, new Vector2(0, 0), new Vector2(0, 2), new Vector2(2, 2), new Vector2(2, 0));
+
+		Vector3 slid = ControllerNavigationValidator.GetValidNavMeshPosition(new Vector3(-0.5f, 1f), new Vector3(0.5f, 1.2f));
+		Assert.Equal(0f, slid.x, 3);
+		Assert.Equal(1.139f, slid.y, 3);
+		Vector3 corner = ControllerNavigationValidator.GetValidNavMeshPosition(new Vector3(-0.5f, 1.7f), new Vector3(0.1f, 1.99f));
+		Assert.Equal(2f, corner.y, 3);
+		Assert.Equal(new Vector3(-2f, 1f), ControllerNavigationValidator.GetValidNavMeshPosition(new Vector3(-2f, 1f), new Vector3(0.5f, 1f)));
+	}
+
+	[Fact]
+	public void AnAdditiveHoleTakesTheTargetAndOutsideHolesItGoesToTheNavMesh()
+	{
+		TestGame.Start();
+		NavigationMesh navMesh = new GameObject("SceneSettings").AddComponent<SceneSettings>().navMesh = new GameObject("NavMesh").AddComponent<NavigationMesh>();
+		navMesh.gameObject.AddComponent<PolygonCollider2D>().points = new[] { new Vector2(-10, -10), new Vector2(10, -10), new Vector2(10, 10), new Vector2(-10, 10) };
+		Hole(navMesh, new Vector2(0, 0), new Vector2(0, 2), new Vector2(2, 2), new Vector2(2, 0));
+		Hole(navMesh, new Vector2(1, 0), new Vector2(1, 2), new Vector2(2, 2), new Vector2(2, 0)).gameObject.AddComponent<AdditiveHole>();
+
+		Assert.Equal(new Vector3(1.5f, 1f), ControllerNavigationValidator.GetValidNavMeshPosition(new Vector3(0.9f, 1f), new Vector3(1.5f, 1f)));
+		Assert.Equal(new Vector3(10f, 3f), ControllerNavigationValidator.GetValidNavMeshPosition(new Vector3(9f, 3f), new Vector3(12f, 3f)));
+		Assert.Equal(new Vector3(5f, 3f), ControllerNavigationValidator.GetValidNavMeshPosition(new Vector3(4f, 3f), new Vector3(5f, 3f)));
+	}
 }

@@ -55,6 +55,38 @@ public class DialogueTests
 		Assert.False(PuzzleFlags.IsSolved(1));
 	}
 
+	[Fact]
+	public void SkippingTakesTheDefaultWhileOptionsShowElseTheChosenLineAndLogsIt()
+	{
+		NPC wade = Setup();
+		ActionSimpleDialogue dialogue = ScriptableObject.CreateInstance<ActionSimpleDialogue>();
+		dialogue.speaker = KickStarter.player;
+		dialogue.speakee = wade;
+		dialogue.lMessageTexts[0] = "Who are you?";
+		dialogue.lMessageTexts[1] = "Goodbye.";
+		dialogue.iDefaultOption = 2;
+		dialogue.endings[0] = new ActionEnd();
+		dialogue.endings[1] = new ActionEnd { resultAction = ResultAction.Skip, skipAction = 2 };
+		ActionList list = TestGame.Run(dialogue, TestGame.FlagList((ePuzzleFlag)1).actions[0], TestGame.FlagList((ePuzzleFlag)40).actions[0]);
+		TestGame.Frames(20);
+		list.Skip();
+		Assert.True(PlayerMenus.GetMenuWithName("Conversation").IsOff());
+		Assert.False(Portraits.m_bRightPortraitEnabled);
+		Assert.Equal("Goodbye.", KickStarter.runtimeVariables.speechLog[0].fullText);
+		Assert.True(PuzzleFlags.IsSolved(40));
+		Assert.False(PuzzleFlags.IsSolved(1));
+
+		list.Interact();
+		TestGame.Frames(20);
+		GameObject.Find("DefaultConversation").GetComponent<Conversation>().RunOption(0);
+		TestGame.Frames(10);
+		Assert.Equal("Who are you?", KickStarter.dialog.speechList[0].text);
+		list.Skip();
+		Assert.Empty(KickStarter.dialog.speechList);
+		Assert.Equal("Who are you?", KickStarter.runtimeVariables.speechLog[1].fullText);
+		Assert.True(PuzzleFlags.IsSolved(1));
+	}
+
 	// The DisplayBottom canvas: its Variables on the canvas, the TextBottomTimer on the label it times.
 	static RectTransform BottomText()
 	{

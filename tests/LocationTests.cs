@@ -48,6 +48,34 @@ public class LocationTests
 		Assert.False(LocationHandler.lLocations[4].bGreyedOut);
 	}
 
+	static ActionLocation Set(ActionLocation.eLocState state, bool popup)
+	{
+		ActionLocation set = ScriptableObject.CreateInstance<ActionLocation>();
+		set.iLocation = 4;
+		set.NewState = state;
+		set.bPopup = popup;
+		return set;
+	}
+
+	[Fact]
+	public void OnlyANewlyEnabledLocationWithPopupShowsTheNotice()
+	{
+		TestGame.Start();
+		LocationHandler.Reset();
+		Canvas canvas = new GameObject("DisplayBottom").AddComponent<Canvas>();
+		TestGame.Vars(canvas.gameObject, "DisplayTime FadeTime");
+		Text text = TestGame.Child(canvas.gameObject, "TextBottom", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
+		Menu menu = PlayerMenus.GetMenuWithName("DisplayBottom");
+		menu.LoadUnityUI(canvas);
+
+		TestGame.Run(Set(ActionLocation.eLocState.GreyedOut, true), Set(ActionLocation.eLocState.Enabled, false));
+		Assert.True(LocationHandler.lLocations[4].bUnlocked);
+		Assert.False(menu.IsEnabled());
+		TestGame.Run(Set(ActionLocation.eLocState.Enabled, true));
+		Assert.True(menu.IsEnabled());
+		Assert.Equal("New location added", text.text);
+	}
+
 	[Fact]
 	public void SelectedLocationShowsItsLabelOnController()
 	{

@@ -78,4 +78,18 @@ public class LockPickingTests
 		Press(combo, 4);
 		Assert.True(GlobalVariables.GetBooleanValue(5));
 	}
+
+	[Fact]
+	public void TheLockKeepsItsSavePreventedFlagThroughASave()
+	{
+		TestGame.Start().GetComponent<Notebook>().enabled = false;
+		RememberLockPicking remember = new GameObject("LockPicking").AddComponent<RememberLockPicking>();
+		remember.constantID = 7;
+		remember.SavePrevented = true;
+		SaveSystem.SaveNewGame(true, "L", null);
+
+		remember.SavePrevented = false;
+		SaveSystem.LoadGame(0);
+		Assert.True(remember.SavePrevented);
+	}
 }

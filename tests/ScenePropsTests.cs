@@ -74,6 +74,60 @@ public class ScenePropsTests
 		SaveSystem.LoadGame(0);
 		TestGame.Frames(1);
 		Assert.Equal(saved, timer.floatVal, 3);
+
+		// The ring fades out over a second while the scene-change cutscene runs.
+		ActionPlayAnim fade = ScriptableObject.CreateInstance<ActionPlayAnim>();
+		fade.spriteAnimator = new GameObject("Fade").AddComponent<PowerTools.SpriteAnim>();
+		fade.clip = new AnimationClip { length = 2f };
+		ring.sceneChange = ScriptableObject.CreateInstance<ActionListAsset>();
+		ring.sceneChange.actions.Add(fade);
+		TestGame.Frames(30);
+		Assert.Equal(1, phone.GetComponent<AC.Sound>().relativeVolume);
+		ring.sceneChange.Interact();
+		TestGame.Frames(30);
+		Assert.InRange(phone.GetComponent<AC.Sound>().relativeVolume, 0.45f, 0.55f);
+	}
+
+	[Fact]
+	public void SmallPropsKeepTheirRules()
+	{
+		TestGame.Start();
+		GameObject spinner = Prop("Spinner");
+		spinner.transform.position = new Vector3(5, 2, 0);
+		Transform a = TestGame.Child(spinner, "A", typeof(PowerTools.SpriteAnim)).transform, b = TestGame.Child(spinner, "B", typeof(PowerTools.SpriteAnim)).transform;
+		Transform glow = TestGame.Child(spinner, "Glow").transform;
+		spinner.AddComponent<SmokyLightsSpinner>();
+		GameObject fog = Prop("Fog", typeof(SpriteRenderer), typeof(SpriteAlphaFade));
+		RandomSpriteProperties rock = Prop("Rock", typeof(SpriteRenderer)).AddComponent<RandomSpriteProperties>();
+		rock.randomizeScale = rock.randomizeTransparency = true;
+		rock.minScale = 2; rock.maxScale = 3; rock.minTransparency = 0.2f; rock.maxTransparency = 0.3f;
+		GameObject strip = Prop("Strip", typeof(RawImage), typeof(LoopImage));
+		strip.GetComponent<RawImage>().texture = new Texture2D(8, 50);
+		((RectTransform)strip.transform).sizeDelta = new Vector2(100, 200);
+		GameObject clock = Prop("Clock", typeof(Text), typeof(AC.Sound), typeof(AlarmClock));
+		StartAlarm start = clock.AddComponent<StartAlarm>();
+		start.bEnable = true;
+		clock.GetComponent<AlarmClock>().enabled = false;
+		clock.GetComponent<AlarmClock>().fClock = 1;
+		foreach (GameObject go in new[] { spinner, fog, rock.gameObject, strip, clock }) go.SetActive(true);
+
+		TestGame.Frames(5);
+		Assert.Equal(1, fog.GetComponent<SpriteRenderer>().color.a);
+		TestGame.Frames(10);
+		float alpha = fog.GetComponent<SpriteRenderer>().color.a * 10;
+		Assert.InRange(alpha, 5.9f, 9.1f);
+		Assert.Equal(Mathf.Round(alpha), alpha, 3);
+		Assert.Equal(spinner.transform.position, (a.position + b.position) / 2);
+		Assert.InRange(Vector3.Distance(a.position, spinner.transform.position), 0.99f, 1.41f);
+		Assert.Equal(Vector3.zero, glow.localPosition);
+		Vector3 scale = rock.transform.localScale;
+		Assert.True(scale.x == scale.y && scale.x >= 2 && scale.x <= 3 && scale.z == 1);
+		Assert.InRange(rock.GetComponent<SpriteRenderer>().color.a, 0.2f, 0.3f);
+		Assert.Equal(new Rect(0, 0, 1, 4), strip.GetComponent<RawImage>().uvRect);
+		Assert.True(clock.GetComponent<AlarmClock>().enabled && clock.GetComponent<Text>().enabled);
+		start.bEnable = false;
+		TestGame.Frames(1);
+		Assert.False(clock.GetComponent<AlarmClock>().enabled);
 	}
 
 	[Fact]

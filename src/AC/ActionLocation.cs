@@ -67,7 +67,7 @@ namespace AC
 				ActionDisplayBottom Pop = ScriptableObject.CreateInstance<ActionDisplayBottom> ();
 				Pop.stringToDisplay = newLocationText;
 				Pop.lineID = TransID;
-				Pop.willWait = false;
+				Pop.bWaitUntilFinish = false;
 
 				Pop.Run();
 				

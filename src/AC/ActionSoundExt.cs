@@ -34,6 +34,7 @@ namespace AC
 					{
 						if ((audioClip != null && runtimeSound.IsPlaying (audioClip)) || (audioClip == null && runtimeSound.IsPlaying ()))
 						{
+							isRunning = false;
 							return 0f;
 						}						
 					}
@@ -143,6 +144,7 @@ namespace AC
 					}
 				}
 			}
+			isRunning = false;
 			return 0f;
 		}
 	}

@@ -29,10 +29,10 @@ namespace AC
 				m_CharDir = CharDirection.Down;
 			}
 
-			m_RunTimeChar.SetLookDirection(GetLookVector(), true);
-			m_RunTimeChar.charState = CharState.Idle;
-			m_RunTimeChar._Update();
-			SpriteRenderer chRenderer = this.m_RunTimeChar.GetComponentInChildren<SpriteRenderer>();
+			m_ActualRuntimeChar.SetLookDirection(GetLookVector(), true);
+			m_ActualRuntimeChar.charState = CharState.Idle;
+			m_ActualRuntimeChar._Update();
+			SpriteRenderer chRenderer = this.m_ActualRuntimeChar.GetComponentInChildren<SpriteRenderer>();
 			if (chRenderer)
 				chRenderer.flipX = false;
 			return 0;

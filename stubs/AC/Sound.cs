@@ -4,6 +4,7 @@ using UnityEngine;
 namespace AC
 {
 	// Plays through the AudioSource on its GameObject (added if missing); fades change the relative volume over time.
+	[RequireComponent(typeof(AudioSource))]
 	public class Sound : MonoBehaviour
 	{
 		public SoundType soundType = SoundType.SFX;

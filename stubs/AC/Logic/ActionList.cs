@@ -33,6 +33,7 @@ namespace AC
 			if (assetSource != null) KickStarter.actionListAssetManager.activeLists.Add (activeList);
 			else KickStarter.actionListManager.activeLists.Add (activeList);
 			EventManager.Call_OnBeginActionList (this, assetSource, 0, false);
+			if (isSkippable) KickStarter.actionListManager.skipQueue.Add (this);
 			index = 0;
 			Advance (false);
 		}
@@ -212,7 +213,13 @@ namespace AC
 	{
 		public List<ActiveList> activeLists = new List<ActiveList> ();
 
-		public void ResetSkippableData () {}
+		// The skippable lists begun since the last reset, which a skip would skip together.
+		public List<ActionList> skipQueue = new List<ActionList> ();
+
+		public void ResetSkippableData ()
+		{
+			skipQueue.Clear ();
+		}
 	}
 
 	public class ActionListAssetManager : MonoBehaviour
