@@ -85,6 +85,7 @@ public class InventoryTests
 	public void ASelectedItemOpensTheBagAndSlidesItsIconOutUntilDropped()
 	{
 		TestGame.Start();
+		TestGame.HighlightPool();
 		ToggleInv bag = TestGame.Bag();
 		GameObject prompt = TestGame.Child(bag.selectedInventory.gameObject, "Prompt", typeof(RectTransform), typeof(Image));
 		prompt.AddComponent<ControllerButtonIcon>().ButtonImages = bag.controllerButton.ButtonImages;
@@ -108,6 +109,7 @@ public class InventoryTests
 	public void AFileWithItsOwnDragVisualsIsDraggedAsALabelledCopyAndLeavesTheBagClosed()
 	{
 		TestGame.Start();
+		TestGame.HighlightPool();
 		ToggleInv bag = TestGame.Bag();
 		GameObject cursor = new GameObject("Cursor", typeof(RectTransform));
 		cursor.AddComponent<UnityUICursor>().cursorRect = (RectTransform)cursor.transform;
@@ -134,6 +136,7 @@ public class InventoryTests
 	public void AnItemDroppedOnAHighlightedSceneButtonRunsItsInteractionElseAnUnhandledOne()
 	{
 		TestGame.Start();
+		TestGame.HighlightPool();
 		KickStarter.runtimeInventory.Add(0, 1, false);
 		KickStarter.runtimeInventory.Add(12, 1, false);
 		KickStarter.runtimeInventory.Add(18, 1, false);

@@ -127,6 +127,7 @@ public class OptionsTests
 			desktop.elements.Add(button);
 			TestGame.Child(canvas, name, typeof(Button));
 		}
+		TestGame.Child(canvas, "InfoModal", typeof(Image));
 		desktop.LoadUnityUI(canvas.GetComponent<Canvas>());
 		desktop.TurnOn(false);
 		NetworkSettingSelection network = TestGame.Child(canvas, "Network").AddComponent<NetworkSettingSelection>();

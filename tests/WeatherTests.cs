@@ -17,14 +17,12 @@ public class WeatherTests
 		rain.weatherCondition = Weather.Rainy;
 		rain.sprite = new Sprite { name = "rain" };
 		rain.animClip = new AnimationClip { length = 1f, isLooping = true };
-		WeatherCheck check = new GameObject("Background").AddComponent<WeatherCheck>();
+		WeatherCheck check = new GameObject("Background", typeof(SpriteRenderer)).AddComponent<WeatherCheck>();
 		check.gameObject.SetActive(false);
-		check.gameObject.AddComponent<SpriteRenderer>();
 		check.Rainy = new Sprite { name = "rainy" };
 		check.Default = new Sprite { name = "default" };
-		WeatherTint tint = new GameObject("Tint").AddComponent<WeatherTint>();
+		WeatherTint tint = new GameObject("Tint", typeof(TintMap)).AddComponent<WeatherTint>();
 		tint.gameObject.SetActive(false);
-		tint.gameObject.AddComponent<TintMap>();
 		tint.colors[(int)Weather.Rainy] = Color.blue;
 		scene.SetActive(true);
 		check.gameObject.SetActive(true);
