@@ -26,7 +26,7 @@ public class ActionListGlueTests
 		send.MethodName = "Call";
 		send.endings.Add(new ActionEnd(true));
 		ActionList list = new GameObject("Sequence").AddComponent<ActionList>();
-		list.actions = new List<AC.Action> { once, label, send, TestGame.FlagList((ePuzzleFlag)62).actions[0] };
+		list.actions = new List<AC.Action> { once, label, send, TestGame.Flag(62) };
 
 		list.Interact();
 		TestGame.Frames(5);
@@ -68,7 +68,7 @@ public class ActionListGlueTests
 		new GameObject("Wade").AddComponent<NPC>();
 		Visit visit = new GameObject("Visit").AddComponent<Visit>();
 		AC.Action play = Act<ActionExecuteScript>(a => { a.linkedObject = visit.gameObject; a.FuncName = "Play"; });
-		ActionList list = TestGame.Run(play, TestGame.FlagList((ePuzzleFlag)40).actions[0]);
+		ActionList list = TestGame.Run(play, TestGame.Flag(40));
 		Assert.Equal("You came back.", KickStarter.dialog.speechList[0].text);
 		TestGame.Frames(120);
 		Assert.False(PuzzleFlags.IsSolved(62) || PuzzleFlags.IsSolved(40));
@@ -77,7 +77,7 @@ public class ActionListGlueTests
 		Assert.True(PuzzleFlags.IsSolved(40));
 
 		visit.Flag = 63;
-		list.actions[1] = TestGame.FlagList((ePuzzleFlag)41).actions[0];
+		list.actions[1] = TestGame.Flag(41);
 		list.Interact();
 		TestGame.Frames(2);
 		list.Skip();
@@ -99,8 +99,8 @@ public class ActionListGlueTests
 		CanvasGroup group = panel.GetComponent<CanvasGroup>();
 		group.alpha = 0f;
 		TestGame.Frames(1);
-		TestGame.Run(Act<ActionExecuteWaitableScript>(a => { a.WaitableScript = fadeIn; a.willWait = true; }), TestGame.FlagList((ePuzzleFlag)40).actions[0],
-			Act<ActionExecuteWaitableScript>(a => a.WaitableScript = fadeOut), TestGame.FlagList((ePuzzleFlag)62).actions[0]);
+		TestGame.Run(Act<ActionExecuteWaitableScript>(a => { a.WaitableScript = fadeIn; a.willWait = true; }), TestGame.Flag(40),
+			Act<ActionExecuteWaitableScript>(a => a.WaitableScript = fadeOut), TestGame.Flag(62));
 		Assert.InRange(group.alpha, 0.05f, 0.95f);
 		Assert.False(PuzzleFlags.IsSolved(40));
 
@@ -127,7 +127,7 @@ public class ActionListGlueTests
 			Act<ActionHotspotChangeInteraction>(a => { a.hotspot = hotspot; a.interactionType = InteractionType.Inventory; a.invID = 2; a.changeType = Enabled.ChangePlayerAction; a.playerAction = PlayerAction.WalkToMarker; }),
 			Act<ActionHotspotChangeInteraction>(a => { a.hotspot = hotspot; a.interactionType = InteractionType.Inventory; a.invID = 3; a.changeType = Enabled.ChangePlayerAction; a.playerAction = PlayerAction.TurnToFace; }),
 			Act<ActionSetHotspotIcon>(a => { a.hotspot = hotspot; a.icon = TestGame.Sprite("Door"); }),
-			check, TestGame.FlagList((ePuzzleFlag)40).actions[0], TestGame.FlagList((ePuzzleFlag)62).actions[0]);
+			check, TestGame.Flag(40), TestGame.Flag(62));
 
 		Assert.True(PuzzleFlags.IsSolved(62));
 		Assert.False(PuzzleFlags.IsSolved(40));
@@ -224,7 +224,7 @@ public class ActionListGlueTests
 		ActionSoundExt play = SoundAct(theme, SoundAction.Play, 10f, false);
 		play.loop = true;
 		play.volume = .5f;
-		TestGame.Run(play, TestGame.FlagList((ePuzzleFlag)40).actions[0]);
+		TestGame.Run(play, TestGame.Flag(40));
 		Assert.True(theme.IsPlaying(play.audioClip));
 		Assert.Equal(.5f, theme.audioSource.volume);
 		Assert.False(old.IsPlaying());
@@ -232,7 +232,7 @@ public class ActionListGlueTests
 
 		play.volume = .2f;
 		play.ignoreIfPlaying = true;
-		TestGame.Run(play, TestGame.FlagList((ePuzzleFlag)41).actions[0]);
+		TestGame.Run(play, TestGame.Flag(41));
 		Assert.Equal(.5f, theme.audioSource.volume);
 		Assert.True(PuzzleFlags.IsSolved(41));
 	}
@@ -242,13 +242,13 @@ public class ActionListGlueTests
 	{
 		TestGame.Start();
 		Sound theme = Music("Theme");
-		TestGame.Run(SoundAct(theme, SoundAction.Play, 1f, true), TestGame.FlagList((ePuzzleFlag)40).actions[0]);
+		TestGame.Run(SoundAct(theme, SoundAction.Play, 1f, true), TestGame.Flag(40));
 		Assert.False(PuzzleFlags.IsSolved(40));
 		TestGame.Frames(60);
 		Assert.True(PuzzleFlags.IsSolved(40));
 
 		theme.Play(true);
-		TestGame.Run(SoundAct(theme, SoundAction.FadeOut, .5f, true), TestGame.FlagList((ePuzzleFlag)41).actions[0]);
+		TestGame.Run(SoundAct(theme, SoundAction.FadeOut, .5f, true), TestGame.Flag(41));
 		Assert.True(theme.IsPlaying());
 		Assert.False(PuzzleFlags.IsSolved(41));
 		TestGame.Frames(30);

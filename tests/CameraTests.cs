@@ -26,13 +26,6 @@ public class CameraTests
 		return rect;
 	}
 
-	static ActionSetPuzzleFlag Flag(int flag)
-	{
-		ActionSetPuzzleFlag set = ScriptableObject.CreateInstance<ActionSetPuzzleFlag>();
-		set.PuzzleFlag = (ePuzzleFlag)flag;
-		return set;
-	}
-
 	[Fact]
 	public void NarrowScreenShrinksTheViewAndMovesTheMenus()
 	{
@@ -55,7 +48,7 @@ public class CameraTests
 		check.endings[0] = new ActionEnd { resultAction = ResultAction.Skip, skipAction = 2 };
 		check.endings[2] = new ActionEnd { resultAction = ResultAction.Skip, skipAction = 1 };
 		ActionList list = new GameObject("List").AddComponent<ActionList>();
-		list.actions = new List<AC.Action> { check, Flag(41), Flag(40) };
+		list.actions = new List<AC.Action> { check, TestGame.Flag(41), TestGame.Flag(40) };
 		TestGame.Frames(2);
 		list.Interact();
 		TestGame.Frames(3);

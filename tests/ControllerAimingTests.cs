@@ -38,10 +38,8 @@ public class ControllerAimingTests
 	Hotspot Hotspot(string name, float x, float y, int flag)
 	{
 		Hotspot hotspot = TestGame.Hotspot(name, x, y);
-		ActionSetPuzzleFlag set = ScriptableObject.CreateInstance<ActionSetPuzzleFlag>();
-		set.PuzzleFlag = (ePuzzleFlag)flag;
 		ActionList use = new GameObject(name + "Use").AddComponent<ActionList>();
-		use.actions = new List<AC.Action> { set };
+		use.actions = new List<AC.Action> { TestGame.Flag(flag) };
 		hotspot.useButtons.Add(new HotspotButton { interaction = use });
 		detector.detected.Add(hotspot);
 		return hotspot;

@@ -27,7 +27,7 @@ public class CreditsTests
 		ActionExecuteWaitableScript run = ScriptableObject.CreateInstance<ActionExecuteWaitableScript>();
 		run.WaitableScript = presenter;
 		run.willWait = true;
-		list.actions = new List<AC.Action> { run, TestGame.FlagList((ePuzzleFlag)4).actions[0] };
+		list.actions = new List<AC.Action> { run, TestGame.Flag(4) };
 		TestGame.Frames(1);
 
 		list.Interact();

@@ -23,21 +23,26 @@ public class DialogueTests
 		return npc;
 	}
 
+	// The player asks the NPC, with two options to choose from.
+	static ActionSimpleDialogue Dialogue(NPC wade)
+	{
+		ActionSimpleDialogue dialogue = ScriptableObject.CreateInstance<ActionSimpleDialogue>();
+		dialogue.speaker = KickStarter.player;
+		dialogue.speakee = wade;
+		dialogue.lMessageTexts[0] = "Who are you?";
+		dialogue.lMessageTexts[1] = "Goodbye.";
+		return dialogue;
+	}
+
 	static Portraits Portraits => PlayerMenus.GetMenuWithName("Portraits").RuntimeCanvas.GetComponent<Portraits>();
 
 	[Fact]
 	public void ChosenOptionIsSpokenWithPortraitsAndBranches()
 	{
 		NPC wade = Setup();
-		ActionSimpleDialogue dialogue = ScriptableObject.CreateInstance<ActionSimpleDialogue>();
-		dialogue.speaker = KickStarter.player;
-		dialogue.speakee = wade;
-		dialogue.lMessageTexts[0] = "Who are you?";
-		dialogue.lMessageTexts[1] = "Goodbye.";
+		ActionSimpleDialogue dialogue = Dialogue(wade);
 		dialogue.endings[1] = new ActionEnd { resultAction = ResultAction.Skip, skipAction = 2 };
-		ActionSetPuzzleFlag wrong = ScriptableObject.CreateInstance<ActionSetPuzzleFlag>();
-		wrong.PuzzleFlag = (ePuzzleFlag)1;
-		TestGame.Run(dialogue, wrong, TestGame.FlagList((ePuzzleFlag)40).actions[0]);
+		TestGame.Run(dialogue, TestGame.Flag(1), TestGame.Flag(40));
 		TestGame.Frames(20);
 
 		Assert.Equal(GameState.DialogOptions, KickStarter.stateHandler.gameState);
@@ -59,15 +64,11 @@ public class DialogueTests
 	public void SkippingTakesTheDefaultWhileOptionsShowElseTheChosenLineAndLogsIt()
 	{
 		NPC wade = Setup();
-		ActionSimpleDialogue dialogue = ScriptableObject.CreateInstance<ActionSimpleDialogue>();
-		dialogue.speaker = KickStarter.player;
-		dialogue.speakee = wade;
-		dialogue.lMessageTexts[0] = "Who are you?";
-		dialogue.lMessageTexts[1] = "Goodbye.";
+		ActionSimpleDialogue dialogue = Dialogue(wade);
 		dialogue.iDefaultOption = 2;
 		dialogue.endings[0] = new ActionEnd();
 		dialogue.endings[1] = new ActionEnd { resultAction = ResultAction.Skip, skipAction = 2 };
-		ActionList list = TestGame.Run(dialogue, TestGame.FlagList((ePuzzleFlag)1).actions[0], TestGame.FlagList((ePuzzleFlag)40).actions[0]);
+		ActionList list = TestGame.Run(dialogue, TestGame.Flag(1), TestGame.Flag(40));
 		TestGame.Frames(20);
 		list.Skip();
 		Assert.True(PlayerMenus.GetMenuWithName("Conversation").IsOff());
@@ -111,7 +112,7 @@ public class DialogueTests
 		display.displayTime = 1f;
 		display.fadeTime = 0.5f;
 		display.bWaitUntilFinish = true;
-		ActionList list = TestGame.Run(display, TestGame.FlagList((ePuzzleFlag)40).actions[0]);
+		ActionList list = TestGame.Run(display, TestGame.Flag(40));
 		Menu menu = PlayerMenus.GetMenuWithName("DisplayBottom");
 
 		Assert.True(menu.IsEnabled());
@@ -159,7 +160,7 @@ public class DialogueTests
 	{
 		NPC wade = Setup();
 		Cutscene timeout = new GameObject("Timeout").AddComponent<Cutscene>();
-		timeout.actions.Add(TestGame.FlagList((ePuzzleFlag)40).actions[0]);
+		timeout.actions.Add(TestGame.Flag(40));
 		CallALOnTimer timer = new GameObject("Timer").AddComponent<CallALOnTimer>();
 		timer.ALToRun = timeout;
 		timer.TimeUntilCall = 0.05f;
@@ -190,7 +191,7 @@ public class DialogueTests
 		lines.messageText[1] = "Go away.";
 		lines.lWaitTimes[0] = 1f;
 		lines.lWaitTimes[1] = 0.5f;
-		TestGame.Run(lines, TestGame.FlagList((ePuzzleFlag)40).actions[0]);
+		TestGame.Run(lines, TestGame.Flag(40));
 		Assert.Equal("Hello?", KickStarter.dialog.speechList[0].text);
 
 		TestGame.Frames(100);

@@ -16,11 +16,7 @@ public class PuzzleFlagsTests
 		check.PuzzleFlag = (ePuzzleFlag)40;
 		check.endings.Add(new ActionEnd { resultAction = ResultAction.Skip, skipAction = 3 });
 		check.endings.Add(new ActionEnd(true));
-		ActionSetPuzzleFlag wrong = ScriptableObject.CreateInstance<ActionSetPuzzleFlag>();
-		wrong.PuzzleFlag = (ePuzzleFlag)1;
-		ActionSetPuzzleFlag right = ScriptableObject.CreateInstance<ActionSetPuzzleFlag>();
-		right.PuzzleFlag = (ePuzzleFlag)62;
-		list.actions = new List<AC.Action> { set, check, wrong, right };
+		list.actions = new List<AC.Action> { set, check, TestGame.Flag(1), TestGame.Flag(62) };
 
 		list.Interact();
 		TestGame.Frames(5);

@@ -34,13 +34,19 @@ public static class TestGame
 		return engine;
 	}
 
+	// The game's Action that marks a puzzle solved, so a test can see that a list or branch ran.
+	public static AC.ActionSetPuzzleFlag Flag(int flag)
+	{
+		AC.ActionSetPuzzleFlag set = ScriptableObject.CreateInstance<AC.ActionSetPuzzleFlag>();
+		set.PuzzleFlag = (ePuzzleFlag)flag;
+		return set;
+	}
+
 	// An ActionList asset that marks a puzzle solved, for a cutscene whose running a test checks.
 	public static AC.ActionListAsset FlagList(ePuzzleFlag flag)
 	{
-		AC.ActionSetPuzzleFlag set = ScriptableObject.CreateInstance<AC.ActionSetPuzzleFlag>();
-		set.PuzzleFlag = flag;
 		AC.ActionListAsset asset = ScriptableObject.CreateInstance<AC.ActionListAsset>();
-		asset.actions.Add(set);
+		asset.actions.Add(Flag((int)flag));
 		return asset;
 	}
 
