@@ -508,6 +508,7 @@ public class GraveLayout : MonoBehaviour
         // entered.
         compVariables.GetVariable(4).BooleanValue = false;
 
+        selectCount = 0;
         totSelectCount = 0;
         birthSelectCount = 0;
         doubleDigits = false;

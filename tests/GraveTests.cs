@@ -114,6 +114,17 @@ public class GraveTests
 	}
 
 	[Fact]
+	public void ClearForgetsWrongGraves()
+	{
+		TestGame.Start();
+		GraveLayout grave = OpenGraveLayout();
+
+		Click("Grave1", "Grave4", "Grave2", "Confirm", "Clear");
+		Click("Grave2", "Grave5", "Grave6", "Grave7", "Grave10", "Confirm");
+		Assert.Equal(1, grave.puzzlesSolved);
+	}
+
+	[Fact]
 	public void ATombstoneShowsItsStoneUntilAClick()
 	{
 		TestGame.Start();
