@@ -63,6 +63,7 @@ public class DrawingSelection : MonoBehaviour
                 if (menuButton)
                 {
                     menuButton.IsVisible = true;
+                    menuButton.SetUIInteractableState(true);
                 }
             }
 

@@ -137,6 +137,9 @@ public class DrawingTests
 	{
 		TestGame.Start();
 		StartSelection();
+		GameObject canvas = new GameObject("DrawingSelection", typeof(RectTransform));
+		for (int i = 2; i <= 6; i++) Child<Button>(canvas, "Drawing" + i);
+		PlayerMenus.GetMenuWithName("DrawingSelection").LoadUnityUI(canvas.AddComponent<Canvas>());
 
 		Pick(2, 3, 4, 5, 6);
 
@@ -144,5 +147,8 @@ public class DrawingTests
 		Assert.Equal("", GlobalVariables.GetVariable("DrawingSelection").TextValue);
 		Assert.True(PlayerMenus.GetElementWithName("DrawingSelection", "Drawing3").IsVisible);
 		Assert.False(PuzzleFlags.IsSolved((int)ePuzzleFlag.eDistractedLenny));
+		PlayerMenus.GetMenuWithName("DrawingSelection").TurnOn(false);
+		canvas.transform.Find("Drawing3").GetComponent<Button>().OnPointerClick(null);
+		Assert.Equal("3", GlobalVariables.GetVariable("DrawingSelection").TextValue);
 	}
 }
