@@ -54,7 +54,7 @@ public class HighlightTextFader : MonoBehaviour
 	/// <summary>
 	/// Show or hide the Text
 	/// </summary>
-	public void SetVisible(bool shouldBeVisible, bool doFade = true, bool skipDelay = false)
+	public void SetVisible(bool shouldBeVisible, bool doFade = false, bool skipDelay = false)
 	{
 		// Any pending delay or queued fade is cancelled first, so the newest request wins.
 		this.StopDelay();

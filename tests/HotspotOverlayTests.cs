@@ -22,6 +22,7 @@ public class HotspotOverlayTests
 		TestGame.Frames(2);
 
 		Assert.Equal(new[] { "Door", "Lamp" }, Shown(pool).Select(h => h.Text.text).OrderBy(t => t));
+		Assert.All(Shown(pool), h => Assert.Equal(1f, h.Text.GetComponent<CanvasGroup>().alpha));
 
 		ReInput.players.GetPlayer(0).SetButton("FlashHotspots", false);
 		TestGame.Frames(30);
