@@ -101,6 +101,7 @@ public class AnimationTests
 		TestGame.Run(stop);
 		Assert.False(kathy.GetComponent<SpriteAnim>().IsPlaying());
 		Assert.Equal(CharState.Idle, kathy.GetComponent<Player>().charState);
+		Assert.Equal(new Vector3(0f, 0f, -1f), kathy.GetComponent<Player>().lookDirection);
 		Assert.False(kathy.flipX);
 	}
 

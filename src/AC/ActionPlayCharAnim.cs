@@ -34,7 +34,7 @@ namespace AC
 
 			if (SceneSettings.IsTopDown()) {
 				frontDirection = -AC.KickStarter.CameraMain.transform.forward;
-			} else if (SceneSettings.CameraPerspective == CameraPerspective.ThreeD) {
+			} else if (SceneSettings.CameraPerspective != CameraPerspective.ThreeD) {
 				frontDirection = AC.KickStarter.CameraMain.transform.up;
 			}
 

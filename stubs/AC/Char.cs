@@ -38,6 +38,7 @@ namespace AC
 		public CharState charState = CharState.Idle;
 		public bool isTalking;
 		public float walkSpeedScale = 2f;
+		public Vector3 lookDirection;
 		Expression currentExpression;
 		Vector3 target;
 		bool moving;
@@ -94,7 +95,10 @@ namespace AC
 		public bool IsTurning() { return false; }
 		public float GetMoveSpeed() { return moving ? walkSpeedScale : 0f; }
 
-		public void SetLookDirection(Vector3 direction, bool isInstant) { }
+		public void SetLookDirection(Vector3 direction, bool isInstant)
+		{
+			lookDirection = direction;
+		}
 
 		public void Teleport(Vector3 position)
 		{
