@@ -135,9 +135,15 @@ namespace AC
 
 		protected virtual void Start() { }
 
+		// Snaps onto its target (the player while targetIsPlayer) unless locked, within its horizontal limits.
 		public void MoveCameraInstant()
 		{
 			Vector3 position = originalPosition;
+			Transform followed = targetIsPlayer ? (KickStarter.player != null ? KickStarter.player.transform : null) : target;
+			if (followed != null && !lockHorizontal)
+			{
+				position.x = followed.position.x;
+			}
 			if (limitHorizontal)
 			{
 				position.x = Mathf.Clamp(position.x, constrainHorizontal.x, constrainHorizontal.y);
