@@ -103,6 +103,7 @@ namespace AC
 		public void Teleport(Vector3 position)
 		{
 			transform.position = position;
+			gameObject.SendMessage("OnTeleport", null, SendMessageOptions.DontRequireReceiver);
 		}
 
 		public void _Update()
