@@ -55,7 +55,7 @@ public class TelvoraChar : MonoBehaviour
     private void OnTeleport()
     {
         AC.CustomCamera2D customCamera = AC.KickStarter.mainCamera.GetComponent<AC.CustomCamera2D>();
-        if (this == AC.KickStarter.player && customCamera.targetIsPlayer)
+        if (GetComponent<AC.Char>() == AC.KickStarter.player && customCamera.targetIsPlayer)
         {
             customCamera.MoveCameraInstant();
             // Calling this twice is needed so that the parallax backgrounds move correctly.

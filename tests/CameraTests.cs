@@ -112,4 +112,20 @@ public class CameraTests
 		Assert.Same(target.transform, cam.target);
 		Assert.Equal(-8f / 3, target.transform.localPosition.x, 3);
 	}
+
+	[Fact]
+	public void TeleportingThePlayerSnapsTheCameraOntoHer()
+	{
+		TestGame.Start();
+		CustomCamera2D cam = Rig(600);
+		cam.gameObject.AddComponent<MainCamera>();
+		Player kathy = new GameObject("Kathy").AddComponent<Player>();
+		kathy.gameObject.AddComponent<TelvoraChar>();
+		TestGame.Frames(2);
+
+		kathy.SetPosition(-100f, 0f);
+		Assert.Equal(-100f, cam.transform.position.x);
+		kathy.SetPosition(-300f, 0f);
+		Assert.Equal(-172f, cam.transform.position.x);
+	}
 }
