@@ -205,6 +205,23 @@ public class DialogueTests
 	}
 
 	[Fact]
+	public void AnExpressionTokenShowsTheSpeakersVariantPortraitAndIsNotSpoken()
+	{
+		NPC wade = Setup();
+		wade.gameObject.AddComponent<TelvoraChar>().PortraitVariations = new[] { 1, 2 };
+		foreach (string label in new[] { "", "Angry", "AngryLit" })
+			wade.expressions.Add(new Expression { ID = wade.expressions.Count, label = label, portraitIcon = new CursorIconBase { texture = new Texture2D(1, 1) { name = "Wade" + label } } });
+		ActionSpeechMultiple line = ScriptableObject.CreateInstance<ActionSpeechMultiple>();
+		line.nLines = 1;
+		line.speaker[0] = wade;
+		line.messageText[0] = "[expression:Angry]Go away.";
+		TestGame.Run(line);
+
+		Assert.Equal("Go away.", KickStarter.dialog.speechList[0].text);
+		Assert.Equal("WadeAngryLit", Portraits.currentRightPortraitName);
+	}
+
+	[Fact]
 	public void VoiceClipsAreNamedAfterTheSpeakerAndTheLinesTag()
 	{
 		TestGame.Start();

@@ -54,8 +54,27 @@ namespace AC
 	{
 		public readonly List<Speech> speechList = new List<Speech>();
 
+		// The line goes through its speaker's TelvoraChar first; a leading "[expression:Label]" sets the speaker's expression and is not shown, else the expression is cleared.
 		public Speech StartDialog(Char _speaker, string _text, bool isBackground = false, int lineID = -1, bool noAnimation = false, bool preventSkipping = false)
 		{
+			TelvoraChar telvoraChar = _speaker != null ? _speaker.GetComponent<TelvoraChar>() : null;
+			if (telvoraChar != null)
+			{
+				_text = telvoraChar.ProcessSpeech(_text);
+			}
+			if (_speaker != null)
+			{
+				if (_text.StartsWith("[expression:"))
+				{
+					int end = _text.IndexOf("]");
+					_speaker.SetExpression(_speaker.GetExpressionID(_text.Substring(12, end - 12)));
+					_text = _text.Substring(end + 1);
+				}
+				else
+				{
+					_speaker.ClearExpression();
+				}
+			}
 			Speech speech = new Speech
 			{
 				speaker = _speaker,
