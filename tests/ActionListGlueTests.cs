@@ -287,8 +287,7 @@ public class ActionListGlueTests
 		TestGame.Start();
 		List<ActionList> queue = KickStarter.actionListManager.skipQueue;
 		ActionList called = new GameObject("Called").AddComponent<ActionList>();
-		ActionList caller = TestGame.Run(SoundAct(Music("Theme"), SoundAction.Play, 1f, true), Act<ActionRunActionList>(a => a.actionList = called));
-		called.Interact();
+		ActionList caller = TestGame.Run(Act<ActionRunActionList>(a => a.actionList = called), SoundAct(Music("Theme"), SoundAction.Play, 1f, true));
 		Assert.Equal(new[] { caller, called }, queue);
 
 		ActionList unskippable = new GameObject("Unskippable").AddComponent<ActionList>();

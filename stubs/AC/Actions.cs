@@ -36,6 +36,20 @@ namespace AC
 	{
 		public ActionList actionList;
 		public ActionListAsset invActionList;
+
+		// Runs actionList, or else invActionList as an asset.
+		public override float Run()
+		{
+			if (actionList != null)
+			{
+				actionList.Interact();
+			}
+			else if (invActionList != null)
+			{
+				invActionList.Interact();
+			}
+			return 0f;
+		}
 	}
 
 	public class DialogueOption : ActionList { }
