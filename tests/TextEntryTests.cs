@@ -148,9 +148,8 @@ public class TextEntryTests
 		TestGame.Start();
 		new GameObject("EventSystem").AddComponent<EventSystem>();
 		GameObject field = new GameObject("Name");
-		field.AddComponent<CustomInputField>().text = "Ann";
 		Text text = TestGame.Child(field, "Text", typeof(RectTransform)).AddComponent<Text>();
-		text.text = "Ann";
+		field.AddComponent<CustomInputField>().textComponent = text;
 		CustomCaret caret = field.AddComponent<CustomCaret>();
 		caret.Caret = TestGame.Child(field, "Caret", typeof(RectTransform));
 		caret.OffsetX = 2f;
@@ -159,8 +158,12 @@ public class TextEntryTests
 
 		EventSystem.current.SetSelectedGameObject(field);
 		TestGame.Frames(1);
+		Input.inputString = "Ann";
+		TestGame.Frames(2);
 		Assert.True(caret.Caret.activeSelf);
-		Assert.Equal(text.preferredWidth + 2f, ((RectTransform)caret.Caret.transform).anchoredPosition.x);
+		float x = ((RectTransform)caret.Caret.transform).anchoredPosition.x;
+		Assert.True(x > 2f);
+		Assert.Equal(text.preferredWidth + 2f, x);
 		TestGame.Frames(36);
 		Assert.False(caret.Caret.activeSelf);
 		TestGame.Frames(36);

@@ -119,6 +119,7 @@ namespace UnityEngine.UI
 
 		public OnChangeEvent onValueChanged = new OnChangeEvent();
 		public SubmitEvent onEndEdit = new SubmitEvent();
+		public Text textComponent;
 		string m_Text = "";
 		int m_Anchor, m_Focus;
 		bool m_AllowInput, m_ShouldActivate;
@@ -133,6 +134,7 @@ namespace UnityEngine.UI
 				m_Text = value;
 				m_Anchor = Math.Min(m_Anchor, value.Length);
 				m_Focus = Math.Min(m_Focus, value.Length);
+				if (textComponent != null) textComponent.text = value;
 				onValueChanged.Invoke(value);
 			}
 		}
