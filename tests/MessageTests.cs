@@ -12,13 +12,13 @@ public class MessageTests
 	CustomMessage message;
 	WordLoadingSelection loading;
 
-	// The audio analysis screen as its scene holds it, with a record of the father's two lines on the player.
+	// The audio analysis screen as its scene holds it, with a record of the father's two spoken lines on the player.
 	void OpenAnalysis(int recording)
 	{
 		TestGame.Start();
-		string[] lines = { "Father HELLO ERICA, IT'S YOUR FATHER.", "Father CALL KATHY RAIN!" };
+		string[] lines = { "Father&001 HELLO ERICA, IT'S YOUR FATHER.", "Father&002 CALL KATHY RAIN!" };
 		for (int i = 0; i < lines.Length; i++)
-			KickStarter.speechManager.lines.Add(new SpeechLine { lineID = 9000 + i, text = lines[i] });
+			KickStarter.speechManager.lines.Add(new SpeechLine { lineID = 9000 + i, text = lines[i], owner = "CharFather" });
 		GameObject screen = new GameObject("AudioAnalysis");
 		screen.SetActive(false);
 		vars = TestGame.Vars(screen, "RecordingNumber CurrentCustomMessage IsAnimatingWords HighestFinishedAnalyze HasShownCreepyMessage NormalizeIteration FinalMessage IsGreetingCharles IsGreetingGrandma IsGreetingJoseph IsGreetingFather IsGreetingKathy IsGreetingBaby IsGreetingFirstborn HasEricaName HasCharlesIntro HasKathyRequest HasAskedForVisit IsSentenceInRightOrder");
@@ -95,6 +95,17 @@ public class MessageTests
 		Assert.True(Is("HasEricaName") && Is("HasCharlesIntro") && Is("HasKathyRequest") && Is("IsSentenceInRightOrder"));
 		Assert.False(Is("IsGreetingFather") || Is("HasAskedForVisit"));
 		Assert.True(PuzzleFlags.IsSolved(40));
+	}
+
+	[Fact]
+	public void TheTapeOfLinesWithoutRecordedAudioDrawsItsWaveform()
+	{
+		OpenAnalysis(2);
+		WaveformRenderer waveform = new GameObject("Waveform", typeof(Image)).AddComponent<WaveformRenderer>();
+		waveform.Frame = new GameObject("Frame", typeof(RectTransform)).GetComponent<RectTransform>();
+		waveform.ChangeRecord(loading.LoadAvailableWords.Player.CurrentRecord);
+		TestGame.Frames(1);
+		Assert.NotNull(waveform.GetComponent<Image>().sprite);
 	}
 
 	[Fact]

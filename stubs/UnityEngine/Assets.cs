@@ -154,7 +154,8 @@ namespace UnityEngine
 	{
 		public static T Load<T>(string path) where T : Object
 		{
-			if (typeof(T) == typeof(AudioClip)) return new AudioClip { name = path } as T;
+			// Audio the stand-in doesn't hold is a blank placeholder: a second of silence.
+			if (typeof(T) == typeof(AudioClip)) return AudioClip.Create(path, 44100, 1, 44100, false) as T;
 			if (typeof(T) != typeof(GameObject)) return null;
 			GameObject prefab = new GameObject(path) { building = true };
 			Engine.objects.Remove(prefab);
