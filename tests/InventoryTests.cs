@@ -48,7 +48,7 @@ public class InventoryTests
 	}
 
 	[Fact]
-	public void MoreItemsThanSlotsShowTheShiftersThatMoveAPageAndFilesAreNotCounted()
+	public void MoreItemsThanSlotsShowTheShiftersThatMoveAPageWhoseSlotsPickItemsUpAndFilesAreNotCounted()
 	{
 		TestGame.Start();
 		new GameObject("EventSystem").AddComponent<EventSystem>();
@@ -65,12 +65,17 @@ public class InventoryTests
 		Assert.True(left.IsVisible);
 		Assert.False(left.isClickable);
 
-		EventSystem.current.SetSelectedGameObject(first.gameObject);
+		EventSystem.current.SetSelectedGameObject(last.gameObject);
 		last.OnMove(new AxisEventData(EventSystem.current) { moveDir = MoveDirection.Right });
 		TestGame.Frames(1);
 		Assert.Equal(box.maxSlots, box.GetOffset());
+		Assert.Same(first.gameObject, EventSystem.current.currentSelectedGameObject);
 		Assert.True(left.isClickable);
 		Assert.Equal("iDrowningReport", first.GetComponent<InventoryTextHighlight>().Highlight.GetComponentInChildren<Text>().text);
+		first.OnPointerClick(new PointerEventData(EventSystem.current));
+		Assert.Same(KickStarter.runtimeInventory.GetItem(12), KickStarter.runtimeInventory.SelectedItem);
+		first.OnPointerClick(new PointerEventData(EventSystem.current));
+		Assert.Null(KickStarter.runtimeInventory.SelectedItem);
 		first.OnMove(new AxisEventData(EventSystem.current) { moveDir = MoveDirection.Left });
 		Assert.Equal(0, box.GetOffset());
 

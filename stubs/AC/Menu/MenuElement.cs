@@ -93,8 +93,8 @@ namespace AC
 
 		protected void SetSize(Vector2 size) { }
 
-		// Finds the component of type T on the canvas object named as this element.
-		protected T LinkUIElement<T>(Canvas canvas) where T : Component
+		// Finds the component of type T on the canvas object named as this element (or objectName).
+		protected T LinkUIElement<T>(Canvas canvas, string objectName = null) where T : Component
 		{
 			if (canvas == null)
 			{
@@ -102,7 +102,7 @@ namespace AC
 			}
 			foreach (T component in canvas.GetComponentsInChildren<T>(true))
 			{
-				if (component.gameObject.name == title)
+				if (component.gameObject.name == (objectName ?? title))
 				{
 					return component;
 				}

@@ -255,6 +255,8 @@ namespace AC
 		public float slotSpacing;
 		public bool limitToCategory;
 		public List<int> categoryIDs = new List<int>();
+		public string[] uiSlotNames = new string[0];
+		UnityEngine.UI.Button[] uiSlots = new UnityEngine.UI.Button[0];
 		int offset;
 
 		List<InvItem> Items => limitToCategory ? KickStarter.runtimeInventory.localItems.FindAll(item => categoryIDs.Contains(item.binID)) : KickStarter.runtimeInventory.localItems;
@@ -262,6 +264,27 @@ namespace AC
 		public int GetOffset() { return offset; }
 		public void ResetOffset() { offset = 0; }
 		public void RecalculateSize(MenuSource source) { }
+
+		// Slot i is the button named uiSlotNames[i]; a click on it is a click on slot i.
+		public override void LoadUnityUI(Menu _menu, Canvas canvas)
+		{
+			base.LoadUnityUI(_menu, canvas);
+			uiSlots = new UnityEngine.UI.Button[uiSlotNames.Length];
+			for (int i = 0; i < uiSlots.Length; i++)
+			{
+				int slot = i;
+				uiSlots[i] = LinkUIElement<UnityEngine.UI.Button>(canvas, uiSlotNames[i]);
+				if (uiSlots[i] != null)
+				{
+					uiSlots[i].onClick.AddListener(() => ProcessClick(parentMenu, slot, MouseState.SingleClick));
+				}
+			}
+		}
+
+		public override GameObject GetObjectToSelect(int slotIndex = 0)
+		{
+			return (slotIndex >= 0 && slotIndex < uiSlots.Length && uiSlots[slotIndex] != null) ? uiSlots[slotIndex].gameObject : null;
+		}
 
 		public int GetNumSlots()
 		{
@@ -287,6 +310,24 @@ namespace AC
 		{
 			int index = slot + offset;
 			return (index >= 0 && index < Items.Count) ? Items[index] : null;
+		}
+
+		// A click selects the slot's item, or deselects it if it is the selected one.
+		protected override void RunClick(Menu _menu, int _slot)
+		{
+			InvItem item = GetItem(_slot);
+			if (item == null)
+			{
+				return;
+			}
+			if (item == KickStarter.runtimeInventory.SelectedItem)
+			{
+				KickStarter.runtimeInventory.SetNull();
+			}
+			else
+			{
+				KickStarter.runtimeInventory.SelectItem(item);
+			}
 		}
 
 		public override string GetLabel(int slot, int languageNumber)
