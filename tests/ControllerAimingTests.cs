@@ -26,9 +26,7 @@ public class ControllerAimingTests
 		for (int i = 0; i < 36; i++) aim.ArrowRotation.rotationSprites.Add(TestGame.Sprite("Arrow" + i));
 		aim.DeadzonePoint = TestGame.Child(canvas, "Deadzone").transform;
 		aim.DeadzonePoint.localPosition = new Vector3(0f, 20f, 0f);
-		Menu menu = PlayerMenus.GetMenuWithName("ControllerAim");
-		menu.LoadUnityUI(canvas.GetComponent<Canvas>());
-		menu.TurnOn(false);
+		PlayerMenus.GetMenuWithName("ControllerAim").LoadUnityUI(canvas.GetComponent<Canvas>());
 		new GameObject("SceneSettings").AddComponent<SceneSettings>().navMesh = new GameObject("NavMesh").AddComponent<NavigationMesh>();
 		AC.Player player = new GameObject("Player").AddComponent<AC.Player>();
 		detector = player.hotspotDetector = player.gameObject.AddComponent<DetectHotspots>();

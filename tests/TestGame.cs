@@ -99,9 +99,7 @@ public static class TestGame
 		pool.HotspotHighlightTemplate = template;
 		pool.LookAt = new AimIcons { Normal = Sprite("Look"), Select = Sprite("LookSelected") };
 		pool.WalkTo = new AimIcons { Normal = Sprite("Walk"), Select = Sprite("WalkSelected") };
-		AC.Menu menu = AC.PlayerMenus.GetMenuWithName("HotspotHighlight");
-		menu.LoadUnityUI(canvas.GetComponent<Canvas>());
-		menu.TurnOn(false);
+		AC.PlayerMenus.GetMenuWithName("HotspotHighlight").LoadUnityUI(canvas.GetComponent<Canvas>());
 		return pool;
 	}
 

@@ -39,6 +39,10 @@ namespace AC
 					menu.elements.Add(element);
 				}
 				menus.Add(menu);
+				if (menu.onAtStart)
+				{
+					menu.TurnOn(false);
+				}
 			}
 
 			KickStarter.variablesManager.vars = List<GVar>(Read("Variables.json"));

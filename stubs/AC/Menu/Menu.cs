@@ -9,6 +9,7 @@ namespace AC
 
 	// A menu holds its elements; its optional Canvas is on while the menu is on: the Canvas's object is
 	// activated, or with ClearContent the Canvas component is enabled and the visible elements' objects shown.
+	// A menu marked onAtStart is turned on when the game data is loaded.
 	public class Menu : ScriptableObject
 	{
 		public string title;
@@ -17,6 +18,7 @@ namespace AC
 		public bool hidesRoomHotspotHighlights;
 		public bool isReturning;
 		public bool isRunningLongOperation;
+		public bool onAtStart;
 		public UIHideStyle uiHideStyle;
 
 		bool isEnabled;
