@@ -14,6 +14,7 @@ public static class GameStart
 		GameObject engine = KickStarter.GameEngine;
 		Object.DontDestroyOnLoad(engine);
 		engine.AddComponent<PlayerMenus>();
+		engine.AddComponent<PlayerMovement>();
 		engine.AddComponent<RewiredInputListener>();
 		Rewired.ReInput.Init();
 		engine.AddComponent<PlatformManager>();

@@ -104,6 +104,16 @@ public class ControllerAimingTests
 	}
 
 	[Fact]
+	public void TheMovementStickWalksThePlayerUpToAHoleInTheGround()
+	{
+		Setup();
+		Hole(KickStarter.sceneSettings.navMesh, new Vector2(2, -1), new Vector2(2, 1), new Vector2(4, 1), new Vector2(4, -1));
+		Pad.SetAxis("Horizontal", 1f, ControllerType.Joystick);
+		TestGame.Frames(150);
+		Assert.Equal(new Vector3(2f, 0f), KickStarter.player.transform.position);
+	}
+
+	[Fact]
 	public void AMoveIntoAHoleStopsAtTheEdgeItCrossesSlidingUpToTheCorner()
 	{
 		TestGame.Start();

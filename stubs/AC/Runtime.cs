@@ -155,6 +155,8 @@ namespace AC
 		public void DrawCursor() { }
 	}
 
+	// With Direct movement in normal play, the movement stick walks the player toward a target one step
+	// ahead, kept on walkable ground by the game's ControllerNavigationValidator.
 	public class PlayerMovement : MonoBehaviour
 	{
 		public void StopPlayerMovement()
@@ -163,6 +165,21 @@ namespace AC
 			{
 				KickStarter.player.EndPath();
 			}
+		}
+
+		void Update()
+		{
+			Player player = KickStarter.player;
+			Vector3 stick = new Vector3(KickStarter.playerInput.InputGetAxis("Horizontal"), KickStarter.playerInput.InputGetAxis("Vertical"));
+			if (player == null || stick == Vector3.zero || KickStarter.settingsManager.movementMethod != MovementMethod.Direct
+				|| KickStarter.stateHandler.gameState != GameState.Normal || KickStarter.stateHandler.MovementIsOff)
+			{
+				return;
+			}
+			float step = player.walkSpeedScale * Time.deltaTime;
+			Vector3 position = player.transform.position;
+			Vector3 target = ControllerNavigationValidator.GetValidNavMeshPosition(position, position + stick * step);
+			player.transform.position = Vector3.MoveTowards(position, target, step);
 		}
 	}
 
