@@ -1,6 +1,8 @@
 // Plain stand-in for the Adventure Creator toolkit: ConstantID, Remember, RememberData, RememberVariables, Serializer, AssetLoader.
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using System.Text.Json;
+using System.Text.Json.Serialization.Metadata;
 using UnityEngine;
 
 namespace AC
@@ -95,7 +97,11 @@ namespace AC
 
 	public static class Serializer
 	{
-		internal static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
+		// As the engine's JsonUtility, data classes are filled without calling a constructor.
+		internal static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true, TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { info =>
+		{
+			if (info.Kind == JsonTypeInfoKind.Object && info.CreateObject == null) info.CreateObject = () => RuntimeHelpers.GetUninitializedObject (info.Type);
+		} } } };
 
 		public static string SaveScriptData<T> (T data) where T : RememberData
 		{
