@@ -19,6 +19,7 @@ public static class GameStart
 		engine.AddComponent<PlatformManager>();
 		engine.AddComponent<PersistentDataHandler>();
 		engine.AddComponent<Notebook>();
+		engine.AddComponent<RememberGlobals>().constantID = 1;
 		engine.AddComponent<HotspotHighlightsSwitcher>();
 		engine.AddComponent<SkipLoneActionLists>();
 		new GameObject("LoadSplashScreen").AddComponent<LoadSplashScreen>();

@@ -172,6 +172,26 @@ public class SaveLoadTests
 	}
 
 	[Fact]
+	public void NotebookAndLocationsComeBackInANewRun()
+	{
+		NoNotebook();
+		Notebook.m_lNotes.AddRange(new[] { eNote.Wade, eNote.TeenageGirl });
+		Notebook.m_lPhoneNumbers.Add((ePhoneNumber)2);
+		LocationHandler.lLocations[4].bUnlocked = true;
+		LocationHandler.lLocations[6].bGreyedOut = true;
+		SaveSystem.SaveNewGame(true, "G", null);
+
+		TestGame.Restart().GetComponent<Notebook>().enabled = false;
+		Assert.Empty(Notebook.m_lNotes);
+		SaveSystem.LoadGame(0);
+
+		Assert.Equal(new[] { eNote.Wade, eNote.TeenageGirl }, Notebook.m_lNotes);
+		Assert.Equal(new[] { (ePhoneNumber)2 }, Notebook.m_lPhoneNumbers);
+		Assert.True(LocationHandler.lLocations[4].bUnlocked);
+		Assert.True(LocationHandler.lLocations[6].bGreyedOut);
+	}
+
+	[Fact]
 	public void SavesListScrollsToTheSaveHighlightedByController()
 	{
 		TestGame.Start();

@@ -23,6 +23,9 @@ public static class TestGame
 		FuryStudios.Platform.Reset();
 		PersistentDataHandler.AchievementData = PersistentDataHandler.AchievementData2 = 0;
 		Footsteps.assetBundle = null;
+		Notebook.m_lNotes.Clear();
+		Notebook.m_lPhoneNumbers.Clear();
+		LocationHandler.Reset();
 		AC.KickStarter.settingsManager.inputMethod = AC.InputMethod.MouseAndKeyboard;
 		AC.KickStarter.speechManager.displayForever = false;
 		ZoomOnClick.RequestedZoomLevel = 0;
