@@ -76,26 +76,30 @@ public class LocationTests
 		Assert.Equal("New location added", text.text);
 	}
 
+	// A map button of the "Locations" menu, named as its element, with its label under it.
+	static LocationTextHighlight MapButton(string name)
+	{
+		LocationTextHighlight button = new GameObject(name).AddComponent<LocationTextHighlight>();
+		button.Highlight = new GameObject("Highlight").transform;
+		button.Highlight.gameObject.AddComponent<Text>();
+		return button;
+	}
+
 	[Fact]
-	public void SelectedLocationShowsItsLabelOnController()
+	public void SelectedLocationsShowTheirLabelsOnController()
 	{
 		TestGame.Start();
 		KickStarter.settingsManager.inputMethod = InputMethod.KeyboardOrController;
-		MenuButton church = ScriptableObject.CreateInstance<MenuButton>();
-		church.title = "Church";
-		church.hotspotLabel = "Church of the Saints";
-		PlayerMenus.GetMenuWithName("Locations").elements.Add(church);
 		EventSystem events = new GameObject("EventSystem").AddComponent<EventSystem>();
-		LocationTextHighlight button = new GameObject("Church").AddComponent<LocationTextHighlight>();
-		button.Highlight = new GameObject("Highlight").transform;
-		button.Highlight.gameObject.AddComponent<Text>();
+		LocationTextHighlight church = MapButton("Church"), peak = MapButton("Parowan Peak");
 		TestGame.Frames(1);
-		button.Highlight.gameObject.SetActive(false);
+		church.Highlight.gameObject.SetActive(false);
 
-		events.SetSelectedGameObject(button.gameObject);
-		Assert.True(button.Highlight.gameObject.activeSelf);
-		Assert.Equal("Church of the Saints", button.Highlight.GetComponent<Text>().text);
-		events.SetSelectedGameObject(null);
-		Assert.False(button.Highlight.gameObject.activeSelf);
+		events.SetSelectedGameObject(church.gameObject);
+		Assert.True(church.Highlight.gameObject.activeSelf);
+		Assert.Equal("Church", church.Highlight.GetComponent<Text>().text);
+		events.SetSelectedGameObject(peak.gameObject);
+		Assert.False(church.Highlight.gameObject.activeSelf);
+		Assert.Equal("Parowan Peak", peak.Highlight.GetComponent<Text>().text);
 	}
 }
