@@ -228,8 +228,9 @@ public class DialogueTests
 		KickStarter.speechManager.lines.Add(new SpeechLine { lineID = 900, owner = "CharMarcus", text = "&012 MARCUS: Hello there." });
 		KickStarter.speechManager.lines.Add(new SpeechLine { lineID = 901, owner = "CharMarcus", text = "MARCUS: No tag." });
 		KickStarter.speechManager.lines.Add(new SpeechLine { lineID = 902, text = "&013 Nobody." });
-		Record record = new Record { DialogueLines = new List<string> { "&012 MARCUS: Hello there.", "MARCUS: No tag.", "&013 Nobody." } };
+		KickStarter.speechManager.lines.Add(new SpeechLine { lineID = 903, owner = "CharMarcus", text = "MARCUS: Rock & roll." });
+		Record record = new Record { DialogueLines = new List<string> { "&012 MARCUS: Hello there.", "MARCUS: No tag.", "&013 Nobody.", "MARCUS: Rock & roll." } };
 		record.LoadResources();
-		Assert.Equal(new[] { "Speech/Marcus/MARC012", null, null }, record.Clips.ConvertAll(clip => clip?.name));
+		Assert.Equal(new[] { "Speech/Marcus/MARC012", null, null, null }, record.Clips.ConvertAll(clip => clip?.name));
 	}
 }

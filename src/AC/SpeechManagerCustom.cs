@@ -27,7 +27,7 @@ namespace AC
 
             // The tag runs from just after the first "&" up to the first space, e.g. "&012 Hello"
             // gives "012", so "Marc012". The first space must come after the "&".
-            if (indexAmp != -1 && indexSpace != -1)
+            if (indexAmp != -1 && indexSpace > indexAmp)
                 textBetweenAmps = textBetweenAmps.Substring(indexAmp + 1, indexSpace - indexAmp - 1);
             else 
                 return string.Empty;
