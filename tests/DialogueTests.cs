@@ -205,6 +205,45 @@ public class DialogueTests
 	}
 
 	[Fact]
+	public void ANarratedLineIsSpokenAndSkippedLinesAreLogged()
+	{
+		TestGame.Start();
+		NPC wade = new GameObject("Wade").AddComponent<NPC>();
+		ActionSpeechMultiple lines = ScriptableObject.CreateInstance<ActionSpeechMultiple>();
+		lines.nLines = 2;
+		lines.speaker[1] = wade;
+		lines.messageText[0] = "The wind howls.";
+		lines.messageText[1] = "Who's there?";
+		ActionList list = TestGame.Run(lines);
+		Assert.Equal("The wind howls.", KickStarter.dialog.speechList[0].text);
+		Assert.Null(KickStarter.dialog.speechList[0].speaker);
+
+		list.Skip();
+		Assert.Equal(new[] { "", "Wade" }, KickStarter.runtimeVariables.speechLog.ConvertAll(log => log.speakerName));
+	}
+
+	[Fact]
+	public void AParameterGivesTheSpeakerWhoSpeaksAndIsLogged()
+	{
+		NPC wade = Setup();
+		// With player switching on, the player the parameter gives is checked against the scene's player.
+		KickStarter.settingsManager.playerSwitching = PlayerSwitching.Allow;
+		ActionSpeechMultiple line = ScriptableObject.CreateInstance<ActionSpeechMultiple>();
+		line.parameterID = 0;
+		line.messageText[0] = "Hello?";
+		ActionList list = new GameObject("List").AddComponent<ActionList>();
+		list.actions.Add(line);
+		list.parameters.Add(new ActionParameter { ID = 0, gameObject = KickStarter.player.gameObject });
+		list.Interact();
+		TestGame.Frames(5);
+		KickStarter.settingsManager.playerSwitching = PlayerSwitching.DoNotAllow;
+		Assert.Equal(KickStarter.player, KickStarter.dialog.speechList[0].speaker);
+
+		list.Skip();
+		Assert.Equal("Player", KickStarter.runtimeVariables.speechLog[0].speakerName);
+	}
+
+	[Fact]
 	public void AnExpressionTokenShowsTheSpeakersVariantPortraitAndIsNotSpoken()
 	{
 		NPC wade = Setup();

@@ -78,7 +78,7 @@ namespace AC
 				// line, so the speaker is looked up again.
 				if (runtimeSpeaker[i] != null && runtimeSpeaker[i] is Player && KickStarter.settingsManager.playerSwitching == PlayerSwitching.Allow && KickStarter.player != null)
 				{
-					ConstantID speakerConstantID = speaker[i].GetComponent<ConstantID>();
+					ConstantID speakerConstantID = runtimeSpeaker[i].GetComponent<ConstantID>();
 					ConstantID playerConstantID = KickStarter.player.GetComponent<ConstantID>();
 					if ((speakerConstantID == null && playerConstantID != null) ||
 						(speakerConstantID != null && playerConstantID == null) ||
@@ -148,11 +148,11 @@ namespace AC
 			{
 				if (!isRunning)
 				{
-					// Speakers are resolved again from the serialized fields on each fresh start,
-					// without parameters.
+					// Each fresh start keeps the speakers AssignValues resolved through parameters,
+					// constant IDs and player switching.
 					for (int i = 0; i < nLines; i++)
 					{
-						runtimeSpeaker[i] = AssignFile<Char>(null, -1, -1, speaker[i]);
+						runtimeSpeaker[i] = AssignFile<Char>(null, -1, -1, runtimeSpeaker[i]);
 					}
 
 					stopAction = false;
@@ -241,7 +241,7 @@ namespace AC
 			if (nLines > 0)
 			{
 				int lastIndex = nLines - 1;
-				Char _speaker = AssignFile<Char>(null, -1, -1, speaker[lastIndex]);
+				Char _speaker = AssignFile<Char>(null, -1, -1, runtimeSpeaker[lastIndex]);
 				string _bubbleText = messageText[lastIndex];
 				if (_speaker != null)
 				{
@@ -269,7 +269,7 @@ namespace AC
 			{
 				log.lineID = lineID[i];
 				log.fullText = messageText[i];
-				log.speakerName = speaker[i].name;
+				log.speakerName = (runtimeSpeaker[i] != null) ? runtimeSpeaker[i].name : "";
 				KickStarter.runtimeVariables.AddToSpeechLog(log);
 			}
 		}
@@ -315,6 +315,13 @@ namespace AC
 			if (!string.IsNullOrEmpty(processedText))
 			{
 				processedText = AdvGame.ConvertTokens(processedText, language, localVariables, ownParameters);
+
+				// A line with no speaker is narration.
+				if (runtimeSpeaker[_index] == null)
+				{
+					speech = KickStarter.dialog.StartDialog(null, processedText, bBackground, linID, true);
+					return;
+				}
 
 				int instanceID = runtimeSpeaker[_index].GetInstanceID();
 				{
