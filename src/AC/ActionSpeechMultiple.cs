@@ -131,17 +131,15 @@ namespace AC
 		/// </summary>
 		public override float Run()
 		{
-			// Set before the manager null check, so a missing Speech Manager still reaches this
-			// line.
-			if (bBackground)
-			{
-				KickStarter.speechManager.allowGameplaySpeechSkipping = bSkippable;
-			}
-
 			if (KickStarter.speechManager == null)
 			{
 				Log("No Speech Manager present", null);
 				return 0f;
+			}
+
+			if (bBackground)
+			{
+				KickStarter.speechManager.allowGameplaySpeechSkipping = bSkippable;
 			}
 
 			if (KickStarter.dialog && KickStarter.stateHandler)
