@@ -88,6 +88,32 @@ public class DialogueTests
 		Assert.True(PuzzleFlags.IsSolved(1));
 	}
 
+	[Fact]
+	public void SkipHeldFromBeforeTheOptionsPicksTheDefaultOnlyWhenPressedAgainAndLogsTheParameterSpeaker()
+	{
+		NPC wade = Setup();
+		Rewired.Player input = Rewired.ReInput.players.GetPlayer(0);
+		input.SetButton("EndCutscene", true);
+		TestGame.Frames(2);
+		ActionSimpleDialogue dialogue = Dialogue(wade);
+		dialogue.speaker = null;
+		dialogue.parameterID = 0;
+		ActionList list = new GameObject("List").AddComponent<ActionList>();
+		list.actions.Add(dialogue);
+		list.parameters.Add(new ActionParameter { ID = 0, gameObject = KickStarter.player.gameObject });
+		list.Interact();
+		TestGame.Frames(40);
+		Assert.Equal(GameState.DialogOptions, KickStarter.stateHandler.gameState);
+
+		input.SetButton("EndCutscene", false);
+		TestGame.Frames(10);
+		input.SetButton("EndCutscene", true);
+		TestGame.Frames(20);
+		Assert.Equal("Who are you?", KickStarter.dialog.speechList[0].text);
+		list.Skip();
+		Assert.Equal("Player", KickStarter.runtimeVariables.speechLog[0].speakerName);
+	}
+
 	// The DisplayBottom canvas: its Variables on the canvas, the TextBottomTimer on the label it times.
 	static RectTransform BottomText()
 	{

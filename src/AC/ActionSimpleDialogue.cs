@@ -161,7 +161,7 @@ namespace AC
 					pickedOption = -1;
 					// Records whether skip was already held so one press does not also choose the
 					// default option.
-					bSkipDown = KickStarter.playerInput.InputGetButtonDown ("EndCutscene");
+					bSkipDown = KickStarter.playerInput.InputGetButton ("EndCutscene");
 					// For portrait menu get the portraits-menu-component and set the portrait
 					if (runtimeSpeakee != null)
 					{
@@ -310,7 +310,7 @@ namespace AC
 				SpeechLog log = new SpeechLog ();
 				log.lineID = lLineIDs [iPick];
 				log.fullText = lMessageTexts [iPick];
-				log.speakerName = speaker.name;
+				log.speakerName = runtimeSpeaker.name;
 				KickStarter.runtimeVariables.AddToSpeechLog (log);
 			}
 		}
