@@ -82,6 +82,24 @@ public class AnimationTests
 	}
 
 	[Fact]
+	public void SkippingPastAManualSpriteForACharacterWithoutAnimatorGoesOn()
+	{
+		TestGame.Start();
+		SpriteRenderer kathy = Kathy();
+		ActionPlayCharAnim play = ScriptableObject.CreateInstance<ActionPlayCharAnim>();
+		play.m_RunTimeChar = kathy.GetComponent<Player>();
+		play.clip = new AnimationClip { length = 1f };
+		ActionPlayCharAnim pose = ScriptableObject.CreateInstance<ActionPlayCharAnim>();
+		pose.m_RunTimeChar = new GameObject("Wade").AddComponent<NPC>();
+		pose.manualSprite = new Sprite { name = "kneeling" };
+		ActionList list = List(play, pose, Tint(kathy.gameObject, Color.red));
+		list.Interact();
+		TestGame.Frames(5);
+		list.Skip();
+		Assert.Equal(Color.red, kathy.color);
+	}
+
+	[Fact]
 	public void StopCharAnimEndsTheLoopAndLeavesKathyIdle()
 	{
 		TestGame.Start();

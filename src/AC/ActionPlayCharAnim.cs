@@ -210,14 +210,14 @@ namespace AC
 				r.flipX = false;
 			}
 
+			if (spriteAnimator == null)
+			{
+				return;
+			}
+
 			if (manualSprite)
 			{
 				spriteAnimator.SetManualSprite (manualSprite);
-				return;
-			}
-			
-			if (spriteAnimator == null)
-			{
 				return;
 			}
 
