@@ -154,6 +154,12 @@ public class DialogueTests
 		list.Interact();
 		TestGame.Frames(5);
 		Assert.True(text.gameObject.activeSelf);
+
+		// A skip while the text shows does not keep the next run from showing it.
+		list.Skip();
+		list.Interact();
+		TestGame.Frames(5);
+		Assert.True(text.gameObject.activeSelf);
 	}
 
 	[Fact]

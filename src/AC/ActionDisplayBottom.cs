@@ -82,6 +82,7 @@ namespace AC
 			{
 				menu.ForceOff (false);
 			}
+			started = false;
 		}
 
 
