@@ -11,7 +11,7 @@ namespace AC
 		public string stringToDisplay;
 		public float displayTime = 3f;
 		public float fadeTime = 1.25f;
-		public Color displayColor = new Color(0, 192, 192, 255);
+		public Color displayColor = new Color32(0, 192, 192, 255);
 
 		public bool bWaitUntilFinish;
 		private bool started;
