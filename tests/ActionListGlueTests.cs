@@ -281,6 +281,21 @@ public class ActionListGlueTests
 		Assert.Equal(new Vector3(-100, 68), modal.localPosition);
 	}
 
+	// The desktop menu drawn without its Unity UI: no panel or selectable object is linked.
+	[Fact]
+	public void AMenuWithoutItsUIObjectsLetsTheMenusAfterItFade()
+	{
+		TestGame.Start();
+		Menu desktop = PlayerMenus.GetMenuWithName("ComputerDesktop");
+		desktop.elements.Add(ScriptableObject.CreateInstance<MenuCustomSelectable>());
+		desktop.TurnOn(false);
+		Menu demo = PlayerMenus.GetMenuWithName("Demo");
+		demo.TurnOn(false);
+		demo.TurnOff(true, 0.1f);
+		TestGame.Frames(10);
+		Assert.True(demo.IsOff());
+	}
+
 	[Fact]
 	public void OnlyALoneSkippableListForgetsTheListsBegunBeforeIt()
 	{

@@ -75,7 +75,7 @@ namespace AC
 			}
 
 			// Update visibility
-			if (IsVisible != selectable.gameObject.activeSelf)
+			if (selectable != null && IsVisible != selectable.gameObject.activeSelf)
 			{
 				selectable.gameObject.SetActive (IsVisible);
 			}

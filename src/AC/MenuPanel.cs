@@ -132,7 +132,7 @@ namespace AC
 			}
 
 			// Update visibility
-			if (IsVisible != panel.gameObject.activeSelf)
+			if (panel != null && IsVisible != panel.gameObject.activeSelf)
 			{
 				panel.gameObject.SetActive (IsVisible);
 			}
