@@ -137,6 +137,7 @@ public class ControllerAimingTests
 		navMesh.gameObject.AddComponent<PolygonCollider2D>().points = new[] { new Vector2(-10, -10), new Vector2(10, -10), new Vector2(10, 10), new Vector2(-10, 10) };
 		Hole(navMesh, new Vector2(0, 0), new Vector2(0, 2), new Vector2(2, 2), new Vector2(2, 0));
 		Hole(navMesh, new Vector2(1, 0), new Vector2(1, 2), new Vector2(2, 2), new Vector2(2, 0)).gameObject.AddComponent<AdditiveHole>();
+		navMesh.polygonColliderHoles.Add(null); // an emptied slot
 
 		Assert.Equal(new Vector3(1.5f, 1f), ControllerNavigationValidator.GetValidNavMeshPosition(new Vector3(0.9f, 1f), new Vector3(1.5f, 1f)));
 		Assert.Equal(new Vector3(10f, 3f), ControllerNavigationValidator.GetValidNavMeshPosition(new Vector3(9f, 3f), new Vector3(12f, 3f)));

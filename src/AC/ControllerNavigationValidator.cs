@@ -24,7 +24,7 @@ namespace AC
 
             // Additive holes are checked first so that they win over ordinary holes that overlap
             // them.
-            foreach (var polygon in navMesh.polygonColliderHoles.Where(x => x.GetComponent<AdditiveHole>()))
+            foreach (var polygon in navMesh.polygonColliderHoles.Where(x => x != null && x.GetComponent<AdditiveHole>()))
             {
                 if (polygon != null && polygon.OverlapPoint(targetPosition))
                 {
