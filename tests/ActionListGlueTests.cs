@@ -137,6 +137,11 @@ public class ActionListGlueTests
 		Assert.Equal(PlayerAction.TurnToFace, hotspot.unhandledInvButton.playerAction);
 		Assert.True(hotspot.unhandledInvButton.faceAfter);
 		Assert.Equal("Door", hotspot.customControllerIcon.texture.name);
+
+		// A hotspot without a use button, and none at all, branch as doing nothing.
+		TestGame.Run(Act<ActionHotspotCheckPlayerAction>(a => a.hotspot = TestGame.Hotspot("Window", 2f, 0f)),
+			Act<ActionHotspotCheckPlayerAction>(a => a.interactionType = InteractionType.Inventory), TestGame.Flag(41));
+		Assert.True(PuzzleFlags.IsSolved(41));
 	}
 
 	[Fact]

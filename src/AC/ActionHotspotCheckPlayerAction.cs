@@ -43,17 +43,16 @@ namespace AC
 
 		public override ActionEnd End (List<Action> actions)
 		{
-			// Falls back to DoNothing when the interaction type is neither Use nor Inventory.
+			// Falls back to DoNothing when the interaction type is neither Use nor Inventory, or
+			// when the hotspot or its use button is missing.
 			PlayerAction _playerAction = PlayerAction.DoNothing;
 
-			if (interactionType == InteractionType.Use)
+			if (interactionType == InteractionType.Use && runtimeHotspot != null && runtimeHotspot.GetFirstUseButton () != null)
 			{
-				// Assumes the hotspot and its first use button exist; a null at either point
-				// throws here.
 				_playerAction = runtimeHotspot.GetFirstUseButton ().playerAction;
 				
 			}
-			else if (interactionType == InteractionType.Inventory)
+			else if (interactionType == InteractionType.Inventory && runtimeHotspot != null)
 			{
 				// Any index at or past Count reads the unhandled inventory button.
 				if (invID >= runtimeHotspot.invButtons.Count)
