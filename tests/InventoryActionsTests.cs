@@ -33,6 +33,8 @@ public class InventoryActionsTests
 		ActionInventoryRelabel relabel = ActionInventoryRelabel.CreateNew_Relabel(12, "Old report");
 		TestGame.Run(relabel);
 		Assert.Equal("Old report", KickStarter.runtimeInventory.GetItem(12).altLabel);
+		TestGame.Run(ActionInventoryRelabel.CreateNew_Relabel(18, "Grandpa's report"), TestGame.Flag(40));
+		Assert.True(PuzzleFlags.IsSolved(40));
 
 		InventoryStash stash = new GameObject("Stash").AddComponent<InventoryStash>();
 		stash.StashInventory();

@@ -40,13 +40,15 @@ namespace AC
 		{
 			if (KickStarter.runtimeInventory)
 			{
-				// GetItem may return null for an unknown invID, and the next line does not check
-				// for it.
+				// GetItem returns null for an item that is not held, which is left as it is.
 				InvItem item = KickStarter.runtimeInventory.GetItem (invID);
-				item.altLabel = newLabel;
-				item.lineID = newLabelLineID;
-				// Clearing this flag lets the new line ID be used for translation straight away.
-				item.ForceAltLabelUntilSettingNextLineID = false;
+				if (item != null)
+				{
+					item.altLabel = newLabel;
+					item.lineID = newLabelLineID;
+					// Clearing this flag lets the new line ID be used for translation straight away.
+					item.ForceAltLabelUntilSettingNextLineID = false;
+				}
 			}
 
 			return 0;
