@@ -57,10 +57,10 @@ namespace AC
 
 		public static ActionInventoryRelabel CreateNew_Relabel (int itemID, string newLabel, int translationID = -1)
 		{
-			// translationID is not stored, so the new label keeps a line ID of -1.
 			ActionInventoryRelabel newAction = CreateInstance <ActionInventoryRelabel>();
 			newAction.invID = itemID;
 			newAction.newLabel = newLabel;
+			newAction.newLabelLineID = translationID;
 			return newAction;
 		}
 
