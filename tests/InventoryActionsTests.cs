@@ -95,5 +95,11 @@ public class InventoryActionsTests
 		KickStarter.runtimeInventory.SelectItem(KickStarter.inventoryManager.GetItem(51));
 		KickStarter.runtimeInventory.SetNull();
 		Assert.True(drawer.IsOn());
+
+		drawer.GetComponent<ItemInHotspot>().itemID = 2;
+		TestGame.Run(use, TestGame.Flag(40));
+		TestGame.Frames(15);
+		Assert.True(PuzzleFlags.IsSolved(40));
+		Assert.Null(KickStarter.runtimeInventory.SelectedItem);
 	}
 }

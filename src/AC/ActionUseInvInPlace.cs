@@ -54,8 +54,10 @@ namespace AC
 				if (itemInHotspot != null)
 				{
 					// Only items in category 1 are searched, and itemID indexes that list by
-					// position, not by item ID.
-					var foundItem = KickStarter.inventoryManager.GetItemsInCategory(1)[itemInHotspot.itemID];
+					// position, not by item ID, as ItemInHotspot reads it too; past its end nothing
+					// is found.
+					var items = KickStarter.inventoryManager.GetItemsInCategory(1);
+					var foundItem = itemInHotspot.itemID < items.Length ? items[itemInHotspot.itemID] : null;
 					if (foundItem != null)
 					{
 						// The hotspot is turned off before selection, so it cannot be clicked
