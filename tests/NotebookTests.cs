@@ -192,12 +192,19 @@ public class NotebookTests
 		Setup();
 		TestGame.Run(Act<ActionAddNote>(a => a.Note = eNote.Wade), Branch(Act<ActionIsNoteAvailable>(a => a.Note = eNote.Wade), 40, 41));
 		TestGame.Run(Branch(Act<ActionIsNoteAvailable>(a => { a.bIsNumber = true; a.Number = (ePhoneNumber)1; a.Note = eNote.Wade; }), 42, 43));
+		// The inquiry goes on while the notebook is open for parameter 0's character, then branches on parameter 1's note.
+		NPC wade = Character<NPC>("Wade", 7);
+		TestGame.Run(Act<ActionOpenNotebook>(a => a.m_DialogChar = wade));
 		ActionListAsset inquiry = ScriptableObject.CreateInstance<ActionListAsset>();
-		inquiry.parameters.Add(new ActionParameter { ID = 0, parameterType = ParameterType.Integer });
-		inquiry.actions.Add(Branch(Act<ActionNotebookSwitch>(a => { a.lNotes = new List<int> { (int)eNote.Wade, (int)eNote.Jimmy }; a.numSockets = 3; }), 44, 45, 46));
-		inquiry.Interact(0, (int)eNote.Jimmy);
+		inquiry.parameters.Add(new ActionParameter { ID = 0, gameObject = wade.gameObject });
+		inquiry.parameters.Add(new ActionParameter { ID = 1, parameterType = ParameterType.Integer });
+		ActionIsNotebookOpen open = Act<ActionIsNotebookOpen>(a => { a.parameterID = 0; a.checkChar = Character<NPC>("Jimmy", 8); });
+		open.endings.AddRange(new[] { new ActionEnd(false), new ActionEnd(true) });
+		inquiry.actions.Add(open);
+		inquiry.actions.Add(Branch(Act<ActionNotebookSwitch>(a => { a.lNotes = new List<int> { (int)eNote.Wade, (int)eNote.Jimmy }; a.numSockets = 3; a.parameterID = 1; }), 44, 45, 46));
+		inquiry.Interact(1, (int)eNote.Jimmy);
 		TestGame.Frames(3);
-		inquiry.Interact(0, (int)eNote.Church);
+		inquiry.Interact(1, (int)eNote.Church);
 		TestGame.Frames(3);
 
 		Assert.Equal(new[] { true, false, false, true, false, true, true }, new[] { 40, 41, 42, 43, 44, 45, 46 }.Select(f => PuzzleFlags.IsSolved(f)));

@@ -40,9 +40,9 @@ namespace AC
 
 		public override ActionEnd End (List<Action> actions)
 		{
-			// Compares checkChar, not runtimeChar, so a parameter-assigned character does not
-			// affect the result. A null checkChar matches any dialog character.
-			return (ProcessResult ((Notebook.IsNotebookOpen() && (checkChar == null || checkChar == Notebook.GetInstance().GetDialogChar())) ? 0 : 1, actions));
+			// Compares runtimeChar, so a parameter-assigned character is used. A null runtimeChar
+			// matches any dialog character.
+			return (ProcessResult ((Notebook.IsNotebookOpen() && (runtimeChar == null || runtimeChar == Notebook.GetInstance().GetDialogChar())) ? 0 : 1, actions));
 		}
 		
 		

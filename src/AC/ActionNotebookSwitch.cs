@@ -11,7 +11,7 @@ namespace AC
 		public int Note;
 		
 		public List<int> lNotes = new List<int>();
-		public int parameterID;
+		public int parameterID = -1;
 		
 		// Constructor
 		public ActionNotebookSwitch ()
@@ -49,10 +49,11 @@ namespace AC
 
 		public override void AssignValues (List<ActionParameter> parameters)
 		{
-			if (parameters.Count > 0)
+			ActionParameter parameter = GetParameterWithID (parameters, parameterID);
+			if (parameter != null)
 			{
-				// Only the first parameter is read, and it replaces Note.
-				Note = parameters[0].intValue;
+				// The linked parameter replaces Note.
+				Note = parameter.intValue;
 			}
 		}
 
