@@ -46,6 +46,27 @@ public class ScenePropsTests
 	}
 
 	[Fact]
+	public void AnImageFadeGoesOnFromItsCurrentAlpha()
+	{
+		TestGame.Start();
+		ImageFader fader = new GameObject("Flash").AddComponent<ImageFader>();
+		fader.image = fader.gameObject.AddComponent<Image>();
+		fader.SetAlpha(0.5f);
+		fader.Fade(FadeType.fadeIn, 1f, false);
+		TestGame.Frames(15);
+		Assert.InRange(fader.GetAlpha(), 0.7f, 0.8f);
+		TestGame.Frames(30);
+		Assert.Equal(1f, fader.GetAlpha());
+
+		fader.SetAlpha(0.5f);
+		fader.Fade(FadeType.fadeOut, 1f, false);
+		TestGame.Frames(15);
+		Assert.InRange(fader.GetAlpha(), 0.2f, 0.3f);
+		TestGame.Frames(30);
+		Assert.Equal(0f, fader.GetAlpha());
+	}
+
+	[Fact]
 	public void PhoneRingsInTurnsAndKeepsItsPhaseThroughASave()
 	{
 		TestGame.Start().GetComponent<Notebook>().enabled = false;

@@ -114,13 +114,13 @@ namespace AC
 
 			if (fadeType == FadeType.fadeOut)
 			{
-				// Back-dates the start so the fade resumes from the current alpha; e.g. alpha 0.5
-				// and fadeTime 2 puts the start 1 second earlier.
-				fadeStartTime = Time.unscaledTime - (normalisedTargetAlpha * fadeTime);
+				// Back-dates the start so the fade resumes from the current alpha in DoFade; e.g.
+				// alpha 0.5 and fadeTime 2 puts the start 3 seconds earlier.
+				fadeStartTime = Time.unscaledTime - ((2f - normalisedTargetAlpha) * fadeTime);
 			}
 			else
 			{
-				fadeStartTime = Time.unscaledTime - ((1f - normalisedTargetAlpha) * fadeTime);
+				fadeStartTime = Time.unscaledTime - ((1f + normalisedTargetAlpha) * fadeTime);
 			}
 
 			if (temporaryTexture != null)
