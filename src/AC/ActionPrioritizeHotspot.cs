@@ -26,7 +26,10 @@ namespace AC
 		
 		public override float Run ()
 		{
-			hotspot.prioritized = prioritize;
+			if (hotspot != null)
+			{
+				hotspot.prioritized = prioritize;
+			}
 			
 			return base.Run ();
 		}
