@@ -85,8 +85,8 @@ namespace AC
 			menuLabel.lineID = data.lineID;
             // Applies the saved colour, white when the label had no Unity UI Text at save time.
             menuLabel.color = new Color(data.r, data.g, data.b, data.a);
-            // Refreshes the displayed text now; the argument is language 0.
-            menuLabel.UpdateLabelText(0);
+            // Refreshes the displayed text now, in the player's language.
+            menuLabel.UpdateLabelText(Options.GetLanguage());
         }
 
 	}
