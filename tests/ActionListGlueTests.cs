@@ -137,6 +137,11 @@ public class ActionListGlueTests
 		Assert.Equal(PlayerAction.TurnToFace, hotspot.unhandledInvButton.playerAction);
 		Assert.True(hotspot.unhandledInvButton.faceAfter);
 		Assert.Equal("Door", hotspot.customControllerIcon.texture.name);
+
+		// A hotspot without a use button, and none at all, branch as doing nothing.
+		TestGame.Run(Act<ActionHotspotCheckPlayerAction>(a => a.hotspot = TestGame.Hotspot("Window", 2f, 0f)),
+			Act<ActionHotspotCheckPlayerAction>(a => a.interactionType = InteractionType.Inventory), TestGame.Flag(41));
+		Assert.True(PuzzleFlags.IsSolved(41));
 	}
 
 	[Fact]
@@ -279,6 +284,21 @@ public class ActionListGlueTests
 		KickStarter.settingsManager.inputMethod = InputMethod.KeyboardOrController;
 		TestGame.Run(show);
 		Assert.Equal(new Vector3(-100, 68), modal.localPosition);
+	}
+
+	// The desktop menu drawn without its Unity UI: no panel or selectable object is linked.
+	[Fact]
+	public void AMenuWithoutItsUIObjectsLetsTheMenusAfterItFade()
+	{
+		TestGame.Start();
+		Menu desktop = PlayerMenus.GetMenuWithName("ComputerDesktop");
+		desktop.elements.Add(ScriptableObject.CreateInstance<MenuCustomSelectable>());
+		desktop.TurnOn(false);
+		Menu demo = PlayerMenus.GetMenuWithName("Demo");
+		demo.TurnOn(false);
+		demo.TurnOff(true, 0.1f);
+		TestGame.Frames(10);
+		Assert.True(demo.IsOff());
 	}
 
 	[Fact]
