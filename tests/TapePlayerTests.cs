@@ -105,6 +105,19 @@ public class TapePlayerTests
 	}
 
 	[Fact]
+	public void ALoudSampleIsDrawnOnTheWaveformsTopRow()
+	{
+		OpenTapePlayer();
+		waveform.GetComponent<WaveformRenderer>().OuterColor = Color.red;
+		float[] low = new float[1000];
+		for (int i = 0; i < low.Length; i++) low[i] = -1f;
+		selection.TapeRecords.Records[1].Custom.SetData(low, 0);
+		MenuClick("Next");
+		TestGame.Frames(2);
+		Assert.Equal(Color.red, waveform.sprite.texture.GetPixel(5, 39));
+	}
+
+	[Fact]
 	public void SliderStopAndLastRecord()
 	{
 		OpenTapePlayer();

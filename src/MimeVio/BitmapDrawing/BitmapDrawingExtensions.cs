@@ -62,9 +62,9 @@ namespace MimeVio.BitmapDrawing
         /// <param name="color"></param>
         public static void DrawPixel(this Texture2D texture, int x, int y, Color color)
         {
-            // Callers give y from the top, and the pixel is written at height - y in Unity's
-            // bottom-up rows. For example, y 10 on a 64-high texture lands on row 54.
-            if (x < 0 || x > texture.width || y < 0 || y > texture.height)
+            // Callers give y from the top, and the pixel is written at height - 1 - y in Unity's
+            // bottom-up rows. For example, y 10 on a 64-high texture lands on row 53.
+            if (x < 0 || x > texture.width || y < 0 || y >= texture.height)
             {
                 return;
             }
@@ -77,7 +77,7 @@ namespace MimeVio.BitmapDrawing
         /// </summary>
         public static void DrawPixel(this Texture2D texture, int x, int y, int width, int height, Color color)
         {
-            if (x < 0 || x > width || y < 0 || y > height)
+            if (x < 0 || x > width || y < 0 || y >= height)
             {
                 return;
             }
@@ -451,11 +451,11 @@ namespace MimeVio.BitmapDrawing
         }
 
         /// <summary>
-        /// Turns a top-origin y into a bottom-origin texture row as height - y.
+        /// Turns a top-origin y into a bottom-origin texture row as height - 1 - y.
         /// </summary>
         private static int TransformToLeftTop_y(int y, int height)
         {
-            return height - y;
+            return height - 1 - y;
         }
 
         private static int TransformToLeftTop_y(float y, int height)
