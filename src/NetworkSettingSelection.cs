@@ -17,8 +17,9 @@ public class NetworkSettingSelection : Selectable
 
 	private AC.Menu menu;
 
-	protected override void Start() {
-        // Selectable also runs Start in edit mode. The menu lookup happens only in play mode, so
+	protected override void Awake() {
+		base.Awake();
+        // Selectable also runs Awake in edit mode. The menu lookup happens only in play mode, so
         // next and previous stay null in the editor.
         if (!Application.isPlaying) {
             return;

@@ -130,10 +130,15 @@ public class OptionsTests
 		TestGame.Child(canvas, "InfoModal", typeof(Image));
 		desktop.LoadUnityUI(canvas.GetComponent<Canvas>());
 		desktop.TurnOn(false);
-		NetworkSettingSelection network = TestGame.Child(canvas, "Network").AddComponent<NetworkSettingSelection>();
+		new GameObject("EventSystem").AddComponent<EventSystem>();
+		GameObject control = TestGame.Child(canvas, "Network");
+		control.SetActive(false);
+		NetworkSettingSelection network = control.AddComponent<NetworkSettingSelection>();
 		network.LeftButtonName = "NetLeft";
 		network.RightButtonName = "NetRight";
 		network.RootName = "NetRoot";
+		control.SetActive(true);
+		EventSystem.current.SetSelectedGameObject(control);
 		TestGame.Frames(1);
 
 		network.OnMove(new AxisEventData(EventSystem.current) { moveDir = MoveDirection.Left });
