@@ -402,10 +402,11 @@ public class Padlock : MonoBehaviour
 	private void OnDisable()
 	{
 		// Halt the unlock if this element gets disabled - important for the padlock's gimmick
-		if (padlockCoroutine != null)
+		if (bIsUnlocking)
 		{
 			// Ending the cutscene keeps the game from staying in cutscene state if disabled during
 			// the delay; the unlock is then not applied.
+			bIsUnlocking = false;
 			StopCoroutine(padlockCoroutine);
 			KickStarter.stateHandler.EndCutscene();
 		}

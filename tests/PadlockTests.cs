@@ -51,6 +51,11 @@ public class PadlockTests
 
 		Assert.Same(open, background.sprite);
 		Assert.True(PuzzleFlags.IsSolved((int)ePuzzleFlag.eHasUnlockedAttic));
+
+		// Closing the unlocked padlock later leaves another running cutscene alone.
+		KickStarter.stateHandler.StartCutscene();
+		background.gameObject.SetActive(false);
+		Assert.Equal(GameState.Cutscene, KickStarter.stateHandler.gameState);
 	}
 
 	[Fact]
