@@ -222,6 +222,20 @@ public class DialogueTests
 	}
 
 	[Fact]
+	public void ASpeakerWithoutAPortraitStillTurnsThePortraitsOn()
+	{
+		NPC wade = Setup();
+		wade.portraitIcon.texture = null;
+		ActionSpeechMultiple line = ScriptableObject.CreateInstance<ActionSpeechMultiple>();
+		line.nLines = 1;
+		line.speaker[0] = wade;
+		line.messageText[0] = "Go away.";
+		TestGame.Run(line);
+
+		Assert.True(PlayerMenus.GetMenuWithName("Portraits").IsOn());
+	}
+
+	[Fact]
 	public void VoiceClipsAreNamedAfterTheSpeakerAndTheLinesTag()
 	{
 		TestGame.Start();
