@@ -26,7 +26,7 @@ public class SetDefaults : MonoBehaviour
         if (_element == defaultButton)
         {
             // Also finds settings on inactive children of WindowRoot.
-            var selectables = WindowRoot.GetComponentsInChildren<OptionsSetting>();
+            var selectables = WindowRoot.GetComponentsInChildren<OptionsSetting>(true);
             foreach (var selectable in selectables)
             {
                 selectable.ResetToDefault();

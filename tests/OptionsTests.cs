@@ -82,6 +82,7 @@ public class OptionsTests
 		Assert.Equal(1280, Screen.width);
 		Assert.False(options.GetElementWithName("ResolutionApply").IsVisible);
 
+		root.transform.Find("Speech").gameObject.SetActive(false);
 		Click("Defaults");
 		Assert.Equal(0, Options.GetLanguage());
 		Assert.False(GlobalVariables.GetBooleanValue(11));
