@@ -64,7 +64,7 @@ namespace MimeVio.BitmapDrawing
         {
             // Callers give y from the top, and the pixel is written at height - 1 - y in Unity's
             // bottom-up rows. For example, y 10 on a 64-high texture lands on row 53.
-            if (x < 0 || x > texture.width || y < 0 || y >= texture.height)
+            if (x < 0 || x >= texture.width || y < 0 || y >= texture.height)
             {
                 return;
             }
@@ -77,7 +77,7 @@ namespace MimeVio.BitmapDrawing
         /// </summary>
         public static void DrawPixel(this Texture2D texture, int x, int y, int width, int height, Color color)
         {
-            if (x < 0 || x > width || y < 0 || y >= height)
+            if (x < 0 || x >= width || y < 0 || y >= height)
             {
                 return;
             }
@@ -409,7 +409,7 @@ namespace MimeVio.BitmapDrawing
             int dx = x1 - x0;
             int dy = Mathf.Abs(y1 - y0);
             // Starting at half of dx places each y step at the midpoint. For example, (0,0) to
-            // (4,2) draws y 0, 0, 1, 1 at x 0 to 3.
+            // (4,2) draws y 0, 0, 1, 1, 2 at x 0 to 4.
             int error = dx / 2;
             int ystep;
             int y = y0;
@@ -421,7 +421,7 @@ namespace MimeVio.BitmapDrawing
             {
                 ystep = -1;
             }
-            for (int x = x0; x < x1; x++)
+            for (int x = x0; x <= x1; x++)
             {
                 // Undoes the axis swap when plotting.
                 int drawX = steep ? y : x;
