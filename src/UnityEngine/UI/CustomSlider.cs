@@ -59,11 +59,13 @@ namespace UnityEngine.UI
 				minVariable = Variables.GetVariable(con + "_Min");
 				maxVariable = Variables.GetVariable(con + "_Max");
 				disabledVariable = Variables.GetVariable(VariableDisabled);
+				// Removed first, as this runs again on the next Update and after each load.
+				onValueChanged.RemoveListener(SliderChanged);
 				onValueChanged.AddListener(SliderChanged);
 			}
 
 			// Subscribes to load completion only while the flag is clear, and OnDisable
-			// unsubscribes.
+			// unsubscribes and clears it.
 			if (!runEnableOnUpdateOnce) {
 				AC.EventManager.OnFinishLoading += FinishedLoading;
 				runEnableOnUpdateOnce = true;
@@ -74,6 +76,7 @@ namespace UnityEngine.UI
 		protected override void OnDisable() {
 			AC.EventManager.OnFinishLoading -= FinishedLoading;
 			onValueChanged.RemoveListener(SliderChanged);
+			runEnableOnUpdateOnce = false;
 			base.OnDisable();
 		}
 
