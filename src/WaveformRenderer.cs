@@ -12,6 +12,7 @@ public class WaveformRenderer : MonoBehaviour
     private Record currentRecord;
     private Image image;
     private bool redrawNextUpdate;
+    private Sprite waveformSprite;
 
     public void OnEnable()
     {
@@ -119,7 +120,13 @@ public class WaveformRenderer : MonoBehaviour
         finalTexture.Apply();
 
 
-        image.sprite = Sprite.Create(finalTexture, new Rect(0, 0, finalTexture.width, finalTexture.height),
+        // Each redraw makes a new texture and sprite, so the previous ones are freed.
+        if (waveformSprite != null)
+        {
+            Destroy(waveformSprite.texture);
+            Destroy(waveformSprite);
+        }
+        image.sprite = waveformSprite = Sprite.Create(finalTexture, new Rect(0, 0, finalTexture.width, finalTexture.height),
             new Vector2(0.5f, 0.5f), 100f, 0, SpriteMeshType.FullRect);
         // WaveformScroller reads this width to find the scroll range.
         image.rectTransform.sizeDelta = new Vector2(width, 0);
