@@ -62,7 +62,7 @@ public class HighlightsPresentation
     {
         unchecked
         {
-            var hashCode = (All != null ? All.GetHashCode() : 0);
+            var hashCode = (All != null ? All.Aggregate(0, (hash, hotspot) => (hash * 397) ^ (hotspot != null ? hotspot.GetHashCode() : 0)) : 0);
             hashCode = (hashCode * 397) ^ (Selected != null ? Selected.GetHashCode() : 0);
             hashCode = (hashCode * 397) ^ Instant.GetHashCode();
             return hashCode;
