@@ -413,7 +413,7 @@ public class Notebook : MonoBehaviour, ITranslatable
 		notebookVariables.GetVariable("EditAction").TextValue = action;
 		notebookVariables.GetVariable("NewText").TextValue = newText;
 		if(!string.IsNullOrEmpty(newText))
-			notebookVariables.GetVariable("NewTextID").IntegerValue = KickStarter.speechManager.GetLine(newText).lineID;
+			notebookVariables.GetVariable("NewTextID").IntegerValue = KickStarter.speechManager.GetLine(newText)?.lineID ?? -1;
 		notebookVariables.GetVariable("IsContactNumber").BooleanValue = isContactNumber;
 		notebookVariables.GetVariable("KeepOpenAfter").BooleanValue = presentation.KeepOpen;
 		notebookVariables.GetVariable("ChangingMoreNotes").BooleanValue = presentation.ChangingMoreNotes;
