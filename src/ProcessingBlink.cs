@@ -21,8 +21,8 @@ public class ProcessingBlink : MonoBehaviour
     public void StartBlinking()
     {
         isBlinking = true;
-        // Each call starts a new coroutine. Calling again before StopBlinking runs two loops at
-        // once.
+        // Each call starts a new coroutine, so a loop left from an earlier call is stopped first.
+        StopAllCoroutines();
         StartCoroutine(ContinuouslyBlink());
     }
 
