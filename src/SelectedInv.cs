@@ -117,6 +117,7 @@ public class SelectedInv : MonoBehaviour
             selectRoutine = null;
             SetEndAlpha(targetAlpha);
             SetCurrentY(targetY);
+            controllerButtonIcon.ResetAlphaOverride();
         }
         if(highlightUsableRoutine != null)
         {
@@ -125,8 +126,10 @@ public class SelectedInv : MonoBehaviour
         }
         if (image != null)
         {
-            // Disabled while visible, the icon rests at the dim alpha.
+            // Disabled while visible, the icon rests at the dim alpha, and Update fades it up
+            // again if hotspots are usable.
             image.SetAlpha(isVisible ? notHighlightedAlpha : 0);
+            isHighlighted = false;
         }
     }
 
