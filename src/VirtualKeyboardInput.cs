@@ -68,10 +68,12 @@ public class VirtualKeyboardInput : MonoBehaviour, ISelectHandler, IDeselectHand
     }
 
     /// <summary>
-    /// Stops a key that is hidden while selected from repeating when re-enabled.
+    /// Stops a key that is hidden while selected from repeating when re-enabled, and lets a
+    /// shortcut still held then press at once again.
     /// </summary>
     private void OnDisable()
     {
         isSelected = false;
+        hasStarted = false;
     }
 }
