@@ -217,13 +217,13 @@ public class Portraits : MonoBehaviour
 	{
 		AssignPortraitVariables();
 		m_RightPortrait.graphic = rightPortrait;
-		currentRightPortraitName = m_RightPortrait.graphic.texture ? m_RightPortrait.graphic.texture.name : "";
+		currentRightPortraitName = m_RightPortrait.graphic != null && m_RightPortrait.graphic.texture ? m_RightPortrait.graphic.texture.name : "";
 	}
 	public void SetLeftPortrait(CursorIconBase leftPortrait)
 	{
 		AssignPortraitVariables();
 		m_LeftPortrait.graphic = leftPortrait;
-		currentLeftPortraitName = m_LeftPortrait.graphic.texture ? m_LeftPortrait.graphic.texture.name : "";
+		currentLeftPortraitName = m_LeftPortrait.graphic != null && m_LeftPortrait.graphic.texture ? m_LeftPortrait.graphic.texture.name : "";
 	}
 
 	public IEnumerator DisablePortraitDelayed(bool _bLeft)

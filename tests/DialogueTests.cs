@@ -293,7 +293,7 @@ public class DialogueTests
 	}
 
 	[Fact]
-	public void ASpeakerWithoutAPortraitStillTurnsThePortraitsOn()
+	public void ASpeakerWithoutAPortraitOrNoSpeakerStillTurnsThePortraitsOn()
 	{
 		NPC wade = Setup();
 		wade.portraitIcon.texture = null;
@@ -302,8 +302,14 @@ public class DialogueTests
 		line.speaker[0] = wade;
 		line.messageText[0] = "Go away.";
 		TestGame.Run(line);
+		Menu portraits = PlayerMenus.GetMenuWithName("Portraits");
+		Assert.True(portraits.IsOn());
 
-		Assert.True(PlayerMenus.GetMenuWithName("Portraits").IsOn());
+		// A narrated line has no speaker, so no portrait either.
+		portraits.TurnOff(false);
+		line.speaker[0] = null;
+		TestGame.Run(line);
+		Assert.True(portraits.IsOn());
 	}
 
 	[Fact]
