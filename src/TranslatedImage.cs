@@ -88,8 +88,8 @@ public class TranslationImages
 		var data = GetDictionaryData();
 		var currentLanguage = Options.GetLanguageName();
 
-		// A language name missing from the dictionary throws rather than falling back.
-		if (data[currentLanguage] == null)
+		// A language name missing from the dictionary falls back to English as well.
+		if (!data.ContainsKey(currentLanguage) || data[currentLanguage] == null)
 		{
 			return english;
 		}

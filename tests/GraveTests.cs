@@ -90,6 +90,19 @@ public class GraveTests
 	}
 
 	[Fact]
+	public void ALanguageWithoutItsOwnSketchShowsTheEnglishOne()
+	{
+		TestGame.Start();
+		GraveLayout grave = OpenGraveLayout();
+		Click("Grave2", "Grave5", "Grave6", "Grave7", "Grave10", "Confirm");
+
+		KickStarter.speechManager.languages.Add("Japanese");
+		Options.SetLanguage(KickStarter.speechManager.languages.Count - 1);
+		TestGame.Frames(1);
+		Assert.Same(grave.CrossHighlighted.english, grave.GetComponent<TranslatedImage>().sprite);
+	}
+
+	[Fact]
 	public void WrongAnswersPlayTheirHints()
 	{
 		TestGame.Start();
