@@ -221,6 +221,8 @@ public class ZoomOnClick : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 
         zoomVariable.SetValue(RequestedZoomLevel, SetVarMethod.SetValue);
         RequestFocusPosition(Vector3.zero);
+        // The animation moves Content back to the centre, also when none was running.
+        isZooming = true;
     }
 
     public void OnBeginDrag(PointerEventData eventData)

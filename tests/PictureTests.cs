@@ -141,5 +141,16 @@ public class PictureTests
 		points.CallFocused();
 		TestGame.Frames(3);
 		Assert.True(PuzzleFlags.IsSolved(41));
+
+		// A load puts the zoomed and dragged picture back to scale 1 in the centre.
+		zoom.OnPointerUp(null);
+		TestGame.Frames(30);
+		content.position = new Vector3(-40, 10, 0);
+		Notebook.GetInstance().enabled = false; // its menu's canvas is not part of this scene
+		SaveSystem.SaveNewGame(false, "", null);
+		SaveSystem.LoadGame(0);
+		TestGame.Frames(2);
+		Assert.Equal(100f, photo.sizeDelta.x, 3);
+		Assert.Equal(Vector3.zero, content.position);
 	}
 }
