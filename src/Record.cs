@@ -48,7 +48,7 @@ public class Record
         int index = Mathf.Clamp(clipIndex, 0, AllLines.Count - 1);
         string untranslatedDialogue = AllLines[index];
 
-        string actualLine = AC.KickStarter.runtimeLanguages.GetTranslation(untranslatedDialogue, AC.KickStarter.speechManager.GetLine(untranslatedDialogue).lineID, AC.Options.GetLanguage());
+        string actualLine = AC.KickStarter.runtimeLanguages.GetTranslation(untranslatedDialogue);
         
         // Remove the character name preceding each line
         int spaceIndex = actualLine.IndexOf(' ');
@@ -81,6 +81,8 @@ public class Record
                 catch (Exception)
                 {
                     Debug.LogWarning($"Unable to retrieve line ID and clip for {line}");
+                    // The line keeps its place with a missing clip, so later lines keep theirs.
+                    Clips.Add(null);
                 }
             }
             else

@@ -145,4 +145,19 @@ public class TapePlayerTests
 		SaveSystem.ContinueGame();
 		Assert.Equal(new[] { "Father Call0", "Father Call1", "Father Made0" }, selection.TapeRecords.Records[1].AllLines);
 	}
+
+	[Fact]
+	public void ALineMissingFromTheSpeechKeepsTheOtherLinesWithTheirClips()
+	{
+		TestGame.Start();
+		string[] spoken = { "Father&001 HELLO", "Father&002 CALL", "Father&003 BYE" };
+		foreach (string line in spoken)
+			KickStarter.speechManager.lines.Add(new SpeechLine { lineID = 9000 + KickStarter.speechManager.lines.Count, text = line, owner = "CharFather" });
+		Record record = new Record { DialogueLines = new List<string> { spoken[0], "Father&004 UNKNOWN", spoken[1], spoken[2] } };
+		record.LoadResources();
+
+		Assert.Equal("Speech/Father/FATH002", record.AudioClip(2).name);
+		Assert.Equal("UNKNOWN", record.Dialogue(1));
+		Assert.Equal(3f, record.Length, 3);
+	}
 }
