@@ -31,7 +31,9 @@ public class AutoAlignAspect : MonoBehaviour
 
     void Start()
     {
-		UpdateAspect();
+		// Like Update, only in play mode, so the editor never saves a shifted position.
+		if (Application.isPlaying)
+			UpdateAspect();
     }
 
 	// we need to do this in UPDATE as anchoring will constantly be running.

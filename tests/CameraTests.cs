@@ -74,6 +74,30 @@ public class CameraTests
 	}
 
 	[Fact]
+	public void AMenuOpenedInTheEditorKeepsItsPlace()
+	{
+		TestGame.Start();
+		Screen.width = 1024;
+		Screen.height = 768;
+		Rig(600);
+		TestGame.Frames(2);
+		RectTransform menu = Element(10);
+		Application.isPlaying = false;
+		try
+		{
+			menu.gameObject.AddComponent<AutoAlignAspect>();
+			TestGame.Frames(1);
+		}
+		finally
+		{
+			Application.isPlaying = true;
+		}
+		Assert.Equal(10, menu.anchoredPosition.x);
+		TestGame.Frames(1);
+		Assert.Equal(64, menu.anchoredPosition.x);
+	}
+
+	[Fact]
 	public void CanvasesAndTravelMapFollowTheSceneCameras()
 	{
 		TestGame.Start();
