@@ -46,6 +46,12 @@ public class LoadAvailableWords : MonoBehaviour
 
     public void Clear()
     {
+        // A running animation is stopped, and the cutscene it started is ended here instead.
+        if (wordsRoutine != null)
+        {
+            StopCoroutine(wordsRoutine);
+            if (IsAnimatingWords) KickStarter.stateHandler.EndCutscene();
+        }
         IsAnimatingWords = false;
         RemoveAllWords();
         IsFinished = true;

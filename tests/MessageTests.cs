@@ -109,6 +109,21 @@ public class MessageTests
 	}
 
 	[Fact]
+	public void ClearingTheWordsWhileTheyAppearEndsTheirCutscene()
+	{
+		OpenAnalysis(2);
+		loading.Run();
+		TestGame.Frames(20);
+		Assert.Equal(GameState.Cutscene, KickStarter.stateHandler.gameState);
+		loading.SelectedWords = WordLoadingSelection.Words.Empty;
+		loading.Run();
+		TestGame.Frames(120);
+
+		Assert.Equal(GameState.Normal, KickStarter.stateHandler.gameState);
+		Assert.Empty(Texts(loading.LoadAvailableWords.WordsPanel));
+	}
+
+	[Fact]
 	public void WordsAreErasedAndTheOrderAndLanguageChecked()
 	{
 		OpenAnalysis(2);
