@@ -127,6 +127,8 @@ public class TapeRecordSelection : MonoBehaviour
     private void OnLanguageChanged(int language)
     {
         TapeRecords.LoadResources();
+        // The player, waveform and words take the reloaded record.
+        RecordChanged();
     }
 
     /// <summary>

@@ -129,6 +129,18 @@ public class TapePlayerTests
 	}
 
 	[Fact]
+	public void ALanguageChangeLoadsTheRecordAgainWithItsWaveformAndWords()
+	{
+		OpenTapePlayer();
+		Sprite drawn = waveform.sprite;
+		selection.LoadWords.ALToRun = TestGame.FlagList((ePuzzleFlag)42);
+		Options.SetLanguage(1);
+		TestGame.Frames(2);
+		Assert.NotSame(drawn, waveform.sprite);
+		Assert.True(PuzzleFlags.IsSolved(42));
+	}
+
+	[Fact]
 	public void BuiltMessageIsAddedToTheCallUntilALoadWithoutTheExport()
 	{
 		OpenTapePlayer();
