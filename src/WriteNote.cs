@@ -114,7 +114,7 @@ public class WriteNote : WaitableScript
 		maskTransform = addedNote.uiText.transform.parent.GetComponent<RectTransform>();
 		initialMaskWidth = maskTransform.sizeDelta.x;
 		
-		var currentText = addedNote.label;
+		var currentText = KickStarter.runtimeLanguages.GetTranslation(addedNote.label);
 		startWidth = GetTextWidth(currentText);
 
 		endText = Variables.GetVariable("NewText").TextValue;

@@ -132,6 +132,26 @@ public class NotebookTests
 		TestGame.Run(Act<ActionGreyOutNote>(a => { a.Note = eNote.Jimmy; a.Refresh = true; }));
 		Assert.Equal(1f, Button("btnNote1").TextColor.a, 3);
 	}
+	[Fact]
+	public void ANoteRewrittenInAnotherLanguageStartsFromItsShownWidth()
+	{
+		Notebook notebook = Setup();
+		KickStarter.speechManager.GetLine(4).translationText.Add("Jimmy Cochran, der Dealer");
+		KickStarter.speechManager.GetLine(18).translationText.Add("Dreifaltigkeitskirche");
+		Options.SetLanguage(1);
+		WriteNote write = PlayerMenus.GetMenuWithName("Notebook").RuntimeCanvas.gameObject.AddComponent<WriteNote>();
+		write.Variables = write.GetComponent<Variables>();
+		notebook.EditNoteActionList = ScriptableObject.CreateInstance<ActionListAsset>();
+		notebook.EditNoteActionList.actions.Add(Act<ActionExecuteWaitableScript>(a => { a.WaitableScript = write; a.willWait = true; }));
+		TestGame.Run(Act<ActionAddNote>(a => a.Note = eNote.Jimmy), Act<ActionOpenNotebook>());
+		Text shown = Button("btnNote1").uiText;
+		Assert.Equal("Jimmy Cochran, der Dealer", shown.text);
+		float width = shown.preferredWidth;
+
+		TestGame.Run(Act<ActionReplaceNote>(a => { a.NoteOld = eNote.Jimmy; a.NoteNew = eNote.Church; }));
+		Assert.InRange(shown.rectTransform.parent.GetComponent<RectTransform>().sizeDelta.x, width - 10, width);
+	}
+
 	static Menu Menu(string name) => PlayerMenus.GetMenuWithName(name);
 
 	static void Click(string name) => Button(name).uiButton.OnPointerClick(new PointerEventData(EventSystem.current));
