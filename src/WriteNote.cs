@@ -57,9 +57,8 @@ public class WriteNote : WaitableScript
 		get
 		{
 			// Runs from 0 to 1 as time approaches showEndTime. When both widths are equal,
-			// TotalTime is zero and the division gives infinity or NaN, which Clamp01 turns into 1
-			// or 0.
-			return Mathf.Clamp01(1 - (showEndTime - Time.time) / TotalTime);
+			// TotalTime is zero and there is nothing to animate, so it is 1 at once.
+			return TotalTime > 0 ? Mathf.Clamp01(1 - (showEndTime - Time.time) / TotalTime) : 1;
 		}
 	}
 	
