@@ -40,6 +40,7 @@ public class ControllerButtonIcon: MonoBehaviour
     private bool parentWasEnabled;
     private bool parentWasInteractable;
     private bool coveringMenuWasOn = false;
+    private bool gameStateFades = false;
 
     // If using the button based on the enabled state of a parent button, this checks if it should be enabled
     private bool ParentButtonUsedAndEnabled => !enabledBasedOnParentButton || ParentEnabled;
@@ -56,6 +57,8 @@ public class ControllerButtonIcon: MonoBehaviour
         parentButton = transform.parent.GetComponent<Button>();
         initialAlpha = image.color.a;
         UpdateEnabled(CurrentInputMethod);
+        // The fade for the game state found in OnEnable is applied now that the image is known.
+        if (Application.isPlaying) GameStateChanged(KickStarter.stateHandler.gameState);
     }
 
     private void Update()
@@ -75,10 +78,10 @@ public class ControllerButtonIcon: MonoBehaviour
         }
 
         // Fades only when interactable flips, so a state-driven alpha is not overwritten every
-        // frame.
+        // frame; a fading game state keeps the fade.
         if (ParentInteractable != parentWasInteractable)
         {
-            UpdateStateAlpha(!ParentInteractable);
+            UpdateStateAlpha(!ParentInteractable || gameStateFades);
         }
         parentWasInteractable = ParentInteractable;
     }
@@ -131,9 +134,10 @@ public class ControllerButtonIcon: MonoBehaviour
 
     private void GameStateChanged(GameState gamestate)
     {
-        // Only Normal and DialogOptions keep full alpha; any other state fades.
-        bool shouldFade = gamestate != GameState.Normal && gamestate != GameState.DialogOptions;
-        UpdateStateAlpha(shouldFade);
+        // Only Normal and DialogOptions keep full alpha; any other state fades, as does a parent
+        // button that is not interactable.
+        gameStateFades = gamestate != GameState.Normal && gamestate != GameState.DialogOptions;
+        UpdateStateAlpha(gameStateFades || parentButton != null && !parentButton.interactable);
     }
 
     private void UpdateStateAlpha(bool shouldFade)
