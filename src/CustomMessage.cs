@@ -126,12 +126,14 @@ public class CustomMessage : MonoBehaviour
         Clear();
         if (!string.IsNullOrEmpty(message))
         {
-            // Words rebuilt from saved text get a template button but no Erase listener, unlike
-            // words added by clicking.
+            // Words rebuilt from saved text get a template button and, like words added by
+            // clicking, the Erase listener.
             foreach (string word in message.Split(' '))
             {
                 GameObject wordObject = Instantiate(ButtonTemplate, MessagePanel);
-                words.Add(new MessageWord(wordObject, word));
+                MessageWord messageWord = new MessageWord(wordObject, word);
+                messageWord.AddListener(Erase);
+                words.Add(messageWord);
             }
         }
 
