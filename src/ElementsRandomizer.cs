@@ -328,6 +328,10 @@ public class ElementsRandomizer : MonoBehaviour
 
             PositionElement(element, position);
             return position;
+        },
+        element =>
+        {
+            randomElements.ToDisable.Add(element);
         });
 
         Disable(randomElements.ToDisable);
@@ -343,20 +347,23 @@ public class ElementsRandomizer : MonoBehaviour
 
         RandomElements<GameObject> randomElements = RandomElements<GameObject>.Get(mists, mists.Count - 2, mists.Count);
         // Spacing is a fraction of the area height: a height of 12 with 3 mists gives 2. Only the
-        // y coordinate of the new point is measured, though stored positions keep their x.
+        // y coordinates are measured, so the kept position has its x zeroed.
         float minDistance = MistsSpawnArea.bounds.size.y / (mists.Count * 2); 
 
         this.TryRepeatedly(randomElements.ToUse, (element, usedPositions) =>
         {
             Vector2 position = MistsSpawnArea.bounds.RandomPointInBounds().ToVector2();
 
-            // The squared distance is compared with an unsquared minDistance, so the effective gap
-            // is its square root.
-            if (SmallestDistance(usedPositions, new Vector2(0, position.y)) < minDistance)
+            // The squared distance is compared with the squared minDistance.
+            if (SmallestDistance(usedPositions, new Vector2(0, position.y)) < minDistance * minDistance)
                 return null;
 
             PositionElement(element, position);
-            return position;
+            return new Vector2(0, position.y);
+        },
+        element =>
+        {
+            randomElements.ToDisable.Add(element);
         });
 
         Disable(randomElements.ToDisable);
@@ -383,6 +390,10 @@ public class ElementsRandomizer : MonoBehaviour
             
             PositionElement(lightBeam.gameObject, position);
             return position;
+        },
+        lightBeam =>
+        {
+            randomElements.ToDisable.Add(lightBeam);
         });
 
         Disable(randomElements.ToDisable.Select(x => x.gameObject).ToList());
