@@ -23,6 +23,9 @@ public class FootstepTrigger : MonoBehaviour
 				FootstepSounds sound_component = _collidingObject.GetComponentInChildren<FootstepSounds>();
 				if ((bool)sound_component)
 				{
+					// An exit stops an enter still waiting, so it cannot apply after the exit.
+					if (comp.triggerType == 2)
+						StopAllCoroutines();
 					// Trigger type 2 is treated as the exit trigger.
 					StartCoroutine(ApplyGroundSettings(sound_component, comp.triggerType == 2));	
 				}
