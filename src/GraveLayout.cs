@@ -937,8 +937,8 @@ public class GraveLayout : MonoBehaviour
                         break;
                 }
 
-                // This is a substring test on the whole sequence, not a comparison per pair.
-                if (txtDigitSequence.text.Contains(digit))
+                // Compared pair by pair, so digits joined across two pairs are no duplicate.
+                if (Enumerable.Range(0, txtDigitSequence.text.Length / 2).Any(i => txtDigitSequence.text.Substring(i * 2, 2) == digit))
                 {
                     // Player reclicked a duplicate digit
                     doubleDigits = true;
