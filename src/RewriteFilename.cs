@@ -85,6 +85,13 @@ public class RewriteFilename : MonoBehaviour
         }
 
         EventManager.OnBeforeLoading -= AbortWriting;
+        // A stopped erase must not leave the held-erase sound on.
+        InputSfx.SimulateHoldErase = false;
+    }
+
+    private void OnDestroy()
+    {
+        CompleteWriting();
     }
 
     private void AbortWriting(SaveFile savefile)
