@@ -25,9 +25,9 @@ public class SmokyLightsSpinner : MonoBehaviour
             // Lights are spaced evenly, e.g. four children sit 90 degrees apart, and all advance
             // 72 degrees per second.
             float degree = (360f / children.Count * i) + (Time.time * DegreesPerSecond);
-            // Sin swings from -1 to 1, so the radius ranges 1.2 ± 0.2, from 1.0 to 1.4, rather
-            // than staying between MinRadius and MaxRadius.
-            float radius = MinRadius + (MaxRadius - MinRadius) * Mathf.Sin(Time.time * PulseSpeed);
+            // Sin swings from -1 to 1 and is moved to 0 to 1, so the radius pulses between
+            // MinRadius and MaxRadius.
+            float radius = MinRadius + (MaxRadius - MinRadius) * (Mathf.Sin(Time.time * PulseSpeed) + 1) / 2;
             // The angle is negated so the ring turns clockwise.
             Vector3 position = Quaternion.Euler(0, 0, -degree) * Vector3.up * radius;
             children[i].position = transform.position + position;
