@@ -97,9 +97,8 @@ public class LockPicking : MonoBehaviour {
         {
             int l_done = 0;
 
-            // Capacity is the backing array size, not Count, so this relies on the list having
-            // exactly five elements with no spare capacity.
-            for (int i = 0; i < buttonList.Capacity; i++)
+            // Every tumbler in the list drops back to the rest height.
+            for (int i = 0; i < buttonList.Count; i++)
             {
                 if (buttonList[i].transform.localPosition.y <= buttonsOrgPos.y) {
                     buttonList[i].transform.localPosition = new Vector3 (buttonsOrgPos.x, buttonsOrgPos.y, buttonsOrgPos.z);
@@ -391,7 +390,7 @@ public class LockPicking : MonoBehaviour {
 
         // Positions are restored at once here; resetTumblers then keeps forcing them to rest in
         // Update.
-        for (int i = 0; i < buttonList.Capacity; i++)
+        for (int i = 0; i < buttonList.Count; i++)
         {
             buttonList[i].transform.localPosition = new Vector3(buttonsOrgPos.x, buttonsOrgPos.y , buttonsOrgPos.z);
         }

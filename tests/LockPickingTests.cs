@@ -29,7 +29,7 @@ public class LockPickingTests
 		pick.transform.SetParent(canvas.transform);
 		canvas.AddComponent<Sound>();
 		LockPicking lockPicking = canvas.AddComponent<LockPicking>();
-		lockPicking.buttonList = new List<RectTransform>(tumblers.ToArray());
+		lockPicking.buttonList = tumblers;
 		lockPicking.lockPick = (RectTransform)pick.transform;
 		lockPicking.lockPickSpeedX = lockPicking.lockPickSpeedY = lockPicking.tumblerSpeed = 300f;
 		lockPicking.maxHeight = lockPicking.buttonMaxHeight = 10f;
