@@ -196,7 +196,7 @@ public class PersistentDataHandler : MonoBehaviour
 			{
 				if (_Achievement == linkedAch.Prerequisites[j])
 				{
-					if (CheckPrequisite(linkedAch))
+					if (!_bResetUnlock && CheckPrequisite(linkedAch) && !IsAchievementAchieved((int)linkedAch.Unlock))
 					{
 						// The nested OnAchievementChange sets the linked bit and saves, so this
 						// save is skipped.

@@ -39,6 +39,26 @@ public class AchievementsTests
 	}
 
 	[Fact]
+	public void PrerequisitesPastTheCountAreSavedAndResetsUnlockNothing()
+	{
+		GameObject engine = TestGame.Start();
+		PersistentDataHandler handler = engine.GetComponent<PersistentDataHandler>();
+		handler.enabled = false;
+		handler.linkedAchievements = new[] { new PersistentDataHandler.LinkedAchievements
+		{
+			Prerequisites = new[] { eAchievement.FinishDayOne, eAchievement.FinishDayTwo }, HowManyRequired = 1, Unlock = eAchievement.FinishGame
+		} };
+		handler.enabled = true;
+		string profile = Path.Combine(Application.persistentDataPath, "profile.dat");
+
+		TestGame.Run(Unlock("FinishDayOne"), Unlock("FinishDayTwo"));
+		Assert.Equal("19|0", File.ReadAllText(profile));
+
+		TestGame.Run(Unlock("FinishGame", true), Unlock("FinishDayOne", true));
+		Assert.Equal("2|0", File.ReadAllText(profile));
+	}
+
+	[Fact]
 	public void CheckLeadsToTheUIAfterSignInAndUnknownNamesChangeNothing()
 	{
 		TestGame.Start();
