@@ -158,7 +158,7 @@ public class PersistentDataHandler : MonoBehaviour
 	public static bool IsAchievementAchieved(string _Achievement)
 	{
 		int inAch = AchievementNameToID(_Achievement);
-		return IsAchievementAchieved(inAch);
+		return inAch != -1 && IsAchievementAchieved(inAch);
 	}
 
 	/// <summary>
