@@ -153,8 +153,8 @@ public class BikeSelection : MonoBehaviour
 	/// </summary>
 	private void SortBikes()
 	{
-		// count is read once. Each Insert is matched by a Remove, so the list length stays the
-		// same.
+		// count is read once. Each bike is swapped into the index its name gives, so the list
+		// length stays the same.
 		var count = this.bikes.Count;
 
 		for (int i = 0; i < count; i++)
@@ -165,36 +165,29 @@ public class BikeSelection : MonoBehaviour
 				case "BikeVariation 0":
 					continue;
 				case "BikeVariation 1":
-					if (i == 0)
-						continue;
-					// After the insert the original item sits at i + 1. Remove takes out the first
-					// equal item, which is that entry, because the copy now at 0 comes earlier.
-					bikes.Insert(0, bikes[i]);
-					bikes.Remove(bikes[i + 1]);
-					break;
-				case "BikeVariation 2":
 					if (i == 1)
 						continue;
-					bikes.Insert(1, bikes[i]);
-					bikes.Remove(bikes[i + 1]);
+					(bikes[1], bikes[i]) = (bikes[i], bikes[1]);
 					break;
-				case "BikeVariation 3":
+				case "BikeVariation 2":
 					if (i == 2)
 						continue;
-					bikes.Insert(2, bikes[i]);
-					bikes.Remove(bikes[i + 1]);
+					(bikes[2], bikes[i]) = (bikes[i], bikes[2]);
 					break;
-				case "BikeVariation 4":
+				case "BikeVariation 3":
 					if (i == 3)
 						continue;
-					bikes.Insert(3, bikes[i]);
-					bikes.Remove(bikes[i + 1]);
+					(bikes[3], bikes[i]) = (bikes[i], bikes[3]);
 					break;
-				case "BikeVariation 5":
+				case "BikeVariation 4":
 					if (i == 4)
 						continue;
-					bikes.Insert(4, bikes[i]);
-					bikes.Remove(bikes[i + 1]);
+					(bikes[4], bikes[i]) = (bikes[i], bikes[4]);
+					break;
+				case "BikeVariation 5":
+					if (i == 5)
+						continue;
+					(bikes[5], bikes[i]) = (bikes[i], bikes[5]);
 					break;
 				default:
 					// Error reporting in case of catastrophic error
@@ -202,6 +195,12 @@ public class BikeSelection : MonoBehaviour
 					break;
 			}
 		}
+
+		// The cached components and the marker follow the new order.
+		bikeImages = bikes.Select(x => x.GetComponent<Image>()).ToList();
+		bikeButtons = bikes.Select(x => x.GetComponent<Button>()).ToList();
+		bikeAssets = bikes.Select(x => x.GetComponent<BikeAssets>()).ToList();
+		SelectBike(selectedBike);
 	}
 
 	private void OnEnable()

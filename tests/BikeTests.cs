@@ -14,8 +14,9 @@ public class BikeTests
 
 	static Sprite NewSprite() => Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero);
 
-	// The bike picker as its scene holds it: three bikes, the second unlocked by the rat achievement.
-	void OpenPicker()
+	// The bike picker as its scene holds it: three bikes, the second unlocked by the rat achievement,
+	// listed in the given order of their numbers (0, 1, 2 if none is given).
+	void OpenPicker(params int[] order)
 	{
 		TestGame.Start();
 		File.WriteAllText(Path.Combine(Application.persistentDataPath, "profile.dat"), (1 << (int)eAchievement.RatBike) + "|0");
@@ -32,8 +33,9 @@ public class BikeTests
 		selection.bikeAchievements = new[] { eAchievement.RatBike, eAchievement.Outlaw };
 		selection.PlayTime = 1f;
 		selection.bikes = new List<RectTransform>();
-		for (int i = 0; i < 3; i++)
+		for (int n = 0; n < 3; n++)
 		{
+			int i = order.Length > 0 ? order[n] : n;
 			GameObject bike = new GameObject("BikeVariation " + i, typeof(RectTransform), typeof(Image), typeof(Button), typeof(BikeAssets));
 			bike.transform.SetParent(picker.transform, false);
 			((RectTransform)bike.transform).sizeDelta = new Vector2(40, 20);
@@ -76,6 +78,19 @@ public class BikeTests
 		Assert.False(Shown("Variation 1"));
 		Assert.Equal(0f, selection.bikes[2].anchoredPosition.x);
 		Assert.False(menu.GetElementWithName("Variation 0").isClickable);
+	}
+
+	[Fact]
+	public void OpeningThePickerPutsEachBikeInItsNumberedPlace()
+	{
+		OpenPicker(2, 1, 0);
+		Click("ChangeBike");
+		TestGame.Frames(70);
+		Assert.Equal(new[] { "BikeVariation 0", "BikeVariation 1", "BikeVariation 2" }, selection.bikes.ConvertAll(b => b.name));
+		Assert.Equal(88f, selection.bikes[2].anchoredPosition.x);
+		Assert.Equal(selection.bikes[2].GetComponent<BikeAssets>().Locked, selection.bikes[2].GetComponent<Image>().sprite);
+		Assert.Equal(0.75f, selection.bikes[2].GetComponent<Image>().color.a);
+		Assert.Equal(selection.bikes[0], selection.marker.parent);
 	}
 
 	[Fact]
