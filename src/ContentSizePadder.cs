@@ -70,7 +70,7 @@ public class ContentSizePadder : MonoBehaviour
         int currentWidth = GameViewCamera.pixelWidth;
         // Example: 426.7 wide with Padding 10 leaves about 406.7 for the panel.
         float resolution = Mathf.Min(targetWidth, currentWidth) - Padding * 2;
-        if (RectTransform.rect.width > resolution)
+        if (RectTransform.rect.width >= resolution)
         {
             // The fitter is switched off first, otherwise it would overwrite the fixed size set on
             // the next line.
