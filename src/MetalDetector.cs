@@ -121,7 +121,7 @@ public class MetalDetector : MonoBehaviour
         if (runtimeObj != null)
         {
 
-            if (!audioSource.isPlaying && sound != null)
+            if (audioSource != null && !audioSource.isPlaying && sound != null)
             {
                 //Play if we need to, particularly at the first trigger
                 sound.Play(audioSource.clip);

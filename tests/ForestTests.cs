@@ -229,6 +229,23 @@ public class ForestTests
 	}
 
 	[Fact]
+	public void MetalDetectorWithoutItsOwnAudioSourceStillLeads()
+	{
+		TestGame.Start();
+		new GameObject("Kathy").AddComponent<Player>().transform.position = new Vector3(0.3f, 0, 0);
+		GameObject needle = new GameObject("Needle", typeof(RectTransform));
+		needle.SetActive(false);
+		MetalDetector detector = needle.AddComponent<MetalDetector>();
+		detector.ObjTarget = new GameObject("Box");
+		detector.sound = needle.AddComponent<Sound>();
+		detector.OnReach = TestGame.FlagList((ePuzzleFlag)40);
+		needle.SetActive(true);
+		TestGame.Frames(10);
+		Assert.True(needle.transform.localPosition.x > -3f);
+		Assert.True(PuzzleFlags.IsSolved(40));
+	}
+
+	[Fact]
 	public void MedleyKeepsClearOfTheWaysInAndOut()
 	{
 		TestGame.Start();
