@@ -98,7 +98,7 @@ public class FallingRock : MonoBehaviour
         {
             Moveable.StopMoving();
 
-            transform.SetPositionAndRotation(transform.position, new Quaternion(0, 0, 0, 0));
+            transform.SetPositionAndRotation(transform.position, Quaternion.identity);
 
             objImpact.SetActive(true);
             if (SpriteAnimImpact != null)

@@ -65,6 +65,7 @@ public class FallingRockTests
 		rock.transform.position = new Vector3(0, 0.5f, 0);
 		TestGame.Frames(6);
 		Assert.False(rock.enabled);
+		Assert.Equal(Quaternion.identity, rock.transform.rotation);
 		Assert.True(rock.objImpact.GetComponent<SpriteAnim>().IsPlaying(rock.playerImpactAnim));
 		Assert.Equal("crumble", rock.GetComponent<SpriteAnim>().GetCurrentAnimation().name);
 		Assert.Same(rock.gameObject, hurt.parameters[0].gameObject);
