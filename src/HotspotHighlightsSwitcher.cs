@@ -33,7 +33,7 @@ public class HotspotHighlightsSwitcher : MonoBehaviour
     private HotspotHighlightsPool GetHighlightsPool()
     {
         var menu = PlayerMenus.GetMenuWithName("HotspotHighlight");
-        if (menu != null)
+        if (menu != null && menu.RuntimeCanvas != null)
         {
             return menu.RuntimeCanvas.GetComponentInChildren<HotspotHighlightsPool>();
         }
@@ -101,7 +101,10 @@ public class HotspotHighlightsSwitcher : MonoBehaviour
     private IEnumerator ShowLast()
     {
         yield return new WaitForEndOfFrame();
-        HighlightsPool.Show(lastPresentation);
+        if (HighlightsPool != null)
+        {
+            HighlightsPool.Show(lastPresentation);
+        }
     }
 
     public void Hide(Hotspot hotspot, bool instant = false)

@@ -56,6 +56,21 @@ public class HotspotOverlayTests
 	}
 
 	[Fact]
+	public void DeselectingAnItemBeforeTheHighlightCanvasExistsRaisesNoError()
+	{
+		TestGame.Start();
+		KickStarter.runtimeInventory.Add(0, 1, true);
+		TestGame.Frames(1);
+		System.IO.TextWriter console = System.Console.Out;
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		System.Console.SetOut(log);
+		KickStarter.runtimeInventory.SetNull();
+		TestGame.Frames(2);
+		System.Console.SetOut(console);
+		Assert.DoesNotContain("Exception", log.ToString());
+	}
+
+	[Fact]
 	public void AutoLayoutGroupsNearbyEqualLabelsAndSpacesOverlappingOnes()
 	{
 		TestGame.Start();
