@@ -41,6 +41,7 @@ public class HighlightTextFader : MonoBehaviour
 		else
 		{
 			// make sure the fader is invisible. Otherwise, if you switch views the UI just pops straight in.
+			isVisible = false;
 			this.Fader.SetVisible(false);
 		}
 	}
@@ -59,8 +60,8 @@ public class HighlightTextFader : MonoBehaviour
 		// Any pending delay or queued fade is cancelled first, so the newest request wins.
 		this.StopDelay();
 
-		// isVisible only changes once the delay ends, so a request during the delay that matches
-		// the old state just cancels.
+		// A fade changes isVisible only once the delay ends, so a request during the delay that
+		// matches the old state just cancels.
 		if (shouldBeVisible == this.isVisible)
 		{
 			return;
@@ -69,6 +70,7 @@ public class HighlightTextFader : MonoBehaviour
 		// Grab delay time
 		if (!doFade || (!shouldBeVisible && !this.isVisible))
 		{
+			this.isVisible = shouldBeVisible;
 			this.Fader.SetVisible(shouldBeVisible);
 			return;
 		}

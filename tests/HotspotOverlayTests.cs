@@ -56,6 +56,35 @@ public class HotspotOverlayTests
 	}
 
 	[Fact]
+	public void ALabelShownOrHiddenAtOnceStillFadesOnTheNextRequest()
+	{
+		TestGame.Start();
+		GameObject text = new GameObject("Text", typeof(CanvasGroup), typeof(CanvasFader));
+		HighlightTextFader fader = text.AddComponent<HighlightTextFader>();
+		fader.fadeInTime = fader.fadeOutTime = 0.2f;
+		CanvasGroup group = text.GetComponent<CanvasGroup>();
+		fader.SetVisible(true);
+		fader.SetVisible(false, true);
+		TestGame.Frames(30);
+		Assert.Equal(0f, group.alpha);
+
+		fader.SetVisible(true, true, true);
+		TestGame.Frames(30);
+		fader.SetVisible(false);
+		fader.SetVisible(true, true, true);
+		TestGame.Frames(30);
+		Assert.Equal(1f, group.alpha);
+
+		// As a highlight without an icon switches its fader off and then gets an icon.
+		fader.enabled = false;
+		fader.SetVisible(true);
+		fader.enabled = true;
+		fader.SetVisible(true, true, true);
+		TestGame.Frames(30);
+		Assert.Equal(1f, group.alpha);
+	}
+
+	[Fact]
 	public void DeselectingAnItemBeforeTheHighlightCanvasExistsRaisesNoError()
 	{
 		TestGame.Start();
