@@ -46,11 +46,11 @@ public class ExtendedScript : MonoBehaviour
 
 	public static IEnumerator Wait(float _WaitTime)
 	{
-		// Counts fixed steps down and stops at once when a skip starts.
+		// Counts the frame times down and stops at once when a skip starts.
 		while (bSkipping == false && _WaitTime > 0)
 		{
-			_WaitTime -= Time.fixedDeltaTime;
-			yield return Time.fixedDeltaTime;
+			_WaitTime -= Time.deltaTime;
+			yield return null;
 		}
 	}
 

@@ -88,6 +88,31 @@ public class ActionListGlueTests
 		Assert.False(ExtendedScript.bSkipping);
 	}
 
+	// A scene's pause: a second's wait, then the scene's flag.
+	class Pause : ExtendedScript
+	{
+		public void Play(AC.Action caller) { Execute(Scene(), caller); }
+
+		IEnumerator Scene()
+		{
+			yield return Wait(1f);
+			PuzzleFlags.SetSolved(62);
+			yield return Finish();
+		}
+	}
+
+	[Fact]
+	public void AScriptedWaitLastsItsSecondsOfGameTime()
+	{
+		TestGame.Start();
+		Pause pause = new GameObject("Pause").AddComponent<Pause>();
+		TestGame.Run(Act<ActionExecuteScript>(a => { a.linkedObject = pause.gameObject; a.FuncName = "Play"; }));
+		TestGame.Frames(50);
+		Assert.False(PuzzleFlags.IsSolved(62));
+		TestGame.Frames(10);
+		Assert.True(PuzzleFlags.IsSolved(62));
+	}
+
 	[Fact]
 	public void ACanvasFadesInWhileTheListWaitsAndOutWithoutWaiting()
 	{
