@@ -71,7 +71,7 @@ public class AnimEvents : MonoBehaviour
 
     /// <summary>
     /// Volume scales with the parent's x scale, so a character scaled to 0.5 plays at half volume.
-    /// A flip to negative x scale makes the modifier negative as well.
+    /// A flip to negative x scale keeps the volume.
     /// </summary>
     public void PlaySoundScaled(Object _Obj)
     {
@@ -79,7 +79,7 @@ public class AnimEvents : MonoBehaviour
         float _ParentScaleX = 1.0f;
         if (animEvents.gameObject.transform.parent)
         {
-            _ParentScaleX = animEvents.gameObject.transform.parent.localScale.x;
+            _ParentScaleX = Mathf.Abs(animEvents.gameObject.transform.parent.localScale.x);
         }
         PlaySoundBase(_Obj, _ParentScaleX);
     }

@@ -71,4 +71,15 @@ public class FootstepTests
 		playerOb.transform.Find("Model").gameObject.SendMessage("Footstep");
 		Assert.StartsWith("aOutdoorGravel", feet.soundToPlayFrom.audioSource.clip.name);
 	}
+
+	[Fact]
+	public void ScaledSoundsFollowTheSizeOfAFlippedCharacter()
+	{
+		TestGame.Start();
+		GameObject kathy = new GameObject("Kathy");
+		kathy.transform.localScale = new Vector3(-0.5f, 0.5f, 1f);
+		Sound sound = TestGame.Child(kathy, "Sound").AddComponent<Sound>();
+		TestGame.Child(kathy, "Model").AddComponent<AnimEvents>().SendMessage("PlaySoundScaled", new AudioClip { name = "aStep" });
+		Assert.Equal(0.5f, sound.audioSource.volume);
+	}
 }
