@@ -158,7 +158,7 @@ public class PersistentDataHandler : MonoBehaviour
 	public static bool IsAchievementAchieved(string _Achievement)
 	{
 		int inAch = AchievementNameToID(_Achievement);
-		return IsAchievementAchieved(inAch);
+		return inAch != -1 && IsAchievementAchieved(inAch);
 	}
 
 	/// <summary>
@@ -196,7 +196,7 @@ public class PersistentDataHandler : MonoBehaviour
 			{
 				if (_Achievement == linkedAch.Prerequisites[j])
 				{
-					if (CheckPrequisite(linkedAch))
+					if (!_bResetUnlock && CheckPrequisite(linkedAch) && !IsAchievementAchieved((int)linkedAch.Unlock))
 					{
 						// The nested OnAchievementChange sets the linked bit and saves, so this
 						// save is skipped.

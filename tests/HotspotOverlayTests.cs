@@ -56,6 +56,50 @@ public class HotspotOverlayTests
 	}
 
 	[Fact]
+	public void ALabelShownOrHiddenAtOnceStillFadesOnTheNextRequest()
+	{
+		TestGame.Start();
+		GameObject text = new GameObject("Text", typeof(CanvasGroup), typeof(CanvasFader));
+		HighlightTextFader fader = text.AddComponent<HighlightTextFader>();
+		fader.fadeInTime = fader.fadeOutTime = 0.2f;
+		CanvasGroup group = text.GetComponent<CanvasGroup>();
+		fader.SetVisible(true);
+		fader.SetVisible(false, true);
+		TestGame.Frames(30);
+		Assert.Equal(0f, group.alpha);
+
+		fader.SetVisible(true, true, true);
+		TestGame.Frames(30);
+		fader.SetVisible(false);
+		fader.SetVisible(true, true, true);
+		TestGame.Frames(30);
+		Assert.Equal(1f, group.alpha);
+
+		// As a highlight without an icon switches its fader off and then gets an icon.
+		fader.enabled = false;
+		fader.SetVisible(true);
+		fader.enabled = true;
+		fader.SetVisible(true, true, true);
+		TestGame.Frames(30);
+		Assert.Equal(1f, group.alpha);
+	}
+
+	[Fact]
+	public void DeselectingAnItemBeforeTheHighlightCanvasExistsRaisesNoError()
+	{
+		TestGame.Start();
+		KickStarter.runtimeInventory.Add(0, 1, true);
+		TestGame.Frames(1);
+		System.IO.TextWriter console = System.Console.Out;
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		System.Console.SetOut(log);
+		KickStarter.runtimeInventory.SetNull();
+		TestGame.Frames(2);
+		System.Console.SetOut(console);
+		Assert.DoesNotContain("Exception", log.ToString());
+	}
+
+	[Fact]
 	public void AutoLayoutGroupsNearbyEqualLabelsAndSpacesOverlappingOnes()
 	{
 		TestGame.Start();
