@@ -123,35 +123,34 @@ namespace MimeVio.BitmapDrawing
         static void Circle(Texture2D texture, int x, int y, int radius, Color color, bool filled = false)
         {
 
-            // Midpoint loop. error is the offset along one axis, starting at radius, x1 is the
-            // other offset, and diameter is the decision value. For radius 3, diameter starts at
-            // -2. The loop stops when the offsets cross.
-            int error = radius;
-            int x1 = 0;
-            int diameter = 1 - error;
+            // Midpoint loop. offsetX starts at the radius, and the loop stops when the offsets
+            // cross. For radius 3, the decision value starts at -2.
+            int offsetX = radius;
+            int offsetY = 0;
+            int decision = 1 - offsetX;
 
-            while (error >= x1)
+            while (offsetX >= offsetY)
             {
                 if (filled == false)
                 {
-                    PlotCircle(texture, error, x, x1, y, color);
+                    PlotCircle(texture, offsetX, x, offsetY, y, color);
                 }
                 else
                 {
-                    ScanLineCircle(texture, error, x, x1, y, color);
+                    ScanLineCircle(texture, offsetX, x, offsetY, y, color);
                 }
-                x1++;
+                offsetY++;
 
-                // A negative decision keeps the current offset and only advances x1. Otherwise the
-                // offset also shrinks by one.
-                if (diameter < 0)
+                // A negative decision keeps offsetX and only advances offsetY. Otherwise offsetX
+                // also shrinks by one.
+                if (decision < 0)
                 {
-                    diameter += (2 * x1) + 1;
+                    decision += (2 * offsetY) + 1;
                 }
                 else
                 {
-                    error--;
-                    diameter += 2 * ((x1 - error) + 1);
+                    offsetX--;
+                    decision += 2 * ((offsetY - offsetX) + 1);
                 }
             }
         }
@@ -160,42 +159,41 @@ namespace MimeVio.BitmapDrawing
         /// plot circle using the symmetry across 8 axes
         /// </summary>
         /// <param name="texture"></param>
-        /// <param name="cx"></param>
-        /// <param name="x"></param>
-        /// <param name="cy"></param>
-        /// <param name="y"></param>
+        /// <param name="offsetX"></param>
+        /// <param name="centerX"></param>
+        /// <param name="offsetY"></param>
+        /// <param name="centerY"></param>
         /// <param name="color"></param>
-        static void PlotCircle(Texture2D texture, int cx, int x, int cy, int y, Color color)
+        static void PlotCircle(Texture2D texture, int offsetX, int centerX, int offsetY, int centerY, Color color)
         {
-            // cx and cy are the offsets and x and y are the centre, so each call mirrors one point
-            // into one of eight octants.
-            DrawPixel(texture, cx + x, cy + y, color);
-            DrawPixel(texture, cy + x, cx + y, color);
-            DrawPixel(texture, -cx + x, cy + y, color);
-            DrawPixel(texture, -cy + x, cx + y, color);
-            DrawPixel(texture, -cx + x, -cy + y, color);
-            DrawPixel(texture, -cy + x, -cx + y, color);
-            DrawPixel(texture, cx + x, -cy + y, color);
-            DrawPixel(texture, cy + x, -cx + y, color);
+            // Each call mirrors one point into one of eight octants.
+            DrawPixel(texture, offsetX + centerX, offsetY + centerY, color);
+            DrawPixel(texture, offsetY + centerX, offsetX + centerY, color);
+            DrawPixel(texture, -offsetX + centerX, offsetY + centerY, color);
+            DrawPixel(texture, -offsetY + centerX, offsetX + centerY, color);
+            DrawPixel(texture, -offsetX + centerX, -offsetY + centerY, color);
+            DrawPixel(texture, -offsetY + centerX, -offsetX + centerY, color);
+            DrawPixel(texture, offsetX + centerX, -offsetY + centerY, color);
+            DrawPixel(texture, offsetY + centerX, -offsetX + centerY, color);
         }
 
         /// <summary>
         /// plot circle using horizontal scan lines across 4 quadrants
         /// </summary>
         /// <param name="texture"></param>
-        /// <param name="cx"></param>
-        /// <param name="x"></param>
-        /// <param name="cy"></param>
-        /// <param name="y"></param>
+        /// <param name="offsetX"></param>
+        /// <param name="centerX"></param>
+        /// <param name="offsetY"></param>
+        /// <param name="centerY"></param>
         /// <param name="color"></param>
-        static void ScanLineCircle(Texture2D texture, int cx, int x, int cy, int y, Color color)
+        static void ScanLineCircle(Texture2D texture, int offsetX, int centerX, int offsetY, int centerY, Color color)
         {
             // Each line joins the two mirrored points of one row, filling both halves. Rows near
             // the octant seams are drawn more than once.
-            DrawLine(texture, cx + x, cy + y, -cx + x, cy + y, color);
-            DrawLine(texture, cy + x, cx + y, -cy + x, cx + y, color);
-            DrawLine(texture, -cx + x, -cy + y, cx + x, -cy + y, color);
-            DrawLine(texture, -cy + x, -cx + y, cy + x, -cx + y, color);
+            DrawLine(texture, offsetX + centerX, offsetY + centerY, -offsetX + centerX, offsetY + centerY, color);
+            DrawLine(texture, offsetY + centerX, offsetX + centerY, -offsetY + centerX, offsetX + centerY, color);
+            DrawLine(texture, -offsetX + centerX, -offsetY + centerY, offsetX + centerX, -offsetY + centerY, color);
+            DrawLine(texture, -offsetY + centerX, -offsetX + centerY, offsetY + centerX, -offsetX + centerY, color);
         }
 
         /// <summary>
