@@ -53,11 +53,11 @@ namespace UnityEngine.UI
 			if (Variables != null) {
 				// A negative SliderNumber adds no suffix. "Volume" with 2 reads "Volume2",
 				// "Volume2_Min" and "Volume2_Max".
-				var num = SliderNumber < 0 ? "" : SliderNumber.ToString();
-				var con = VariableNameStart + num;
-				valueVariable = Variables.GetVariable(con);
-				minVariable = Variables.GetVariable(con + "_Min");
-				maxVariable = Variables.GetVariable(con + "_Max");
+				var suffix = SliderNumber < 0 ? "" : SliderNumber.ToString();
+				var variableName = VariableNameStart + suffix;
+				valueVariable = Variables.GetVariable(variableName);
+				minVariable = Variables.GetVariable(variableName + "_Min");
+				maxVariable = Variables.GetVariable(variableName + "_Max");
 				disabledVariable = Variables.GetVariable(VariableDisabled);
 				// Removed first, as this runs again on the next Update and after each load.
 				onValueChanged.RemoveListener(SliderChanged);
