@@ -103,7 +103,7 @@ namespace AC
 		public static ActionDoOnce CreateNew (int numOutcomes, bool doLoop)
 		{
 			// doLoop is not used.
-			ActionDoOnce newAction = (ActionDoOnce) CreateInstance <ActionDoOnce>();
+			ActionDoOnce newAction = CreateInstance <ActionDoOnce>();
 			newAction.numSockets = numOutcomes;
 			return newAction;
 		}

@@ -98,7 +98,7 @@ namespace AC
 		
 		public static ActionHotspotChangeInteraction CreateNew (Hotspot hotspotToAffect)
 		{
-			ActionHotspotChangeInteraction newAction = (ActionHotspotChangeInteraction) ScriptableObject.CreateInstance <ActionHotspotChangeInteraction>();
+			ActionHotspotChangeInteraction newAction = ScriptableObject.CreateInstance <ActionHotspotChangeInteraction>();
 			newAction.hotspot = hotspotToAffect;
 			return newAction;
 		}
