@@ -325,12 +325,12 @@ namespace AC
 				{
 					// The spoken Char is found by object name in the scene, so the speaker needs a
 					// unique, active object name.
-					UnityEngine.GameObject gob_title = GameObject.Find(runtimeSpeaker[_index].name);
-					if (gob_title != null)
+					UnityEngine.GameObject speakerObject = GameObject.Find(runtimeSpeaker[_index].name);
+					if (speakerObject != null)
 					{
-						Char ___speaker = gob_title.GetComponent<Char>();
+						Char sceneSpeaker = speakerObject.GetComponent<Char>();
 
-						speech = KickStarter.dialog.StartDialog(___speaker, processedText, bBackground, linID, true);
+						speech = KickStarter.dialog.StartDialog(sceneSpeaker, processedText, bBackground, linID, true);
 					}
 				}
 			}
