@@ -20,7 +20,7 @@ namespace AC
 		[HideInInspector]
 		public FadeType fadeType;
 
-		Image[] spriteRenderers = null;
+		Image[] childImages = null;
 
 		Coroutine currentFadeRoutine;
 
@@ -34,7 +34,7 @@ namespace AC
 			{
 				// The child list is taken once in Awake and includes the image itself; images
 				// added later are not faded.
-				spriteRenderers = image.GetComponentsInChildren<Image>();
+				childImages = image.GetComponentsInChildren<Image>();
 			}
 		}
 
@@ -43,11 +43,11 @@ namespace AC
 		{
 			// With affectChildren, the alpha goes to the list from Awake, which already holds the
 			// main image.
-			if (affectChildren && spriteRenderers != null)
+			if (affectChildren && childImages != null)
 			{
-				foreach (Image spriteRenderer in spriteRenderers)
+				foreach (Image childImage in childImages)
 				{
-					SetSpriteAlpha (spriteRenderer, _alpha);
+					SetSpriteAlpha (childImage, _alpha);
 				}
 			}
 			else
@@ -179,11 +179,11 @@ namespace AC
 		{
 			image.enabled = value;
 
-			if (affectChildren && spriteRenderers != null)
+			if (affectChildren && childImages != null)
 			{
-				foreach (Image spriteRenderer in spriteRenderers)
+				foreach (Image childImage in childImages)
 				{
-					spriteRenderer.enabled = value;
+					childImage.enabled = value;
 				}
 			}
 		}
