@@ -155,20 +155,19 @@ namespace AC
 
         private static Vector3? LineLineIntersection(Vector3 linePoint1, Vector3 lineVec1, Vector3 linePoint2, Vector3 lineVec2)
         {
-            var temp = linePoint2 - linePoint1;
+            var betweenPoints = linePoint2 - linePoint1;
             var crossA = Vector3.Cross(lineVec1, lineVec2);
 
-            var apX = Vector3.Cross(temp, lineVec2);
+            var apX = Vector3.Cross(betweenPoints, lineVec2);
             // Lines count only if they are coplanar and not parallel.
-            if (Mathf.Abs(Vector3.Dot(temp, crossA)) < 0.0001f && crossA.sqrMagnitude > 0.0001f)
+            if (Mathf.Abs(Vector3.Dot(betweenPoints, crossA)) < 0.0001f && crossA.sqrMagnitude > 0.0001f)
             {
                 var s = Vector3.Dot(apX, crossA) / crossA.sqrMagnitude;
                 // s is the position along the first segment only; the move ray is not limited in
                 // length.
                 if (s >= 0 && s <= 1) // Only intersect if within line segment.
                 {
-                    var intersection = linePoint1 + (lineVec1 * s);
-                    return intersection;
+                    return linePoint1 + (lineVec1 * s);
                 }
             }
 
