@@ -26,13 +26,13 @@ namespace AC
 		 {
 			MenuCustomSelectable newElement = CreateInstance<MenuCustomSelectable>();
 			newElement.Declare ();
-			newElement.CopyPanel (this);
+			newElement.CopySelectable (this);
 
 		 	return newElement;
 		 }
 
 
-		private void CopyPanel (MenuCustomSelectable _element)
+		private void CopySelectable (MenuCustomSelectable _element)
 		{
 			// Both copies point to the same Selectable until LoadUnityUI links it again.
 			selectable = _element.selectable;
