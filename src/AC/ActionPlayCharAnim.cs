@@ -114,10 +114,10 @@ namespace AC
 		{
 			// Flip is applied before the null checks so it takes effect even when no animator is
 			// found.
-			SpriteRenderer r = m_ActualRuntimeChar.GetComponentInChildren<SpriteRenderer> ();
-			if (r)
+			SpriteRenderer charRenderer = m_ActualRuntimeChar.GetComponentInChildren<SpriteRenderer> ();
+			if (charRenderer)
 			{
-				r.flipX = m_bFlipped;
+				charRenderer.flipX = m_bFlipped;
 			}
 
 			if (spriteAnimator == null)
@@ -179,9 +179,9 @@ namespace AC
 				if (m_bDisableShadow)
 					SetShadowVisibility (true);
 
-				if (r)
+				if (charRenderer)
 				{
-					r.flipX = false;
+					charRenderer.flipX = false;
 				}
 			}
 
@@ -204,10 +204,10 @@ namespace AC
 		/// </summary>
 		public override void Skip ()
 		{
-			SpriteRenderer r = m_ActualRuntimeChar.GetComponentInChildren<SpriteRenderer> ();
-			if (r)
+			SpriteRenderer charRenderer = m_ActualRuntimeChar.GetComponentInChildren<SpriteRenderer> ();
+			if (charRenderer)
 			{
-				r.flipX = false;
+				charRenderer.flipX = false;
 			}
 
 			if (spriteAnimator == null)
