@@ -35,13 +35,13 @@ namespace AC
 
 			// Exact ratios are tried before the wider-than-16:9 check, so a 21:9 screen takes the
 			// 21:9 output rather than the wider one.
-			if (AspectHelper.IsAspect (4f/3f))
+			if (AspectHelper.IsAspect (AspectHelper.Aspect4by3))
 				aspect = Aspects.asp4by3;
-			else if (AspectHelper.IsAspect (16f/10f))
+			else if (AspectHelper.IsAspect (AspectHelper.Aspect16by10))
 				aspect = Aspects.asp16by10;
-			else if (AspectHelper.IsAspect (16f/9f))
+			else if (AspectHelper.IsAspect (AspectHelper.Aspect16by9))
 				aspect = Aspects.asp16by9;
-			else if (AspectHelper.IsAspect (21f/9f))
+			else if (AspectHelper.IsAspect (AspectHelper.Aspect21by9))
 				aspect = Aspects.asp21by9;
 			else if (CustomCamera2D.IsAspectWiderThan16by9 ())
 				aspect = Aspects.aspWider16by9;
