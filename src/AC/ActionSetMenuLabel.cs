@@ -62,8 +62,7 @@ namespace AC
 					format[i] = paramVariable.GetValue (0);
 				}
 				format[i] = AssignString(parameters, formatStringParameterID[i], format[i]);
-				int varsID = componentVariablesID[i];
-				componentVariables[i] = AssignFile <Variables> (varsID, componentVariables[i]);
+				componentVariables[i] = AssignFile <Variables> (componentVariablesID[i], componentVariables[i]);
 			}
 
 			base.AssignValues (parameters);
