@@ -70,11 +70,11 @@ namespace AC
 		/// </summary>
 		public void Save(System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, Sprite>> translations)
 		{
-			int t_size = translations.Count;
-			Languages = new string[t_size];
-			Images = new string[t_size];
+			int count = translations.Count;
+			Languages = new string[count];
+			Images = new string[count];
 
-			for (int i = 0; i < t_size; i++)
+			for (int i = 0; i < count; i++)
 			{
 				var pair = translations[i];
 				Languages[i] = pair.Key;
