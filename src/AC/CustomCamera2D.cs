@@ -49,7 +49,7 @@ namespace AC
             base.Start();
 
             Camera SpriteCam = Cameras.GetCamScroll();
-            Camera m_RenderCam = Cameras.GetCamRender();
+            Camera renderCam = Cameras.GetCamRender();
 
             GameObject BG = GameObject.Find("SprBackground");
             if (BG != null)
@@ -71,7 +71,7 @@ namespace AC
 
                         // Lowers the scroll camera so the bottom edges of both cameras line up
                         // when their orthographic sizes differ.
-                        float offset = m_RenderCam != null ? SpriteCam.orthographicSize - m_RenderCam.orthographicSize : 0f;
+                        float offset = renderCam != null ? SpriteCam.orthographicSize - renderCam.orthographicSize : 0f;
                         SpriteCam.transform.localPosition = new Vector3(BG.transform.localPosition.x, offset, 0);
                         SpriteCam.transform.position = new Vector3(BG.transform.position.x, offset, 0);
                         SpriteCam.ResetAspect();
@@ -83,29 +83,29 @@ namespace AC
                             meshRenderer.gameObject.transform.localScale = new Vector3((float)SpriteCam.targetTexture.width / ppCam.assetsPPU, (float)SpriteCam.targetTexture.height / ppCam.assetsPPU, 1);
                         }
                     }
-                    if (m_RenderCam != null)
+                    if (renderCam != null)
                     {
                         if (SpriteCam)
                         {
                             // The clip range differs depending on whether a scroll camera is
                             // present.
-                            m_RenderCam.nearClipPlane = 0.99f;
-                            m_RenderCam.farClipPlane = 3;
+                            renderCam.nearClipPlane = 0.99f;
+                            renderCam.farClipPlane = 3;
                         }
                         else
                         {
-                            m_RenderCam.nearClipPlane = 0.0f;
-                            m_RenderCam.farClipPlane = 2;
+                            renderCam.nearClipPlane = 0.0f;
+                            renderCam.farClipPlane = 2;
                         }
                     }
                 }
             }
 
-            if (m_RenderCam != null && m_RenderCam.targetTexture != null)
+            if (renderCam != null && renderCam.targetTexture != null)
             {
                 //Set Main Camera Native Resolution for computing position
-                m_NativeResWidth = m_RenderCam.targetTexture.width;
-                m_RenderCam.targetTexture.depth = 32;
+                m_NativeResWidth = renderCam.targetTexture.width;
+                renderCam.targetTexture.depth = 32;
             }
             else
             {
@@ -152,13 +152,13 @@ namespace AC
                 if (backgroundRenderer != null)
                 {
 
-                    float m_NativeResWidthInPixels = m_NativeResWidth / (float)ppCam.assetsPPU;
+                    float nativeResWidthInPixels = m_NativeResWidth / (float)ppCam.assetsPPU;
                     float currentResWidthInPixels = (float)ppCam.refResolutionX / (float)ppCam.assetsPPU;
 
                     float BackgroundWidth = (float)(backgroundRenderer.sprite.texture.width) / (backgroundRenderer.sprite.pixelsPerUnit);
                     // Half the width cut away on narrow screens, so the limits stay centred.
                     // Example: 428 and 320 px at 1 PPU give 54.
-                    float texOffset = (m_NativeResWidthInPixels - currentResWidthInPixels) / 2.0f;
+                    float texOffset = (nativeResWidthInPixels - currentResWidthInPixels) / 2.0f;
                     // Scrolling is allowed only when the background is wider than the view and
                     // either wider than 428 px or auto lock is disabled.
                     if (BackgroundWidth > currentResWidthInPixels && (backgroundRenderer.sprite.texture.width > 428 || m_DisableCamAutoLock))
