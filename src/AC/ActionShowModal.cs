@@ -54,8 +54,8 @@ namespace AC
             } else {
                 if (modalLocation == ModalLocation.MouseCursor) {
                     RawImage cursorIcon = GameObject.Find("CursorUI").GetComponentInChildren<RawImage>();
-                    Vector3 inventoryOffset = new Vector3(8, -8);
-                    offset = cursorIcon.rectTransform.localPosition + inventoryOffset;
+                    Vector3 cursorOffset = new Vector3(8, -8);
+                    offset = cursorIcon.rectTransform.localPosition + cursorOffset;
                     // Clamps x so a panel at the cursor cannot pass the right border.
                     if (rightBorder != null && offset.x > rightBorder.transform.localPosition.x) {
                         offset = new Vector3(rightBorder.transform.localPosition.x, offset.y);
