@@ -59,7 +59,7 @@ public class AutoAlignAspect : MonoBehaviour
 		var rect = this.gameObject.GetComponent<RectTransform>();
 
 		// check our current aspect ratio to determine if we should modify this
-		if (aspect < 1.7777778f && !AspectHelper.IsAspect16by9())
+		if (aspect < AspectHelper.Aspect16by9 && !AspectHelper.IsAspect16by9())
 		{
 			// how to align the dialogue so that it will always be in view
 			// even when the aspect is less that 16:9

@@ -21,7 +21,7 @@ public class BiblePages : MonoBehaviour
 		pageAud = GetComponent<Sound>();
 
 		// Reset button layout for mobile
-		if (Utility.IsMobileBuild() && CustomCamera2D.GetAspectRatio() < 1.6f && !AspectHelper.IsAspect(1.6f))
+		if (Utility.IsMobileBuild() && CustomCamera2D.GetAspectRatio() < AspectHelper.Aspect16by10 && !AspectHelper.IsAspect(AspectHelper.Aspect16by10))
 		{
 			var btnLeft = PlayerMenus.GetElementWithName("BiblePages", "LeftArrow") as MenuButton;
 			if (btnLeft)
