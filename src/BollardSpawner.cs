@@ -16,7 +16,7 @@ public class BollardSpawner : SpriteScroll
 
     void Awake()
     {
-        Weather weather = (Weather)GlobalVariables.GetIntegerValue(1, true);
+        Weather weather = (Weather)GlobalVariables.GetIntegerValue((int)GlobalVar.g_Weather, true);
 
         // startPosが0にならずにずっと代入するから一つだけ消す
         // スタートポジションを取る
