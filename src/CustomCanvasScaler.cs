@@ -19,45 +19,45 @@ public class CustomCanvasScaler : CanvasScaler
 
     protected override void HandleScaleWithScreenSize()
     {
-        Vector2 vector;
+        Vector2 screenSize;
         if (m_RootCanvas.worldCamera != null)
         {
-            vector = new Vector2(m_RootCanvas.worldCamera.pixelWidth, m_RootCanvas.worldCamera.pixelHeight);
+            screenSize = new Vector2(m_RootCanvas.worldCamera.pixelWidth, m_RootCanvas.worldCamera.pixelHeight);
         }
         else
         {
-            vector = new Vector2(Screen.width, Screen.height);
+            screenSize = new Vector2(Screen.width, Screen.height);
         }
         int targetDisplay = m_RootCanvas.targetDisplay;
         // A secondary display, if present, overrides the camera or screen size.
         if (targetDisplay > 0 && targetDisplay < Display.displays.Length)
         {
             Display display = Display.displays[targetDisplay];
-            vector = new Vector2(display.renderingWidth, display.renderingHeight);
+            screenSize = new Vector2(display.renderingWidth, display.renderingHeight);
         }
-        float num = 0f;
+        float scaleFactor = 0f;
         switch (m_ScreenMatchMode)
         {
             case ScreenMatchMode.MatchWidthOrHeight:
                 {
                     // The blend is done in log2 space. For example, a width ratio of 2 and a
                     // height ratio of 0.5 with match 0.5 give 2^0 = 1.
-                    float a = Mathf.Log(vector.x / m_ReferenceResolution.x, 2f);
-                    float b = Mathf.Log(vector.y / m_ReferenceResolution.y, 2f);
-                    float time = Mathf.Lerp(a, b, m_MatchWidthOrHeight);
-                    num = Mathf.Pow(2f, time);
+                    float logWidth = Mathf.Log(screenSize.x / m_ReferenceResolution.x, kLogBase);
+                    float logHeight = Mathf.Log(screenSize.y / m_ReferenceResolution.y, kLogBase);
+                    float logWeightedAverage = Mathf.Lerp(logWidth, logHeight, m_MatchWidthOrHeight);
+                    scaleFactor = Mathf.Pow(kLogBase, logWeightedAverage);
                     break;
                 }
             case ScreenMatchMode.Expand:
                 // Expand uses the smaller ratio so the whole reference area fits. Shrink uses the
                 // larger one.
-                num = Mathf.Min(vector.x / m_ReferenceResolution.x, vector.y / m_ReferenceResolution.y);
+                scaleFactor = Mathf.Min(screenSize.x / m_ReferenceResolution.x, screenSize.y / m_ReferenceResolution.y);
                 break;
             case ScreenMatchMode.Shrink:
-                num = Mathf.Max(vector.x / m_ReferenceResolution.x, vector.y / m_ReferenceResolution.y);
+                scaleFactor = Mathf.Max(screenSize.x / m_ReferenceResolution.x, screenSize.y / m_ReferenceResolution.y);
                 break;
         }
-        SetScaleFactor(num);
+        SetScaleFactor(scaleFactor);
         SetReferencePixelsPerUnit(m_ReferencePixelsPerUnit);
     }
 }
