@@ -26,7 +26,7 @@ public class CreditsPresenter : WaitableScript, IMenuDynamicText, ITranslatable
     ParsedCredits ParsedCredits {
         get {
             if (parsedCredits == null) {
-                parsedCredits = parsedCredits = new CreditsParser().Parse(CSVFile);
+                parsedCredits = new CreditsParser().Parse(CSVFile);
                 if (TranslationIDs.Length != parsedCredits.TranslatableStrings.Count) {
                     TranslationIDs = CreateNewEmptyTranslationArray();
                 }
@@ -135,12 +135,12 @@ public class CreditsPresenter : WaitableScript, IMenuDynamicText, ITranslatable
     public void GenerateSection() {
         // Throws if sectionIndex is past the last section. Run guards this with IsFinished.
         foreach (var credit in ParsedCredits.Sections[sectionIndex].credits) {
-            var prefab = Instantiate(CreditPrefab, ParentPanel);
-            Text t = prefab.GetComponentInChildren<Text>();
-            AddLabel(t, credit.Title);
-            uiCredits.Add(prefab);
+            var creditObject = Instantiate(CreditPrefab, ParentPanel);
+            Text titleText = creditObject.GetComponentInChildren<Text>();
+            AddLabel(titleText, credit.Title);
+            uiCredits.Add(creditObject);
             foreach (var name in credit.Names) {
-                Text nameText = Instantiate(NamePrefab, prefab.transform).GetComponentInChildren<Text>();
+                Text nameText = Instantiate(NamePrefab, creditObject.transform).GetComponentInChildren<Text>();
                 AddLabel(nameText, name);
             }
         }
