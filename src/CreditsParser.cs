@@ -85,15 +85,15 @@ public class CreditsParser
 
     private string[] GetRow()
     {
-        string[] credits = new string[totalColumns];
+        string[] cells = new string[totalColumns];
         for (int i = 0; i < totalColumns; i++)
         {
-            string credit = creditsData[i, currentRow];
+            string cell = creditsData[i, currentRow];
             // Missing cells become empty strings and "[" becomes a line break.
-            credits[i] = credit == null ? "" : credit.Trim().Replace("[", "\n");
+            cells[i] = cell == null ? "" : cell.Trim().Replace("[", "\n");
         }
 
-        return credits;
+        return cells;
     }
 
     private void NextRow()
