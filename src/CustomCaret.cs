@@ -30,7 +30,7 @@ public class CustomCaret : MonoBehaviour
         CaretRectTransform.sizeDelta = new Vector2(Width, Height);
     }
 
-    private float _blinkStartRate = 0;
+    private float _blinkStartTime = 0;
     private bool _refocus = false;
     void Update()
     {
@@ -49,7 +49,7 @@ public class CustomCaret : MonoBehaviour
 
         if (_refocus)
         {
-            _blinkStartRate = Time.unscaledTime;
+            _blinkStartTime = Time.unscaledTime;
             _refocus = false;
         }
         
@@ -61,8 +61,8 @@ public class CustomCaret : MonoBehaviour
         {
             // Rate 0.85 gives a period of about 1.18 s, on for the first 0.59 s. Unscaled time
             // keeps it blinking at time scale 0. Rate 0 freezes the current state.
-            var time = 1f / CaretBlinkRate;
-            var on = (Time.unscaledTime - _blinkStartRate) % time < (time / 2f);
+            var period = 1f / CaretBlinkRate;
+            var on = (Time.unscaledTime - _blinkStartTime) % period < (period / 2f);
             if (Caret.activeSelf != on)
             {
                 Caret.SetActive(on);
