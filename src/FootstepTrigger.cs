@@ -15,19 +15,19 @@ public class FootstepTrigger : MonoBehaviour
 	{
 		// Every AC trigger event reaches every FootstepTrigger, so only triggers under this object
 		// may act.
-		AC.AC_Trigger[] components = base.gameObject.GetComponentsInChildren<AC.AC_Trigger>();
-		foreach (AC.AC_Trigger comp in components)
+		AC.AC_Trigger[] triggers = base.gameObject.GetComponentsInChildren<AC.AC_Trigger>();
+		foreach (AC.AC_Trigger trigger in triggers)
 		{
-			if (comp == _trigger)
+			if (trigger == _trigger)
 			{
-				FootstepSounds sound_component = _collidingObject.GetComponentInChildren<FootstepSounds>();
-				if ((bool)sound_component)
+				FootstepSounds footstepSounds = _collidingObject.GetComponentInChildren<FootstepSounds>();
+				if (footstepSounds)
 				{
 					// An exit stops an enter still waiting, so it cannot apply after the exit.
-					if (comp.triggerType == 2)
+					if (trigger.triggerType == 2)
 						StopAllCoroutines();
 					// Trigger type 2 is treated as the exit trigger.
-					StartCoroutine(ApplyGroundSettings(sound_component, comp.triggerType == 2));	
+					StartCoroutine(ApplyGroundSettings(footstepSounds, trigger.triggerType == 2));	
 				}
 			}
 		}
@@ -52,9 +52,9 @@ public class FootstepTrigger : MonoBehaviour
 
 		footstepSounds.footstepSounds = Footsteps.GetSoundsForType(_bIsExitTrigger ? FootstepSettings.SceneGroundType : groundType);
 
-		AudioReverbFilter reverb_component = footstepSounds.gameObject.GetComponent<AudioReverbFilter>();
-		if ((bool)reverb_component)
-			reverb_component.reverbPreset = _bIsExitTrigger ? FootstepSettings.SceneReverbPreset : reverbPreset;
+		AudioReverbFilter reverbFilter = footstepSounds.gameObject.GetComponent<AudioReverbFilter>();
+		if (reverbFilter)
+			reverbFilter.reverbPreset = _bIsExitTrigger ? FootstepSettings.SceneReverbPreset : reverbPreset;
 	}
 
 }
