@@ -69,7 +69,7 @@ public static class Extender
 			}
 			if (KickStarter.navigationManager)
 			{
-				positions = KickStarter.navigationManager.navigationEngine.GetPointsArray((_char as Char).transform.position, end, null);
+				positions = KickStarter.navigationManager.navigationEngine.GetPointsArray(_char.transform.position, end, null);
 				KickStarter.navigationManager.navigationEngine.ResetHoles(KickStarter.sceneSettings.navMesh);
 			}
 			else
@@ -86,7 +86,7 @@ public static class Extender
 			else
 			{
 				// With a single point, the character faces from its current position to the end.
-				_char.SetLookDirection(positions[lastIndex] - (_char as Char).transform.position, true);
+				_char.SetLookDirection(positions[lastIndex] - _char.transform.position, true);
 			}
 
 			// Teleport to fully skip it
