@@ -70,7 +70,7 @@ public class CustomButton : Button, IPointerEnterHandler, IEventSystemHandler, I
 		justWasEnabled = false;
 		// The base tint targets the Graphic colour. This path cross-fades the Text colour, scaled
 		// by colorMultiplier.
-		if ((bool)targetGraphic && transition == Transition.ColorTint && targetGraphic is Text)
+		if (targetGraphic && transition == Transition.ColorTint && targetGraphic is Text)
 		{
 			DoTextTint(state, instant);
 		}
@@ -78,18 +78,18 @@ public class CustomButton : Button, IPointerEnterHandler, IEventSystemHandler, I
 		{
 			base.DoStateTransition(state, instant);
 		}
-		Hotspot component = GetComponent<Hotspot>();
+		Hotspot hotspot = GetComponent<Hotspot>();
 		// Only with keyboard or controller input does UI selection select or deselect the hotspot.
 		// Outside cutscenes a selected button selects it, and every other state deselects it.
-		if ((bool)component && KickStarter.settingsManager.inputMethod == InputMethod.KeyboardOrController)
+		if (hotspot && KickStarter.settingsManager.inputMethod == InputMethod.KeyboardOrController)
 		{
 			if (state == SelectionState.Selected && KickStarter.stateHandler.gameState != GameState.Cutscene)
 			{
-				component.Select();
+				hotspot.Select();
 			}
 			else
 			{
-				component.Deselect();
+				hotspot.Deselect();
 			}
 		}
 		lastState = state;
@@ -125,7 +125,7 @@ public class CustomButton : Button, IPointerEnterHandler, IEventSystemHandler, I
 				targetColor = colors.disabledColor;
 				break;
 		}
-		if ((bool)base.gameObject.activeInHierarchy && transition == Transition.ColorTint)
+		if (base.gameObject.activeInHierarchy && transition == Transition.ColorTint)
 		{
 			ColorTween(targetGraphic as Text, targetColor * colors.colorMultiplier, instant);
 		}
@@ -133,7 +133,7 @@ public class CustomButton : Button, IPointerEnterHandler, IEventSystemHandler, I
 
 	private void ColorTween(Text text, Color targetColor, bool instant)
 	{
-		((Graphic)(object)text).CrossFadeColor(targetColor, instant ? 0f : colors.fadeDuration, ignoreTimeScale: true, useAlpha: true);
+		text.CrossFadeColor(targetColor, instant ? 0f : colors.fadeDuration, ignoreTimeScale: true, useAlpha: true);
 	}
 
 	public override Selectable FindSelectableOnUp()
