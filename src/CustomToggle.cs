@@ -13,17 +13,17 @@ public class CustomToggle : Toggle
     protected override void DoStateTransition(SelectionState state, bool instant)
     {
         base.DoStateTransition(state, instant);
-        Hotspot component = GetComponent<Hotspot>();
+        Hotspot hotspot = GetComponent<Hotspot>();
         // Unlike CustomButton, this applies with every input method and during cutscenes.
-        if ((bool)component)
+        if (hotspot)
         {
             if (state == SelectionState.Selected)
             {
-                component.Select();
+                hotspot.Select();
             }
             else
             {
-                component.Deselect();
+                hotspot.Deselect();
             }
         }
     }
@@ -43,7 +43,7 @@ public class CustomToggle : Toggle
     public override Selectable FindSelectableOnUp()
     {
         // An explicit navigation target wins, and the automatic search is only the fallback.
-        if ((bool)navigation.selectOnUp)
+        if (navigation.selectOnUp)
         {
             return navigation.selectOnUp;
         }
@@ -52,7 +52,7 @@ public class CustomToggle : Toggle
 
     public override Selectable FindSelectableOnDown()
     {
-        if ((bool)navigation.selectOnDown)
+        if (navigation.selectOnDown)
         {
             return navigation.selectOnDown;
         }
@@ -61,7 +61,7 @@ public class CustomToggle : Toggle
 
     public override Selectable FindSelectableOnLeft()
     {
-        if ((bool)navigation.selectOnLeft)
+        if (navigation.selectOnLeft)
         {
             return navigation.selectOnLeft;
         }
@@ -70,7 +70,7 @@ public class CustomToggle : Toggle
 
     public override Selectable FindSelectableOnRight()
     {
-        if ((bool)navigation.selectOnRight)
+        if (navigation.selectOnRight)
         {
             return navigation.selectOnRight;
         }
