@@ -178,7 +178,7 @@ public class FallingRock : MonoBehaviour
     private void OnEnable()
     {
         // Null when there is no player, so player hits cannot match.
-        playerCollider = (bool)KickStarter.player ? KickStarter.player.GetComponent<CapsuleCollider2D>() : null;
+        playerCollider = KickStarter.player ? KickStarter.player.GetComponent<CapsuleCollider2D>() : null;
 
         ContactFilter.SetLayerMask(LayerMask.GetMask("FallingRockTarget"));
 
