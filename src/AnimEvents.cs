@@ -75,11 +75,10 @@ public class AnimEvents : MonoBehaviour
     /// </summary>
     public void PlaySoundScaled(Object _Obj)
     {
-        AnimEvents animEvents = this;
         float _ParentScaleX = 1.0f;
-        if (animEvents.gameObject.transform.parent)
+        if (gameObject.transform.parent)
         {
-            _ParentScaleX = Mathf.Abs(animEvents.gameObject.transform.parent.localScale.x);
+            _ParentScaleX = Mathf.Abs(gameObject.transform.parent.localScale.x);
         }
         PlaySoundBase(_Obj, _ParentScaleX);
     }
