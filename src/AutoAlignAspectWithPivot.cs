@@ -52,8 +52,6 @@ public class AutoAlignAspectWithPivot : MonoBehaviour
 	/// </summary>
 	private void UpdateAspect()
 	{
-		var rect = this.rect;
-
 		// set anchor and pivot
         rect.anchorMin = rect.anchorMax = rect.pivot = this.pivots[this.align];
 
