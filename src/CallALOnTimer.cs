@@ -43,18 +43,18 @@ public class CallALOnTimer : MonoBehaviour
 	{
 
 		var go = GameObject.Find("DefaultConversation");
-		Conversation _con = (go)? go.GetComponent<Conversation>(): null;
-		if (_con != null)
+		Conversation conversation = (go)? go.GetComponent<Conversation>(): null;
+		if (conversation != null)
 		{
 			// With no last option, or while options are still being shown, the last option is run
 			// to close the conversation.
-			int option = ((_con)? _con.lastOption: -1);
+			int option = ((conversation)? conversation.lastOption: -1);
 			if (option == -1 || KickStarter.stateHandler.gameState == GameState.DialogOptions)
 			{
-				option = _con.options.Count - 1;
+				option = conversation.options.Count - 1;
 			}
 
-			_con.RunOption(option, true, true);
+			conversation.RunOption(option, true, true);
 			PlayerMenus.GetMenuWithName("Conversation").TurnOff();
 		}
 	}
