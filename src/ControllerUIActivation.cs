@@ -112,15 +112,15 @@ public class ControllerUIActivation : MonoBehaviour
 
     void SetSceneHotspotsState(bool enabled)
     {
-        foreach (var mouseOver in HotspotsParent.GetComponentsInChildren<Hotspot>())
+        foreach (var hotspot in HotspotsParent.GetComponentsInChildren<Hotspot>())
         {
             if (enabled)
             {
-                mouseOver.TurnOn();
+                hotspot.TurnOn();
             }
             else
             {
-                mouseOver.TurnOff();
+                hotspot.TurnOff();
             }
         }
     }
