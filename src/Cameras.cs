@@ -37,11 +37,11 @@ public static class Cameras
     {
         try
         {
-            GameObject camRenderObj = GameObject.Find(name);
+            GameObject cameraObject = GameObject.Find(name);
             // When Find returns null, this throws NullReferenceException, and that is the case the
             // catch handles. A camera object without a Camera component returns null without
             // logging.
-            return camRenderObj.GetComponent<Camera>();
+            return cameraObject.GetComponent<Camera>();
         }
         catch (System.Exception)
         {
