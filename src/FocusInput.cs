@@ -19,10 +19,10 @@ public class FocusInput : MonoBehaviour
 
     private void SetInputFocus()
     {
-        StartCoroutine(SetInputFocusAfterOneFrame());
+        StartCoroutine(SetInputFocusAfterDelay());
     }
 
-    IEnumerator SetInputFocusAfterOneFrame()
+    IEnumerator SetInputFocusAfterDelay()
     {
         yield return new WaitForSecondsRealtime(0.5f);
         if (KickStarter.settingsManager.inputMethod != InputMethod.KeyboardOrController)
