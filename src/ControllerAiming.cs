@@ -191,20 +191,20 @@ public class ControllerAiming : MonoBehaviour
 
         foreach (var highlight in lMenuHotspotHighlights)
         {
-            var h = highlight.hotspot;
-            if (h && h.IsOn())
+            var hotspot = highlight.hotspot;
+            if (hotspot && hotspot.IsOn())
             {
                 var menu = highlight.owningMenu;
                 // Only hotspots whose menu is visible and not fading out are shown.
                 if (menu != null && menu.IsEnabled() && !menu.IsFadingOut())
                 {
-                    if (KickStarter.playerMenus.IsEventSystemSelectingObject(h.gameObject))
+                    if (KickStarter.playerMenus.IsEventSystemSelectingObject(hotspot.gameObject))
                     {
-                        presentation.AddSelected(h);
+                        presentation.AddSelected(hotspot);
                     }
                     else
                     {
-                        presentation.Add(h);
+                        presentation.Add(hotspot);
                     }
                 }
             }
