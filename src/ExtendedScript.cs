@@ -17,13 +17,13 @@ public class ExtendedScript : MonoBehaviour
 
 	protected Char GetChar(string _Name, bool _bIgnoreError = false)
 	{
-		GameObject obj = GameObject.Find(_Name);
-		if (obj)
+		GameObject charObject = GameObject.Find(_Name);
+		if (charObject)
 		{
-			Component comp = obj.GetComponent(typeof(Char)) as Char;
-			if (comp)
+			Component charComponent = charObject.GetComponent(typeof(Char)) as Char;
+			if (charComponent)
 			{
-				return obj.GetComponent(typeof(Char)) as Char;
+				return charObject.GetComponent(typeof(Char)) as Char;
 			}
 			else if(!_bIgnoreError)
 				Debug.LogError("ERROR: Couldn't find character component in \"" + _Name + "\". Make sure this game object is a correct character prefab.");
