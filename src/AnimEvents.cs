@@ -58,10 +58,10 @@ public class AnimEvents : MonoBehaviour
 
     public void Cutscene(string _AL)
     {
-        GameObject obj = GameObject.Find(_AL);
-        if (obj)
+        GameObject cutsceneObject = GameObject.Find(_AL);
+        if (cutsceneObject)
         {
-            AC.Cutscene cutscene = obj.GetComponent<AC.Cutscene>();
+            AC.Cutscene cutscene = cutsceneObject.GetComponent<AC.Cutscene>();
             if (cutscene)
             {
                 cutscene.Interact();
