@@ -224,13 +224,12 @@ public class HotspotHighlightsPool : MonoBehaviour
 
     private void Show(HighlightPresentation presentation)
     {
-        // The name is misleading: this is the highlight already showing this hotspot. It is
-        // reconnected in place so it does not fade again.
-        var freeHotspotHighlight = IsHotspotShown(presentation.Hotspot);
+        // A highlight already showing this hotspot is reconnected, so it does not fade again.
+        var shownHighlight = GetShownHighlight(presentation.Hotspot);
 
-        if (freeHotspotHighlight != null)
+        if (shownHighlight != null)
         {
-            freeHotspotHighlight.Connect(presentation);
+            shownHighlight.Connect(presentation);
         }
         else if (presentation.Hotspot.highlight != null)
         {
@@ -277,7 +276,7 @@ public class HotspotHighlightsPool : MonoBehaviour
             (x != menuToIgnore) && x.IsEnabled() &&
             !x.IsFadingOut() && x.hidesRoomHotspotHighlights);
     }
-    private HotspotHighlight IsHotspotShown(Hotspot hotspot)
+    private HotspotHighlight GetShownHighlight(Hotspot hotspot)
     {
         return usedHighlights.SingleOrDefault(used => used.Hotspot == hotspot);
     }
