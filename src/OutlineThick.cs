@@ -31,10 +31,10 @@ public class OutlineThick : Shadow
 		}
 		List<UIVertex> list = new List<UIVertex>();
 		vh.GetUIVertexStream(list);
-		int num = list.Count * 5;
-		if (list.Capacity < num)
+		int neededCapacity = list.Count * 5;
+		if (list.Capacity < neededCapacity)
 		{
-			list.Capacity = num;
+			list.Capacity = neededCapacity;
 		}
 		int start = 0;
 		int count = list.Count;
@@ -54,10 +54,10 @@ public class OutlineThick : Shadow
 
 	protected void ApplyShadowZeroAllocDecreasedAlpha(List<UIVertex> verts, int start, int end, float x, float y)
 	{
-		int num = verts.Count + end - start;
-		if (verts.Capacity < num)
+		int neededCapacity = verts.Count + end - start;
+		if (verts.Capacity < neededCapacity)
 		{
-			verts.Capacity = num;
+			verts.Capacity = neededCapacity;
 		}
 		for (int i = start; i < end; i++)
 		{
