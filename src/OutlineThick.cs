@@ -70,7 +70,7 @@ public class OutlineThick : Shadow
 			Color color = effectColor;
 			if (useGraphicAlpha)
 			{
-				color.a = color.a * (float)(int)verts[i].color.a / 255f;
+				color.a = color.a * verts[i].color.a / 255f;
 			}
 			simpleVert.color = color;
 			verts[i] = simpleVert;
