@@ -650,7 +650,7 @@ public class Notebook : MonoBehaviour, ITranslatable
 				}
 
 				gridLayoutGroup.cellSize = Utility.IsDevicePhoneSize ? noteCellSizeBig : noteCellSizeRegular;
-				var parentTransform = (RectTransform) gridLayoutGroup.GetComponent<RectTransform>();
+				var parentTransform = gridLayoutGroup.GetComponent<RectTransform>();
 				parentTransform.anchoredPosition = new Vector2(parentTransform.anchoredPosition.x, Utility.IsDevicePhoneSize ? noteOffsetYBig : noteOffsetYRegular);
                 parentTransform.ForceUpdateRectTransforms();
 			
@@ -664,11 +664,11 @@ public class Notebook : MonoBehaviour, ITranslatable
 			if (m_LeftButton && m_LeftButton.uiButton)
 			{
 				Button button = m_LeftButton.uiButton;
-				RectTransform btnRect = (RectTransform)button.GetComponent<RectTransform>();
+				RectTransform btnRect = button.GetComponent<RectTransform>();
 				// Index 1 relies on the button's own Image being first in the hierarchy and the
 				// arrow Image second.
 				var arrowImage = button.GetComponentsInChildren<Image>()[1];
-				RectTransform img = (RectTransform)arrowImage.GetComponent<RectTransform>();
+				RectTransform img = arrowImage.GetComponent<RectTransform>();
 				
 				if (Utility.IsDevicePhoneSize)
 				{
@@ -690,9 +690,9 @@ public class Notebook : MonoBehaviour, ITranslatable
 			if (m_RightButton && m_RightButton.uiButton)
 			{
 				Button button = m_RightButton.uiButton;
-				RectTransform btnRect = (RectTransform)button.GetComponent<RectTransform>();
+				RectTransform btnRect = button.GetComponent<RectTransform>();
 				var arrowImage = button.GetComponentsInChildren<Image>()[1];
-				RectTransform img = (RectTransform)arrowImage.GetComponent<RectTransform>();
+				RectTransform img = arrowImage.GetComponent<RectTransform>();
 				
 				if (Utility.IsDevicePhoneSize)
 				{
@@ -715,7 +715,7 @@ public class Notebook : MonoBehaviour, ITranslatable
 			{
 				Button button = m_CloseButton.uiButton;
 				Image image = button.GetComponent<Image>();
-				RectTransform imgRect = (RectTransform)image.GetComponent<RectTransform>();
+				RectTransform imgRect = image.GetComponent<RectTransform>();
 
 				if (Utility.IsDevicePhoneSize)
 				{
