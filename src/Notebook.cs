@@ -94,9 +94,9 @@ public class Notebook : MonoBehaviour, ITranslatable
 
 	public static Notebook GetInstance()
 	{
-		GameObject objTest = GameObject.Find("GameEngine");
-		if (objTest)
-			return objTest.GetComponent<Notebook>();
+		GameObject gameEngine = GameObject.Find("GameEngine");
+		if (gameEngine)
+			return gameEngine.GetComponent<Notebook>();
 
 		return null;
 	}
