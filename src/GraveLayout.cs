@@ -376,31 +376,31 @@ public class GraveLayout : MonoBehaviour
                             switch (element.title)
                             {
                                 case "Digit1":
-                                    newValue = newValue = buttonPos[0];
+                                    newValue = buttonPos[0];
                                     break;
                                 case "Digit2":
-                                    newValue = newValue = buttonPos[0] + digitWidth;
+                                    newValue = buttonPos[0] + digitWidth;
                                     break;
                                 case "Digit3":
-                                    newValue = newValue = buttonPos[0] + (digitWidth * 2);
+                                    newValue = buttonPos[0] + (digitWidth * 2);
                                     break;
                                 case "Digit4":
-                                    newValue = newValue = buttonPos[1];
+                                    newValue = buttonPos[1];
                                     break;
                                 case "Digit5":
-                                    newValue = newValue = buttonPos[1] + digitWidth;
+                                    newValue = buttonPos[1] + digitWidth;
                                     break;
                                 case "Digit6":
-                                    newValue = newValue = buttonPos[1] + (digitWidth * 2);
+                                    newValue = buttonPos[1] + (digitWidth * 2);
                                     break;
                                 case "Digit7":
-                                    newValue = newValue = buttonPos[2];
+                                    newValue = buttonPos[2];
                                     break;
                                 case "Digit8":
-                                    newValue = newValue = buttonPos[2] + digitWidth;
+                                    newValue = buttonPos[2] + digitWidth;
                                     break;
                                 case "Digit9":
-                                    newValue = newValue = buttonPos[2] + (digitWidth * 2);
+                                    newValue = buttonPos[2] + (digitWidth * 2);
                                     break;
                                 default:
                                     newValue = 0;
