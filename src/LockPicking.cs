@@ -520,7 +520,7 @@ public class LockPicking : MonoBehaviour {
 
     }
 
-    void PuzzleSolved(MenuElement _menu)
+    void PuzzleSolved(MenuElement _tumbler)
     {
         bButtonPressed = false;
         bTargetReached = false;
@@ -534,7 +534,7 @@ public class LockPicking : MonoBehaviour {
             source.ChangeRelativeVolume(0.6f, 0f);
             source.Play(solved, false, 0);
             GenerateNewCombo();
-            _menu.ParentMenu.TurnOff();
+            _tumbler.ParentMenu.TurnOff();
         }
         else if (nextInSequence > 0 && lockPickCombo[buttonList.IndexOf(targetTumbler)] > nextInSequence - 1)
         {
