@@ -119,11 +119,11 @@ public class LockPicking : MonoBehaviour {
         {
             // With keyboard or controller, the pick follows whichever tumbler button the event
             // system has selected. SingleOrDefault throws if more than one is selected.
-            var uilTarget = buttonList.SingleOrDefault(x => KickStarter.playerMenus.IsEventSystemSelectingObject(x.parent.gameObject));
-            if (uilTarget != null && targetTumbler != uilTarget)
+            var selectedTumbler = buttonList.SingleOrDefault(x => KickStarter.playerMenus.IsEventSystemSelectingObject(x.parent.gameObject));
+            if (selectedTumbler != null && targetTumbler != selectedTumbler)
             {
-                targetTumbler = uilTarget;
-                lockPickTarget = uilTarget.parent.localPosition;
+                targetTumbler = selectedTumbler;
+                lockPickTarget = selectedTumbler.parent.localPosition;
                 bTargetReached = false;
                 controllerAction = ControllerAction.Moving;
 
@@ -440,8 +440,8 @@ public class LockPicking : MonoBehaviour {
             return;
         }
 
-        int l_buttonArray = l_tumbler - 1;
-        targetTumbler = buttonList[l_buttonArray];
+        int l_buttonIndex = l_tumbler - 1;
+        targetTumbler = buttonList[l_buttonIndex];
     }
 
     void Awake()
