@@ -190,7 +190,7 @@ public class LockPicking : MonoBehaviour {
                         bBumpDown = false;
 
                         // The tumbler only counts as locked if it is exactly at buttonMaxHeight;
-                        // the clamp on line 205 makes that equality hold.
+                        // the clamp in the lock branch below makes that equality hold.
                         if (targetTumbler.localPosition.y == buttonMaxHeight && bButtonToggleOn == true)
                         {
                             PuzzleSolved(activeTumbler);
