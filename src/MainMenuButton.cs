@@ -6,12 +6,11 @@ public class MainMenuButton : MonoBehaviour
 {
 	void RefreshButton()
     {
-        var element = PlayerMenus.GetElementWithName("InGame", "MenuButton");
-        var elemt_asbutton = element as MenuButton;
+        var menuButton = PlayerMenus.GetElementWithName("InGame", "MenuButton") as MenuButton;
 		// The in-game menu button is hidden everywhere but mobile builds.
-		if (elemt_asbutton && !Utility.IsMobileBuild ())
+		if (menuButton && !Utility.IsMobileBuild ())
 		{
-			elemt_asbutton.Hide();
+			menuButton.Hide();
 		}
 	}
 	
@@ -53,13 +52,12 @@ public class MainMenuButton : MonoBehaviour
 	{
         if (Input.GetMouseButtonDown(0))
         {
-            var element = PlayerMenus.GetElementWithName("InGame", "MenuButton");
-            var elemt_asbutton = element as MenuButton;
-            if (elemt_asbutton)
+            var menuButton = PlayerMenus.GetElementWithName("InGame", "MenuButton") as MenuButton;
+            if (menuButton)
             {
-                RectTransform rect = elemt_asbutton.GetRectTransform(0);
+                RectTransform rect = menuButton.GetRectTransform(0);
                 Vector2 rectPos = KickStarter.playerInput.GetInvertedMouse();
-                if (RectTransformUtility.RectangleContainsScreenPoint(rect, ConvertScreenPosToUIPos(rectPos), elemt_asbutton.ParentMenu.RuntimeCanvas.worldCamera))
+                if (RectTransformUtility.RectangleContainsScreenPoint(rect, ConvertScreenPosToUIPos(rectPos), menuButton.ParentMenu.RuntimeCanvas.worldCamera))
                 {
                     var menu = PlayerMenus.GetMenuWithName("Pause");
 
