@@ -37,7 +37,7 @@ public class MenuTranslatableLine : MonoBehaviour, ITranslatable
 
     public void SetTranslationID(int index, int lineID)
     {
-        this.LineID = lineID == -1 ? -1 : lineID;
+        this.LineID = lineID;
     }
 
     public string GetOwner(int index)
