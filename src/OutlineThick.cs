@@ -79,7 +79,7 @@ public class OutlineThick : Shadow
 
 	private float GetParentAlpha()
 	{
-		if (!(canvasGroup != null))
+		if (canvasGroup == null)
 		{
 			return 1f;
 		}
