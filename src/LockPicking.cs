@@ -119,11 +119,11 @@ public class LockPicking : MonoBehaviour {
         {
             // With keyboard or controller, the pick follows whichever tumbler button the event
             // system has selected. SingleOrDefault throws if more than one is selected.
-            var uilTarget = buttonList.SingleOrDefault(x => KickStarter.playerMenus.IsEventSystemSelectingObject(x.parent.gameObject));
-            if (uilTarget != null && targetTumbler != uilTarget)
+            var selectedTumbler = buttonList.SingleOrDefault(x => KickStarter.playerMenus.IsEventSystemSelectingObject(x.parent.gameObject));
+            if (selectedTumbler != null && targetTumbler != selectedTumbler)
             {
-                targetTumbler = uilTarget;
-                lockPickTarget = uilTarget.parent.localPosition;
+                targetTumbler = selectedTumbler;
+                lockPickTarget = selectedTumbler.parent.localPosition;
                 bTargetReached = false;
                 controllerAction = ControllerAction.Moving;
 
@@ -190,7 +190,7 @@ public class LockPicking : MonoBehaviour {
                         bBumpDown = false;
 
                         // The tumbler only counts as locked if it is exactly at buttonMaxHeight;
-                        // the clamp on line 205 makes that equality hold.
+                        // the clamp in the lock branch below makes that equality hold.
                         if (targetTumbler.localPosition.y == buttonMaxHeight && bButtonToggleOn == true)
                         {
                             PuzzleSolved(activeTumbler);
@@ -440,8 +440,8 @@ public class LockPicking : MonoBehaviour {
             return;
         }
 
-        int l_buttonArray = l_tumbler - 1;
-        targetTumbler = buttonList[l_buttonArray];
+        int l_buttonIndex = l_tumbler - 1;
+        targetTumbler = buttonList[l_buttonIndex];
     }
 
     void Awake()
@@ -520,7 +520,7 @@ public class LockPicking : MonoBehaviour {
 
     }
 
-    void PuzzleSolved(MenuElement _menu)
+    void PuzzleSolved(MenuElement _tumbler)
     {
         bButtonPressed = false;
         bTargetReached = false;
@@ -534,7 +534,7 @@ public class LockPicking : MonoBehaviour {
             source.ChangeRelativeVolume(0.6f, 0f);
             source.Play(solved, false, 0);
             GenerateNewCombo();
-            _menu.ParentMenu.TurnOff();
+            _tumbler.ParentMenu.TurnOff();
         }
         else if (nextInSequence > 0 && lockPickCombo[buttonList.IndexOf(targetTumbler)] > nextInSequence - 1)
         {
