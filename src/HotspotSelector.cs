@@ -47,8 +47,8 @@ public class HotspotSelector
         var ret = new List<HotspotAngle>() { current };
         while(sorted.Count > 0)
         {
-            var closest = sorted.Select(x => new c<HotspotAngle, float>(x, x.signedAngle - current.signedAngle + XAxisDistance(current, x) * 9 + Vector2.Distance(current.position, x.position)*4f)).ToList()
-                .OrderBy(x => x.sortValue).Select(x => x.h).First();
+            var closest = sorted.Select(x => new SortableItem<HotspotAngle, float>(x, x.signedAngle - current.signedAngle + XAxisDistance(current, x) * 9 + Vector2.Distance(current.position, x.position)*4f)).ToList()
+                .OrderBy(x => x.sortValue).Select(x => x.item).First();
             ret.Add(closest);
             sorted.Remove(closest);
             current = closest;

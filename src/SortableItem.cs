@@ -1,14 +1,14 @@
 /// <summary>
 /// An item paired with the value it is sorted by (HotspotSelector).
 /// </summary>
-public class c<T1, T2>
+public class SortableItem<T1, T2>
 {
-	public readonly T1 h;
+	public readonly T1 item;
 	public readonly T2 sortValue;
 
-	public c(T1 _h, T2 _sortValue)
+	public SortableItem(T1 _item, T2 _sortValue)
 	{
-		h = _h;
+		item = _item;
 		sortValue = _sortValue;
 	}
 }
