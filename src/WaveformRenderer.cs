@@ -108,16 +108,15 @@ public class WaveformRenderer : MonoBehaviour
         };
 
         var offset = new Vector3(0, height / 2f);
-        var finalTexture = texture;
         for (var i = 0; i < linePoints.Count - 1; i++)
         {
-            finalTexture.DrawLine(offset.y, linePoints[i] + offset, linePoints[i + 1] + offset, InnerColor, OuterColor);
+            texture.DrawLine(offset.y, linePoints[i] + offset, linePoints[i + 1] + offset, InnerColor, OuterColor);
         }
 
         var lastPoint = linePoints[linePoints.Count - 1];
         // Closes the gap from the last point to the right edge along the centre line.
-        finalTexture.DrawLine(lastPoint + offset, new Vector3(width, Mathf.RoundToInt(offset.y)), OuterColor);
-        finalTexture.Apply();
+        texture.DrawLine(lastPoint + offset, new Vector3(width, Mathf.RoundToInt(offset.y)), OuterColor);
+        texture.Apply();
 
 
         // Each redraw makes a new texture and sprite, so the previous ones are freed.
@@ -126,7 +125,7 @@ public class WaveformRenderer : MonoBehaviour
             Destroy(waveformSprite.texture);
             Destroy(waveformSprite);
         }
-        image.sprite = waveformSprite = Sprite.Create(finalTexture, new Rect(0, 0, finalTexture.width, finalTexture.height),
+        image.sprite = waveformSprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height),
             new Vector2(0.5f, 0.5f), 100f, 0, SpriteMeshType.FullRect);
         // WaveformScroller reads this width to find the scroll range.
         image.rectTransform.sizeDelta = new Vector2(width, 0);
