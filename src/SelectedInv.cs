@@ -154,7 +154,7 @@ public class SelectedInv : MonoBehaviour
         // The sprite updates even when already visible, so swapping items needs no new slide.
         if (selectedItem != null)
         {
-            image.sprite = CreateTexture(selectedItem.tex);
+            image.sprite = CreateSprite(selectedItem.tex);
         }
 
         // Repeated Show or Hide calls are ignored, which also skips the select sound.
@@ -195,12 +195,11 @@ public class SelectedInv : MonoBehaviour
         }
     }
 
-    static Sprite CreateTexture(Texture selectedItemTex)
+    static Sprite CreateSprite(Texture selectedItemTex)
     {
         Texture2D tex = (Texture2D) selectedItemTex;
         // Assumes the item texture is a Texture2D; the cast throws otherwise.
-        var returnSprite = Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100f);
-        return returnSprite;
+        return Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100f);
     }
 
     IEnumerator SelectRoutine(bool enter)
