@@ -245,7 +245,7 @@ public class SelectedInv : MonoBehaviour
         yield break;
     }
 
-    void Deselected(InvItem _int)
+    void Deselected(InvItem invItem)
     {
         Hide();
     }

@@ -494,10 +494,10 @@ public class ToggleInv : MonoBehaviour
         controllerButton.OverrideAlpha(alpha);
     }
 
-    void OnInventorySelect(InvItem _int)
+    void OnInventorySelect(InvItem invItem)
     {
         // Items with custom drag visuals leave the bag and icon as they are.
-        if (_int.useCustomDragVisuals)
+        if (invItem.useCustomDragVisuals)
         {
             return;
         }
@@ -507,13 +507,13 @@ public class ToggleInv : MonoBehaviour
         }
         if (IsUsingController)
         {
-            selectedInventory.Show(_int);
+            selectedInventory.Show(invItem);
         }
     }
 
-    void OnInventoryDeselect(InvItem _int)
+    void OnInventoryDeselect(InvItem invItem)
     {
-        if (_int.useCustomDragVisuals)
+        if (invItem.useCustomDragVisuals)
         {
             return;
         }
