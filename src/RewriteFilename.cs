@@ -12,12 +12,12 @@ public class RewriteFilename : MonoBehaviour
 
     private InvItem invItem;
 
-    public void ChangeName(int variableId)
+    public void ChangeName(int itemId)
     {
-        // The same id is used both as the inventory item id and to pick the final name.
-        invItem = KickStarter.runtimeInventory.GetItem(variableId);
+        // The item id also picks the final name.
+        invItem = KickStarter.runtimeInventory.GetItem(itemId);
 
-        finalName = KickStarter.runtimeLanguages.GetTranslation(variableId == 41 ? "bright_picture.bmp" : "tape_ans_mach.wav");
+        finalName = KickStarter.runtimeLanguages.GetTranslation(itemId == 41 ? "bright_picture.bmp" : "tape_ans_mach.wav");
 
         changeRoutine = StartCoroutine(ChangeNameRoutine());
 
@@ -65,9 +65,9 @@ public class RewriteFilename : MonoBehaviour
         invItem.altLabel = invItem.altLabel.Remove(invItem.altLabel.Length - 1);
     }
 
-    public void CompleteName(int variableId)
+    public void CompleteName(int itemId)
     {
-        invItem = KickStarter.runtimeInventory.GetItem(variableId);
+        invItem = KickStarter.runtimeInventory.GetItem(itemId);
 
         invItem.altLabel = finalName;
 
