@@ -34,8 +34,8 @@ public class SelectionArrowPlacement : MonoBehaviour
 		{
 			// Cosine swings the arrow one unit either side of -OffsetFromText; with AnimSpeed 4 a
 			// full swing takes about 1.57 seconds.
-			float num = (Time.time - startTime) * AnimSpeed;
-			RightArrow.rectTransform.anchoredPosition = new Vector3((float)(-OffsetFromText) + Mathf.Cos(num) * 1f, 1f);
+			float angle = (Time.time - startTime) * AnimSpeed;
+			RightArrow.rectTransform.anchoredPosition = new Vector3(-OffsetFromText + Mathf.Cos(angle), 1f);
 		}
 	}
 }
