@@ -53,9 +53,9 @@ public class ShowSaveGame : MonoBehaviour
 		KickStarter.saveSystem.CreateScreenshot(SetCreatedScreenshot);
 	}
 
-	private void SetCreatedScreenshot(Texture2D x)
+	private void SetCreatedScreenshot(Texture2D screenshot)
 	{
-		lastScreenshot = x;
+		lastScreenshot = screenshot;
 		LoadGeneratedScreenshot();
 	}
 
