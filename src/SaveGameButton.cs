@@ -67,7 +67,7 @@ public class SaveGameButton : Button
     private void UpdateColor(SelectionState state, bool instant)
     {
         currentState = state;
-        var c = state == SelectionState.Highlighted
+        var color = state == SelectionState.Highlighted
             ? colors.highlightedColor
             : state == SelectionState.Selected
                 ? colors.selectedColor
@@ -76,7 +76,7 @@ public class SaveGameButton : Button
         if (gameObject.activeInHierarchy && targetImage != null)
         {
             // Ignores the Selectable's own state so only this class decides the colour.
-            targetImage.CrossFadeColor(c * colors.colorMultiplier, instant ? 0.0f : colors.fadeDuration, true, true);
+            targetImage.CrossFadeColor(color * colors.colorMultiplier, instant ? 0.0f : colors.fadeDuration, true, true);
         }
     }
 
