@@ -44,9 +44,9 @@ public class StaticCoroutine : MonoBehaviour
 			return m_instance;
 
 		// if first time geting gets here will need to create a new Instance 
-		GameObject obj = new GameObject("StaticCoroutine");
-		obj.AddComponent<StaticCoroutine>();
-		m_instance = obj.GetComponent<StaticCoroutine>();
+		GameObject host = new GameObject("StaticCoroutine");
+		host.AddComponent<StaticCoroutine>();
+		m_instance = host.GetComponent<StaticCoroutine>();
 		if (m_instance != null)
 			return m_instance;
 
