@@ -152,8 +152,8 @@ public class WriteNote : WaitableScript
 
 	private float GetTextWidth(string text)
 	{
-		UnityEngine.UI.Text def = addedNote.uiText;
-		var settings = def.GetGenerationSettings(def.rectTransform.rect.size);
+		UnityEngine.UI.Text uiText = addedNote.uiText;
+		var settings = uiText.GetGenerationSettings(uiText.rectTransform.rect.size);
 		return new TextGenerator().GetPreferredWidth(text, settings);
 	}
 
