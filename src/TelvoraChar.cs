@@ -21,7 +21,7 @@ public class TelvoraChar : MonoBehaviour
     public int[] PortraitVariations;
 
     /// <summary>
-    /// PortraitVariations holds index pairs into c.expressions; the first of each pair is replaced
+    /// PortraitVariations holds index pairs into the expressions; the first of each pair is replaced
     /// by the second. Pairs are only applied while the base expression's portrait is shown, and
     /// only the first pair that matches takes effect. An odd-length array would index past the end
     /// on its last pair.
@@ -30,17 +30,17 @@ public class TelvoraChar : MonoBehaviour
     {
         if (PortraitVariations.Length > 0)
         {
-            AC.Char c = GetComponent<AC.Char>();
-            string portraitName = c.portraitIcon.texture.name;
-            // c is dereferenced on the two lines above before the check below is reached.
-            string currentExpressionTexureName = c.expressions[PortraitVariationBase].portraitIcon.texture.name;
-            if (c && portraitName == currentExpressionTexureName)
+            AC.Char character = GetComponent<AC.Char>();
+            string portraitName = character.portraitIcon.texture.name;
+            // character is dereferenced on the two lines above before the check below is reached.
+            string currentExpressionTexureName = character.expressions[PortraitVariationBase].portraitIcon.texture.name;
+            if (character && portraitName == currentExpressionTexureName)
             {
                 string label1, label2, newSpeech;
                 for (int i = 0; i < PortraitVariations.Length; i += 2)
                 {
-                    label1        = c.expressions[PortraitVariations[i]].label;
-                    label2        = c.expressions[PortraitVariations[i + 1]].label;
+                    label1        = character.expressions[PortraitVariations[i]].label;
+                    label2        = character.expressions[PortraitVariations[i + 1]].label;
                     newSpeech     = _Speech.Replace("[expression:" + label1 + "]", "[expression:" + label2 + "]");
                     if (newSpeech != _Speech)
                     {
