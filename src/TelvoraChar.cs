@@ -58,7 +58,6 @@ public class TelvoraChar : MonoBehaviour
         if (GetComponent<AC.Char>() == AC.KickStarter.player && customCamera.targetIsPlayer)
         {
             customCamera.MoveCameraInstant();
-            // Calling this twice is needed so that the parallax backgrounds move correctly.
             customCamera.MoveCameraInstant(); // Calling this twice is required to move the parallax backgrounds correctly.
         }
     }
