@@ -23,8 +23,8 @@ public class TravelScreenCamHandler : MonoBehaviour
 			else
 			{
 				//computed
-				float heighth = 21.333334f - aspectRatio * 240 / 20;
-				dummyCamTarget.transform.localPosition = new Vector3(-heighth / 2, 0);
+				float widthDifference = 21.333334f - aspectRatio * 240 / 20;
+				dummyCamTarget.transform.localPosition = new Vector3(-widthDifference / 2, 0);
 			}
 			// Snaps to the new target instead of easing toward it.
 			camComponent.MoveCameraInstant();
