@@ -189,11 +189,10 @@ public class ZoomOnClick : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         zoomStartTime = Time.time;
         previousZoomLevel = RequestedZoomLevel;
 
-        // max is the number of levels, 3.
-        int max = maxZoomLevel + 1;
+        int levelCount = maxZoomLevel + 1;
         if (loop)
         {
-            RequestedZoomLevel = (RequestedZoomLevel + zoomLevelChange + max) % max;   // Adding max accounts for the % operator keeping the sign (e.g. -1 % 3 = -1, instead of 2)
+            RequestedZoomLevel = (RequestedZoomLevel + zoomLevelChange + levelCount) % levelCount;   // Adding levelCount accounts for the % operator keeping the sign (e.g. -1 % 3 = -1, instead of 2)
         }
         else
         {
