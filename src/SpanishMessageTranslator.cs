@@ -12,8 +12,7 @@ public class SpanishMessageTranslator : MessageTranslator
     public override bool IsGreetingFirstborn() { return MessageContains("HOLA BEBÉ"); }
 
     /// <summary>
-    /// "SOY PADRE" also matches inside "SOY TU PADRE"? No: the substring differs, so both are
-    /// listed separately.
+    /// "SOY PADRE" does not match inside "SOY TU PADRE", so both are listed.
     /// </summary>
     protected override int CharlesIntroIndex() { return MessageIndexOf("SOY PADRE", "SOY CHARLES", "SOY YO CHARLES", "SOY TU PADRE"); }
     protected override int KathyRequestIndex() { return MessageIndexOf("LLAMA A KATHY RAIN", "DALE A KATHY RAIN LO QUE QUIERA", "ESCUCHA A KATHY RAIN", "KATHY RAIN LLAMA"); }
