@@ -106,7 +106,7 @@ public class PictureAdjustments : CallAL
     {
         // SlidersDisabled forces the restored state. Otherwise a slider is aligned when its error
         // is 0, meaning a value of -1, 0 or 1.
-        isRestored = slidersDisabledVar.BooleanValue || sliders.All(x => GetSliderValue(x.Value) <= acceptableErrors);
+        isRestored = slidersDisabledVar.BooleanValue || sliders.All(x => GetSliderError(x.Value) <= acceptableErrors);
 
         UpdateImageCleanup();
 
@@ -149,7 +149,7 @@ public class PictureAdjustments : CallAL
             {
                 // The error is normalised by SliderRange: error 4 with range 20 gives 0.2. Once
                 // restored, every property is set to 0.
-                value = (float)GetSliderValue(sliders[i].Value) / SliderRange;
+                value = (float)GetSliderError(sliders[i].Value) / SliderRange;
             }
 
             // Shader properties are numbered _Puzzle1.._Puzzle6 to match the slider numbering from
@@ -161,7 +161,7 @@ public class PictureAdjustments : CallAL
     /// Returns the absolute value minus one, floored at 0. Examples: 5 gives 4, -1 gives 0, 0 gives
     /// 0.
     /// </summary>
-    private static int GetSliderValue(float value)
+    private static int GetSliderError(float value)
     {
         int original = Mathf.Abs((int)value);
 
