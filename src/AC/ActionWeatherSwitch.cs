@@ -5,7 +5,7 @@ namespace AC
 {
 
 	/// <summary>
-	/// Picks an output from global integer variable 1, with one socket per weather type.
+	/// Picks an output from the weather global variable, with one socket per weather type.
 	/// </summary>
 	[System.Serializable]
 	public class ActionWeatherSwitch : ActionCheckMultiple
@@ -30,7 +30,7 @@ namespace AC
 
 		public override ActionEnd End(List<Action> actions)
 		{
-			return ProcessResult(AC.GlobalVariables.GetIntegerValue(1, true), actions);
+			return ProcessResult(AC.GlobalVariables.GetIntegerValue((int)GlobalVar.g_Weather, true), actions);
 		}
 
 
