@@ -89,7 +89,7 @@ public class HotspotHighlightsSwitcher : MonoBehaviour
         }
     }
     
-    private void ItemDeselected(InvItem _int)
+    private void ItemDeselected(InvItem invItem)
     {
         StartCoroutine(ShowLast());
     }

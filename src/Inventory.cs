@@ -258,7 +258,7 @@ public class Inventory : MonoBehaviour
 		}
 	}
 
-	public void OnInventorySelect(InvItem _int) { m_Timer = 0.0f; }
+	public void OnInventorySelect(InvItem invItem) { m_Timer = 0.0f; }
 
 	void OnEnterGameState(GameState _NewState)
 	{
