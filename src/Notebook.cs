@@ -520,7 +520,7 @@ public class Notebook : MonoBehaviour, ITranslatable
 		// Every page other than contacts, including a null CurrentPage, shows notes.
 		bool bPhoneNumber = (CurrentPage == eNotebookPage.ePageContacts);
 		int startingIndex = m_lMenuButtons.Count * m_SubPage;
-		var tupGreyedOut  = GetNoteStates(bPhoneNumber);
+		var greyedOutStates  = GetNoteStates(bPhoneNumber);
 
 		for (int i = 0; i < m_lMenuButtons.Count; ++i)
 		{
@@ -551,7 +551,7 @@ public class Notebook : MonoBehaviour, ITranslatable
 
 					// Grey-out only applies on the notes page and only when the current or last
 					// conversation character has an entry in m_lGreyedOut.
-					if (tupGreyedOut != null && tupGreyedOut[(int)m_lNotes[iNoteIndex]])
+					if (greyedOutStates != null && greyedOutStates[(int)m_lNotes[iNoteIndex]])
 						fauxButtonColors.normalColor = greyedOutColor;
 				}
 
