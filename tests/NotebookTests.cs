@@ -106,7 +106,11 @@ public class NotebookTests
 	{
 		Setup();
 		NPC wade = Character<NPC>("Wade", 7);
-		wade.GetComponent<TelvoraChar>().m_NotebookInquiry = TestGame.FlagList((ePuzzleFlag)40);
+		// As the game makes it: Branch All's parameter is left at its start, the list's parameter 0.
+		ActionListAsset inquiry = ScriptableObject.CreateInstance<ActionListAsset>();
+		inquiry.parameters.Add(new ActionParameter { ID = 0, parameterType = ParameterType.Integer });
+		inquiry.actions.Add(Branch(Act<ActionNotebookSwitch>(a => { a.lNotes = new List<int> { (int)eNote.Church, (int)eNote.Jimmy }; a.numSockets = 3; }), 41, 40, 42));
+		wade.GetComponent<TelvoraChar>().m_NotebookInquiry = inquiry;
 		ActionIsNotebookOpen check = Act<ActionIsNotebookOpen>(a => a.checkChar = wade);
 		check.endings.AddRange(new[] { new ActionEnd(false), new ActionEnd(true) });
 		Notebook notebook = Notebook.GetInstance();
@@ -127,6 +131,7 @@ public class NotebookTests
 		TestGame.Frames(5);
 
 		Assert.True(PuzzleFlags.IsSolved(40));
+		Assert.False(PuzzleFlags.IsSolved(42));
 		Assert.True(PlayerMenus.GetMenuWithName("Notebook").IsOn());
 		Assert.Equal(0.4f, Button("btnNote1").TextColor.a, 3);
 		TestGame.Run(Act<ActionGreyOutNote>(a => { a.Note = eNote.Jimmy; a.Refresh = true; }));

@@ -11,7 +11,7 @@ namespace AC
 		public int Note;
 		
 		public List<int> lNotes = new List<int>();
-		public int parameterID = -1;
+		public int parameterID;
 		
 		// Constructor
 		public ActionNotebookSwitch ()
